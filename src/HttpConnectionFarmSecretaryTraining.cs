@@ -1,0 +1,22 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Wraps farm/receivesecretarytraining; the dummy field keeps the form from being empty.
+/// </summary>
+public class HttpConnectionFarmSecretaryTraining : HttpConnectionScriptBase
+{
+	public bool initSendData()
+	{
+		setUrl(UtilityFunction.makeURL("game", "farm/receivesecretarytraining"));
+		Hashtable formHash = new Hashtable();
+		formHash.Add("dummy","0");
+		setFormData(formHash);
+		return true;
+	}
+	
+	public override bool reciveResultData(Hashtable reciveData)
+	{
+		return true;
+	}
+}
