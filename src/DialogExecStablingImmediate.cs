@@ -89,7 +89,7 @@ public class DialogExecStablingImmediate : MonoBehaviour
 		// z are kept.
 		gameObject.transform.localPosition = new Vector3(0f, gameObject.transform.localPosition.y, gameObject.transform.localPosition.z);
 		GameObject gameObject2 = gameObject.transform.FindChild("Background").gameObject;
-		NGUISupport.changeSpriteImage(gameObject2, "CommonButton195_98Green", null);
+		NGUISupport.changeSpriteImage(gameObject2, "CommonButton195_98Green");
 		UILabel component = gameObject.transform.FindChild("Label").gameObject.GetComponent<UILabel>();
 		component.text = "OK";
 		gameObject = this.panelAnchorUp.transform.FindChild("Panel/Label3").gameObject;
@@ -269,7 +269,7 @@ public class DialogExecStablingImmediate : MonoBehaviour
 		gameObject = this.panelAnchorUp.transform.FindChild("Panel/Button(OK)").gameObject;
 		gameObject.transform.localPosition = new Vector3(0f, gameObject.transform.localPosition.y, gameObject.transform.localPosition.z);
 		GameObject gameObject2 = gameObject.transform.FindChild("Background").gameObject;
-		NGUISupport.changeSpriteImage(gameObject2, "CommonButton195_98Green", null);
+		NGUISupport.changeSpriteImage(gameObject2, "CommonButton195_98Green");
 		UILabel component = gameObject.transform.FindChild("Label").gameObject.GetComponent<UILabel>();
 		component.text = "OK";
 		this.phase = DialogExecStablingImmediate.PHASE.OVER;

@@ -181,8 +181,8 @@ public class DialogHomeExtension : MonoBehaviour
 		
 		GameObject spriteNow = panelAnchorUp.transform.FindChild("Panel/Sprite (FarmExtensionFarmNow)").gameObject;
 		GameObject spriteNext = panelAnchorUp.transform.FindChild("Panel/Sprite (FarmExtensionFarmNext)").gameObject;
-		NGUISupport.changeSpriteImage(spriteNow, Iconname1, null);
-		NGUISupport.changeSpriteImage(spriteNext, Iconname2, null);
+		NGUISupport.changeSpriteImage(spriteNow, Iconname1);
+		NGUISupport.changeSpriteImage(spriteNext, Iconname2);
 		// Both sprites are reset to 120x120, which keeps their size the same whichever icon was
 		// just assigned.
 		spriteNow.transform.localScale  = new Vector3(120f, 120f, 1.0f);
@@ -237,7 +237,7 @@ public class DialogHomeExtension : MonoBehaviour
 		GameObject button2 = panelAnchorUp.transform.FindChild("Panel/Button(OK)").gameObject;
 		button2.transform.localPosition = new Vector3(0, button2.transform.localPosition.y, button2.transform.localPosition.z);
 		GameObject sprite2 = button2.transform.FindChild("Background").gameObject;
-		NGUISupport.changeSpriteImage(sprite2, "CommonButton195_98Green", null);
+		NGUISupport.changeSpriteImage(sprite2, "CommonButton195_98Green");
 		label = button2.transform.FindChild("Label").gameObject.GetComponent<UILabel>();
 		label.text = "OK";
 		phase = PHASE.SUCCESS;
@@ -249,7 +249,7 @@ public class DialogHomeExtension : MonoBehaviour
 		UILabel label;
 		// 強制的にちょっとだけ延長,  
 		GameObject ObjNameR = panelAnchorUp.transform.FindChild("Panel/Sprite (FarmExtensionFarmNext)").gameObject;
-		NGUISupport.changeSpriteImage(ObjNameR, "FarmExtensionFarmS", null);
+		NGUISupport.changeSpriteImage(ObjNameR, "FarmExtensionFarmS");
 		ObjNameR.transform.localScale  = new Vector3(120f, 120f, 1.0f);
 
 		// right side
@@ -281,7 +281,7 @@ public class DialogHomeExtension : MonoBehaviour
 		GameObject button2 = panelAnchorUp.transform.FindChild("Panel/Button(OK)").gameObject;
 		button2.transform.localPosition = new Vector3(0, button2.transform.localPosition.y, button2.transform.localPosition.z);
 		GameObject sprite2 = button2.transform.FindChild("Background").gameObject;
-		NGUISupport.changeSpriteImage(sprite2, "CommonButton195_98Green", null);
+		NGUISupport.changeSpriteImage(sprite2, "CommonButton195_98Green");
 		label = button2.transform.FindChild("Label").gameObject.GetComponent<UILabel>();
 		label.text = "OK";
 		// This phase is set just before the dialog destroys itself, so PHASE.CANCEL is never
@@ -411,7 +411,7 @@ public class DialogHomeExtension : MonoBehaviour
 				label.effectStyle = UILabel.Effect.None;
 				label.font = font;
 				obj = dlg.transform.FindChild("Panel/Button(OK)/Background").gameObject;
-				NGUISupport.changeSpriteImage(obj, "CommonButton195_98Red", null);
+				NGUISupport.changeSpriteImage(obj, "CommonButton195_98Red");
 			}
 			break;
 		case PHASE.SUCCESS:

@@ -317,8 +317,8 @@ public class DialogItemUse : MonoBehaviour {
 
 		// Apply Dialog
 		GameObject o = Dialog.start(gameObject, -300, Dialog.STYLE.OK, itemname, "callBackItemUseReport");
-		Dialog	script = o.GetComponent<Dialog>();
-		script.clearBackGround();
+		Dialog	dialog = o.GetComponent<Dialog>();
+		dialog.clearBackGround();
 
 		GameObject child;
 		child = o.transform.FindChild("Panel/Label").gameObject;
@@ -355,7 +355,7 @@ public class DialogItemUse : MonoBehaviour {
 	}
 
 	private void callBackBuyMedal(Dialog.BUTTON type){
-		if( type == Dialog.BUTTON.YES ){
+		if( type == Dialog.BUTTON.OK ){
 			DataManager.Instance.webView.titlName = Localiz.str[45];
 			DataManager.Instance.webView.apps = "web";
 			DataManager.Instance.webView.page = "payment/index";
@@ -367,7 +367,7 @@ public class DialogItemUse : MonoBehaviour {
 	}
 
 	private void callBackBuyShell(Dialog.BUTTON type){
-		if( type == Dialog.BUTTON.YES ){
+		if( type == Dialog.BUTTON.OK ){
 			DataManager.Instance.webView.titlName = Localiz.str[45];
 			DataManager.Instance.webView.apps = "web";
 			DataManager.Instance.webView.page = "shop/index?shop_type=2";

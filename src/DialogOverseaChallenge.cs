@@ -87,8 +87,6 @@ public class DialogOverseaChallenge : MonoBehaviour {
 		case 30106 :
 		// 30104 to 30107 share one script; only the race name differs.
 		case 30107 : UpdateHongkongFirstTime(); break;
-		// 30108 has a first-time script only; later entries reach the default branch and close
-		// without a comment.
 		case 30108 : UpdateKGVIQESFirstTime(); break;
 		default:
 			GameObject.Destroy(this.gameObject);
@@ -106,6 +104,7 @@ public class DialogOverseaChallenge : MonoBehaviour {
 		case 30105 :
 		case 30106 :
 		case 30107 : UpdateHongkongNotFirstTime(); break;
+		case 30108 : UpdateKGVIQESNotFirstTime(); break;
 		default:
 			GameObject.Destroy(this.gameObject);
 			break;
@@ -353,9 +352,6 @@ public class DialogOverseaChallenge : MonoBehaviour {
 		}
 	}
 
-	/// <summary>
-	/// Not reached from UpdateNotFirstTime, whose switch has no case for 30108.
-	/// </summary>
 	void UpdateKGVIQESNotFirstTime() {
 		switch(step) {
 		case 0:

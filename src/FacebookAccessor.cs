@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Prime31;
-using HttpConnect;
 using System.Text.RegularExpressions;
 /// <summary>
 /// Wraps the social network plugin: logs in, fetches the player's ids and friend ids, opens the

@@ -725,7 +725,7 @@ public class FarmEventIconManager
 
 		if (texName.CompareTo(string.Empty) != 0){
 			GameObject JobIconObj = icon.obj.transform.FindChild ("Button/Background").gameObject;
-			NGUISupport.changeSpriteImage (JobIconObj, texName, null);
+			NGUISupport.changeSpriteImage (JobIconObj, texName);
 		}
 		
 		// A zero count hides the badge by scaling it to zero rather than deactivating it.

@@ -134,7 +134,7 @@ public class GachaReceipt : LayerBase
         GameObject cameraObj = GameObject.Find("Camera(3D)");
         if (cameraObj != null)
         {
-            int qualityLevel = int.Parse(PreviewLabs.PlayerPrefs.GetString("QUALITY_LV", "0"));
+            int qualityLevel = PreviewLabs.PlayerPrefs.GetInt("QUALITY_LV", 0);
             _camera = cameraObj.gameObject.AddComponent<GachaCamera>();
             // Both the camera target and the Update logic rely on horses[0] being the lead horse
             // (TARGET_HORSE_INDEX).

@@ -27,14 +27,14 @@ public class HorseInfo : MonoBehaviour
         // class 
         string t_spritename = UtilityProject.getClassSpriteName(status);
         GameObject t_game_object = uiRoot.FindChild("Sprite (HorseClass)").gameObject;
-        NGUISupport.changeSpriteImage(t_game_object, t_spritename, null);
+        NGUISupport.changeSpriteImage(t_game_object, t_spritename);
 
         // rank/capacity
         string t_capacity_name = UtilityProject.getRankSpriteName(status.rankCapacity);
         // (ex:N→NIcon)
         t_capacity_name += "Icon";
         GameObject t_game_object2 = uiRoot.FindChild("Sprite (Capacity)").gameObject;
-        NGUISupport.changeSpriteImage(t_game_object2, t_capacity_name, null);
+        NGUISupport.changeSpriteImage(t_game_object2, t_capacity_name);
 
         // name
         GameObject t_game_object_label = uiRoot.FindChild("Label(HorseName)").gameObject;

@@ -23,13 +23,13 @@ public class HorseNameBar : MonoBehaviour
             // class 
             string t_spritename = UtilityProject.getClassSpriteName(status);
             GameObject t_game_object = transform.FindChild("Sprite (FarmStatusClass)").gameObject;
-            NGUISupport.changeSpriteImage(t_game_object, t_spritename, null);
+            NGUISupport.changeSpriteImage(t_game_object, t_spritename);
 
             // rank/capacity
             string t_capacity_name = UtilityProject.getRankSpriteName(status.rankCapacity);
             // (ex:N→NIcon)
             t_capacity_name += "Icon";
             GameObject t_game_object2 = transform.FindChild("Sprite (Capacity)").gameObject;
-            NGUISupport.changeSpriteImage(t_game_object2, t_capacity_name, null);
+            NGUISupport.changeSpriteImage(t_game_object2, t_capacity_name);
         }
     }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityExtension;
 
 /// <summary>
 /// Horse on the status screen. It idles and reacts when stroked.

@@ -10,6 +10,7 @@ public class HttpConnectionScriptBase {
 	private string			_url;
 	private Hashtable		_sendForm;
 	private Hashtable		_header;
+	private Hashtable		_receive;
 	
 	void	Awake()
 	{
@@ -70,6 +71,21 @@ public class HttpConnectionScriptBase {
 	public void	setUrl(string url)
 	{
 		this._url = url;
+	}
+
+	public virtual bool	isPostStreamReadLine()
+	{
+		return false;
+	}
+
+	public void	setReceiveHashTable(Hashtable receive)
+	{
+		this._receive = receive;
+	}
+
+	public Hashtable	getReceiveHashTable()
+	{
+		return _receive;
 	}
 
 	/// <summary>

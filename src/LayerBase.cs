@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityExtension;
 
 //---------------------------------------------------------------------------
 // すべてのLayerはこのクラスを継承かける
@@ -13,7 +12,7 @@ public class LayerBase : MonoBehaviour
 	/// Delegates to the SceneBase on the parent. Returns null if the layer has no parent or the
 	/// parent has no SceneBase.
 	/// </summary>
-	public GameObject pushLayer (string layerName, bool immediate, float waitTime)
+	public GameObject pushLayer (string layerName, bool immediate, float waitTime = 0f)
 	{
 		Transform parent = gameObject.transform.parent;
 		if (parent) {

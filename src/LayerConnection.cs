@@ -30,7 +30,7 @@ public class LayerConnection : LayerBase
 	}
 
 	// 先頭のHttpConnection取得
-	static HttpConnection connectionGetTop()
+	public static HttpConnection connectionGetTop()
 	{
 		if(_connectionArray.Count <= 0)
 			return null;

@@ -878,7 +878,7 @@ public class LayerFarmMenu : MonoBehaviour
 	/// </summary>
 	private void callBackCalenderFunc(Dialog.BUTTON type)
 	{
-		if (type == Dialog.BUTTON.YES)
+		if (type == Dialog.BUTTON.OK)
 		{
 			// 読み込む
 			GameObject parent = this.transform.parent.gameObject;
@@ -1160,7 +1160,7 @@ public class LayerFarmMenu : MonoBehaviour
 				targetStr = "FarmCalenderAnime" + CalendarStep;
 				if (CalendarAnimeSprObj != null)
 				{
-					NGUISupport.changeSpriteImage(this.CalendarAnimeSprObj, targetStr, null);
+					NGUISupport.changeSpriteImage(this.CalendarAnimeSprObj, targetStr);
 					this.CalendarAnimeSprObj.transform.localPosition = new Vector3(0, 13, 0);
 				}
 				CalendarTime = CALENDAR_TIME_MAX;
@@ -1171,7 +1171,7 @@ public class LayerFarmMenu : MonoBehaviour
 				targetStr = "FarmCalenderAnime" + CalendarStep;
 				if (CalendarAnimeSprObj != null)
 				{
-					NGUISupport.changeSpriteImage(this.CalendarAnimeSprObj, targetStr, null);
+					NGUISupport.changeSpriteImage(this.CalendarAnimeSprObj, targetStr);
 					this.CalendarAnimeSprObj.transform.localPosition = new Vector3(0, 13, 0);
 				}
 				CalendarTime = CALENDAR_TIME_MAX;
@@ -1182,7 +1182,7 @@ public class LayerFarmMenu : MonoBehaviour
 				targetStr = "FarmCalenderAnime" + CalendarStep;
 				if (CalendarAnimeSprObj != null)
 				{
-					NGUISupport.changeSpriteImage(this.CalendarAnimeSprObj, targetStr, null);
+					NGUISupport.changeSpriteImage(this.CalendarAnimeSprObj, targetStr);
 					this.CalendarAnimeSprObj.transform.localPosition = new Vector3(0, 13, 0);
 				}
 				CalendarTime = CALENDAR_TIME_MAX;
@@ -1193,7 +1193,7 @@ public class LayerFarmMenu : MonoBehaviour
 				targetStr = "FarmCalenderAnime" + CalendarStep;
 				if (CalendarAnimeSprObj != null)
 				{
-					NGUISupport.changeSpriteImage(this.CalendarAnimeSprObj, targetStr, null);
+					NGUISupport.changeSpriteImage(this.CalendarAnimeSprObj, targetStr);
 					this.CalendarAnimeSprObj.transform.localPosition = new Vector3(0, 13, 0);
 				}
 				CalendarTime = CALENDAR_TIME_MAX;
@@ -1205,7 +1205,7 @@ public class LayerFarmMenu : MonoBehaviour
 			case 4:
 				if (CalendarAnimeSprObj != null)
 				{
-					NGUISupport.changeSpriteImage(this.CalendarAnimeSprObj, "FarmCalenderAnime0", null);
+					NGUISupport.changeSpriteImage(this.CalendarAnimeSprObj, "FarmCalenderAnime0");
 					this.CalendarAnimeSprObj.transform.localPosition = new Vector3(300, 0, 0);
 				}
 				this.CalendarFlag = false;
@@ -1231,7 +1231,7 @@ public class LayerFarmMenu : MonoBehaviour
 		CalendarFlag = true;
 		CalendarStep = 0;
 		
-		NGUISupport.changeSpriteImage(this.CalendarAnimeSprObj, "FarmCalenderAnime0", null);
+		NGUISupport.changeSpriteImage(this.CalendarAnimeSprObj, "FarmCalenderAnime0");
 		this.CalendarAnimeSprObj.transform.localPosition = new Vector3(0, 13, 0);
 	}
 

@@ -764,7 +764,7 @@ public class LayerFarmStableStatus : LayerBase
 		{
 			if ((panelCommandHorseCount > 0) && (targetHorseindex >= 0))
 			{
-				if (horseData[targetHorseindex].Status.State != (int)HorseBase.STATE.STABLE)
+				if (horseData[targetHorseindex].Status.State != (int)HorseBase.STATE.RACEHORSE)
 				{
 					cameraMoveFarm(true);
 				}
@@ -870,7 +870,7 @@ public class LayerFarmStableStatus : LayerBase
 				farmMenu.setNaviString(scriptFarm.info);
 			}
 			farmMenu.setOnlineRaceInfo(scriptFarm.onlineRaceInfo);
-			farmMenu.setOnlineRaceFlag((int)scriptFarm.onlineOpenFlag);
+			farmMenu.setOnlineRaceFlag(scriptFarm.onlineOpenFlag);
 			int					farmLvOld				= farmLv;
 			farmLv										= int.Parse(scriptFarm.farmLv);
 			stableLv									= int.Parse(scriptFarm.stableLv);
@@ -890,7 +890,7 @@ public class LayerFarmStableStatus : LayerBase
 			farmMenu.clearInfoIcon(parentMenuUp);
 
 			// チュートリアル実行中はinfo登録を行わない
-			if (scriptFarm.tutorialStep >= Tutorial.STEP_END_COUNT)
+			if (scriptFarm.tutorialStep >= Tutorial.STEP_MAX)
 			{
 				for (int ii = 0; ii < scriptFarm.infoIconArray.Count; ii++)
 				{
@@ -907,7 +907,7 @@ public class LayerFarmStableStatus : LayerBase
 				if (secretaryManager.isSecretaryMissionIcon())
 				{
 					Hashtable	ht2						= new Hashtable();
-					ht2["id"]							= string.Empty + (int)FarmEventIconManager.ICON_TYPE.SECRETARY;
+					ht2["id"]							= string.Empty + (int)FarmEventIconManager.ICON_TYPE.SECRETARY_MISSION;
 					ht2["quest_type"]					= "0";
 					ht2["quest_state"]					= "0";
 					ht2["news_count"]					= string.Empty + secretaryManager.getStep(FarmSecretaryManager.STEP.MAIN);
@@ -916,10 +916,10 @@ public class LayerFarmStableStatus : LayerBase
 				}
 
 				// イベント情報通知アイコンを生成して表示する
-				if ((scriptFarm.tutorialStep >= Tutorial.STEP_END) && (scriptFarm.eventNoticeCount != 0))
+				if ((scriptFarm.tutorialStep >= Tutorial.STEP_MAX) && (scriptFarm.eventNoticeCount != 0))
 				{
 					Hashtable	ht3						= new Hashtable();
-					ht3["id"]							= string.Empty + (int)FarmEventIconManager.ICON_TYPE.NEWS;
+					ht3["id"]							= string.Empty + (int)FarmEventIconManager.ICON_TYPE.NEWSPAPER;
 					ht3["news_count"]					= string.Empty + scriptFarm.eventNoticeCount;
 					ht3["url"]							= scriptFarm.eventNoticeUrl;
 					ht3["size"]							= (int)InfoManager.IMAGE_SIZE.ICON_BIG;
@@ -943,7 +943,7 @@ public class LayerFarmStableStatus : LayerBase
 				farmMenu.overClearIcon(parentMenuUp);
 			}
 
-			if (scriptFarm.tutorialStep < Tutorial.STEP_END)
+			if (scriptFarm.tutorialStep < Tutorial.STEP_MAX)
 			{
 				farmMenu.changeEnableTrophyAndSnsIcon(false);
 			}
@@ -986,11 +986,11 @@ public class LayerFarmStableStatus : LayerBase
 				uIBanner.enabled	= false;
 				bannerEnableTime	= 5;
 			}
-			if ((statusMode == false) && (scriptFarm.tutorialStep >= Tutorial.STEP_END - 1))
+			if ((statusMode == false) && (scriptFarm.tutorialStep >= Tutorial.STEP_MAX - 1))
 				recvInformationBanner(scriptFarm);
 
 			// チュートリアル
-			if (scriptFarm.tutorialStep < Tutorial.STEP_END)
+			if (scriptFarm.tutorialStep < Tutorial.STEP_MAX)
 			{
 				if (tutorial == null)
 				{
@@ -1020,7 +1020,7 @@ public class LayerFarmStableStatus : LayerBase
 						tutorial.step			= scriptFarm.tutorialStep;
 					}
 				}
-				if (scriptFarm.tutorialStep < Tutorial.STEP_JOIN_RACE)
+				if (scriptFarm.tutorialStep < Tutorial.STEP_TRAINING_RACE)
 				{
 					farmMenu.setNaviString(Localiz.str[280]);
 				}
@@ -1044,37 +1044,37 @@ public class LayerFarmStableStatus : LayerBase
 			}
 			// Only one event is queued per reply, and the order of this chain sets the priority of
 			// events.
-			if (scriptFarm.isEvent((int)FarmEventManager.TYPE.DISPLAY_CLEAR))
+			if (scriptFarm.isEvent((int)FarmEventManager.EVENT_ID.GO_TITLE))
 			{
 				eventManager.pushGoTitle();
 			}
 			else
-			if (scriptFarm.isEvent((int)FarmEventManager.TYPE.WEBVIEW))
+			if (scriptFarm.isEvent((int)FarmEventManager.EVENT_ID.GO_WEB_VIEW))
 			{
 				eventManager.pushGoWebView();
 			}
 			else
-			if (scriptFarm.isEvent((int)FarmEventManager.TYPE.LOGINBONUS) && (DataManager.Instance.appInfo.appleCheckFlag == false))
+			if (scriptFarm.isEvent((int)FarmEventManager.EVENT_ID.LOGIN_BONUS) && (DataManager.Instance.appInfo.appleCheckFlag == false))
 			{
 				eventManager.pushGoginBonus();
 			}
 			else
-			if (scriptFarm.isEvent((int)FarmEventManager.TYPE.HORSE_MOTHER_SALE))
+			if (scriptFarm.isEvent((int)FarmEventManager.EVENT_ID.WEEK_EVENT_HORSE_MOTHER_SALE))
 			{
 				eventManager.pushHorseMotherSale();
 			}
 			else
-			if (scriptFarm.isEvent((int)FarmEventManager.TYPE.HORSE_CHILD_SALE))
+			if (scriptFarm.isEvent((int)FarmEventManager.EVENT_ID.WEEK_EVENT_HORSE_CHILD_SALE))
 			{
 				eventManager.pushHorseChildSale();
 			}
 			else
-			if (scriptFarm.isEvent((int)FarmEventManager.TYPE.RACE_RETIRE))
+			if (scriptFarm.isEvent((int)FarmEventManager.EVENT_ID.WEEK_EVENT_HORSE_RACE_RETIRE))
 			{
 				eventManager.pushHorseRaceRetire();
 			}
 			else
-			if (scriptFarm.isEvent((int)FarmEventManager.TYPE.ERROR_HOME_EXTENSION))
+			if (scriptFarm.isEvent((int)FarmEventManager.EVENT_ID.HOME_EXTENTION))
 			{
 				eventManager.pushErrorHomeExtension();
 			}
@@ -1086,7 +1086,7 @@ public class LayerFarmStableStatus : LayerBase
 				eventManager.pushSecretaryReward(newStep, oldStep);
 			}
 			else
-			if (scriptFarm.isEvent((int)FarmEventManager.TYPE.ONLINE_RACE_OPEN))
+			if (scriptFarm.isEvent((int)FarmEventManager.EVENT_ID.ONLINE_RACE_OPEN))
 			{
 				eventManager.pushGoOnlineRaceOpen();
 			}
@@ -1108,37 +1108,37 @@ public class LayerFarmStableStatus : LayerBase
 				eventManager.pushHorseComment(scriptFarm.horseComment);
 			}
 			else
-			if (scriptFarm.isEvent((int)FarmEventManager.TYPE.ERROR_AP_USE_ITEM))
+			if (scriptFarm.isEvent((int)FarmEventManager.EVENT_ID.ERROR_CP_USE_ITEM))
 			{
 				eventManager.pushErrorAPUseItem();
 			}
 			else
-			if (scriptFarm.isEvent((int)FarmEventManager.TYPE.ERROR_AP_BUY_ITEM))
+			if (scriptFarm.isEvent((int)FarmEventManager.EVENT_ID.ERROR_CP_BUY_ITEM))
 			{
 				eventManager.pushErrorAPBuyItem();
 			}
 			else
-			if (scriptFarm.isEvent((int)FarmEventManager.TYPE.TRAINING_REFRESH))
+			if (scriptFarm.isEvent((int)FarmEventManager.EVENT_ID.HORSE_TRAINING_REFRESH))
 			{
 				eventManager.pushGoHorseTrainingRefresh();
 			}
 			else
-			if (scriptFarm.isEvent((int)FarmEventManager.TYPE.RACE_OFFLINE))
+			if (scriptFarm.isEvent((int)FarmEventManager.EVENT_ID.GO_RACE_OFFLINE))
 			{
 				eventManager.pushGoRaceOffline(scriptFarm.selectedRaceId);
 			}
 			else
-			if (scriptFarm.isEvent((int)FarmEventManager.TYPE.RECOVER))
+			if (scriptFarm.isEvent((int)FarmEventManager.EVENT_ID.HORSE_RECOVER))
 			{
 				eventManager.pushGoHorseRecover();
 			}
 			else
-			if (scriptFarm.isEvent((int)FarmEventManager.TYPE.REFRESH))
+			if (scriptFarm.isEvent((int)FarmEventManager.EVENT_ID.HORSE_REFRESH))
 			{
 				eventManager.pushGoHorseRefresh(-1);
 			}
 			else
-			if (scriptFarm.isEvent((int)FarmEventManager.TYPE.OVERSEA_RACE))
+			if (scriptFarm.isEvent((int)FarmEventManager.EVENT_ID.OVERSEA_RACE))
 			{
 				int		month			= DataManager.Instance.calender.month;
 				if (RaceAllManager.isOverseaRaceMonth(month))
@@ -1147,7 +1147,7 @@ public class LayerFarmStableStatus : LayerBase
 				}
 			}
 			else
-			if (scriptFarm.isEvent((int)FarmEventManager.TYPE.BORN))
+			if (scriptFarm.isEvent((int)FarmEventManager.EVENT_ID.GO_BORN))
 			{
 				UnityEngine.Debug.Log("aaaaaaaaaaaaaa");
 				eventManager.pushGoBorn();
@@ -1159,15 +1159,15 @@ public class LayerFarmStableStatus : LayerBase
 				eventManager.pushGoHorse(scriptFarm.goHorseStatusIndex);
 			}
 			else
-			if (scriptFarm.isEvent((int)FarmEventManager.TYPE.TROPHY))
+			if (scriptFarm.isEvent((int)FarmEventManager.EVENT_ID.TROPHY))
 			{
-				if (scriptFarm.tutorialStep >= Tutorial.STEP_END)
+				if (scriptFarm.tutorialStep >= Tutorial.STEP_MAX)
 				{
 					eventManager.pushTrophy();
 				}
 			}
 			else
-			if (scriptFarm.isEvent((int)FarmEventManager.TYPE.INFO_RACE_VICTORY))
+			if (scriptFarm.isEvent((int)FarmEventManager.EVENT_ID.RACE_VICTORY))
 			{
 				eventManager.pushRaceVictory();
 			}
@@ -1187,7 +1187,7 @@ public class LayerFarmStableStatus : LayerBase
 		for (ii = 0;ii < scriptFarm.horse.Count;ii++)
 		{
 			Hashtable	ht = scriptFarm.horse[ii] as Hashtable;
-			if (int.Parse(ht["state"] as string) == (int)HorseBase.STATE.MATERNITY)
+			if (int.Parse(ht["state"] as string) == (int)HorseBase.STATE.BROODMARE)
 			{
 				if (motherCount < HORSE_BREEDING_MAX)
 				{
@@ -1204,7 +1204,7 @@ public class LayerFarmStableStatus : LayerBase
 		for (ii = 0;ii < scriptFarm.horse.Count;ii++)
 		{
 			Hashtable	ht = scriptFarm.horse[ii] as Hashtable;
-			if (int.Parse(ht["state"] as string) == (int)HorseBase.STATE.FARM)
+			if (int.Parse(ht["state"] as string) == (int)HorseBase.STATE.BEFORE)
 			{
 				if (childrenCount < HORSE_FARM_MAX)
 				{
@@ -1221,7 +1221,7 @@ public class LayerFarmStableStatus : LayerBase
 		for (ii = 0;ii < scriptFarm.horse.Count;ii++)
 		{
 			Hashtable	ht = scriptFarm.horse[ii] as Hashtable;
-			if (int.Parse(ht["state"] as string) == (int)HorseBase.STATE.STABLE)
+			if (int.Parse(ht["state"] as string) == (int)HorseBase.STATE.RACEHORSE)
 			{
 				if (stableCount < HORSE_STABLE_MAX)
 				{
@@ -1284,17 +1284,17 @@ public class LayerFarmStableStatus : LayerBase
 				string		parentName		= string.Empty;
 				switch (state)
 				{
-				case	(int)HorseBase.STATE.FARM:
+				case	(int)HorseBase.STATE.BEFORE:
 					{
 						parentName	= "HorseFarm";
 					}
 					break;
-				case	(int)HorseBase.STATE.STABLE:
+				case	(int)HorseBase.STATE.RACEHORSE:
 					{
 						parentName	= "HorseStable";
 					}
 					break;
-				case	(int)HorseBase.STATE.MATERNITY:
+				case	(int)HorseBase.STATE.BROODMARE:
 					{
 						parentName	= "HorseFarm";
 					}
@@ -1312,10 +1312,10 @@ public class LayerFarmStableStatus : LayerBase
 					horse.HorseObject.name		+= areaCount.ToString("D2");
 					horse.changeLayer(8);
 					horse.HorseObject.transform.localScale	= new Vector3(1.0f, 1.0f, 1.0f);
-					if (state != (int)HorseBase.STATE.STABLE)
+					if (state != (int)HorseBase.STATE.RACEHORSE)
 					{
 						int		farmLvIndex				= farmLv - 1;
-						if (state == (int)HorseBase.STATE.MATERNITY)
+						if (state == (int)HorseBase.STATE.BROODMARE)
 						{
 							horse.HorseObject.transform.localPosition	= new Vector3(farmMotherPos[farmLvIndex,motherIndex,0], farmMotherPos[farmLvIndex,motherIndex,1], farmMotherPos[farmLvIndex,motherIndex,2]);
 							horse.HorseObject.transform.eulerAngles		= new Vector3(0.0f, farmMotherPos[farmLvIndex,motherIndex,3], 0.0f);
@@ -1354,14 +1354,14 @@ public class LayerFarmStableStatus : LayerBase
 				s.placeIndex				= oldPlaceIndex;
 				horseData[areaCount].Status	= s;
 
-				if (state == (int)HorseBase.STATE.STABLE)
+				if (state == (int)HorseBase.STATE.RACEHORSE)
 				{
 					horseData[areaCount].changeAnimeMode(statusMode);
 				}
 
-				if (state != (int)HorseBase.STATE.STABLE)
+				if (state != (int)HorseBase.STATE.RACEHORSE)
 				{
-					if( state == (int)HorseBase.STATE.MATERNITY)
+					if( state == (int)HorseBase.STATE.BROODMARE)
 					{
 						motherIndex++;
 					}
@@ -1380,7 +1380,7 @@ public class LayerFarmStableStatus : LayerBase
 			HorseBase.STATUS	status	= horseData[areaCount].Status;
 			// restActionCount counts the actions still open this week. When it is zero after the
 			// tutorial, the calendar pulse effect is started to prompt advancing the week.
-			if ((state == (int)HorseBase.STATE.STABLE) && (status.restCount == 0))
+			if ((state == (int)HorseBase.STATE.RACEHORSE) && (status.restCount == 0))
 			{
 				if (status.TrainingFlag == 0)
 				{
@@ -1391,11 +1391,11 @@ public class LayerFarmStableStatus : LayerBase
 					DataManager.Instance.appInfo.restActionCount	+= 1;
 				}
 			}
-			if ((state == (int)HorseBase.STATE.MATERNITY) && (horseData[areaCount].checkBreedingMonth() == true))
+			if ((state == (int)HorseBase.STATE.BROODMARE) && (horseData[areaCount].checkBreedingMonth() == true))
 			{
 				DataManager.Instance.appInfo.restActionCount += 1;
 			}
-			if ((state == (int)HorseBase.STATE.FARM) && (status.Age >= UtilityFunction.getDateToAge(status.stableDate)))
+			if ((state == (int)HorseBase.STATE.BEFORE) && (status.Age >= UtilityFunction.getDateToAge(status.stableDate)))
 			{
 				DataManager.Instance.appInfo.restActionCount += 1;
 			}
@@ -1448,7 +1448,7 @@ public class LayerFarmStableStatus : LayerBase
 		}
 		horseIconPanel.setHorseCountWindowPosition();
 
-		if (scriptFarm.tutorialStep >= Tutorial.STEP_END)
+		if (scriptFarm.tutorialStep >= Tutorial.STEP_MAX)
 		{
 			if (DataManager.Instance.appInfo.restActionCount == 0)
 			{
@@ -1736,7 +1736,7 @@ public class LayerFarmStableStatus : LayerBase
 		if (key == "retire")
 		{
 			HorseBase	horseBase	= horseData[targetHorseindex];
-			if (horseBase.Status.State == (int)HorseBase.STATE.STABLE)
+			if (horseBase.Status.State == (int)HorseBase.STATE.RACEHORSE)
 			{
 				scriptComment.setCallBack(gameObject, "callBackHorseCommentRetire");
 			}
@@ -1760,13 +1760,13 @@ public class LayerFarmStableStatus : LayerBase
 	private void	callBackHorseCommentRetire()
 	{
 		HorseBase		horse	= horseData[targetHorseindex];
-		if (horse.Status.Sex == (int)HorseBase.SEX.MALE)
+		if (horse.Status.Sex == Define.HORSE_GENDER_MALE)
 		{
 			if (horse.Status.G1Win > 0)
 			{
 			}
 		}
-		else if (horse.Status.Sex != (int)HorseBase.SEX.FEMALE)
+		else if (horse.Status.Sex != Define.HORSE_GENDER_FEMALE)
 		{
 			HttpConnectionCheckEnterBroodmare	script;
 			script					= new HttpConnectionCheckEnterBroodmare();
@@ -2083,7 +2083,7 @@ public class LayerFarmStableStatus : LayerBase
 		{
 		case 0:
 			{
-				if ((forceSwitch == true) || (horseData[index].Status.State == (int)HorseBase.STATE.STABLE))
+				if ((forceSwitch == true) || (horseData[index].Status.State == (int)HorseBase.STATE.RACEHORSE))
 				{
 					modelChangeStep		= 1;
 					place				= PLACE.STABLE;
@@ -2158,7 +2158,7 @@ public class LayerFarmStableStatus : LayerBase
 			{
 				// Once in the stable (step 10), selecting a non-stabled horse starts the return to
 				// the farm.
-				if ((forceSwitch == true) || (horseData[index].Status.State != (int)HorseBase.STATE.STABLE))
+				if ((forceSwitch == true) || (horseData[index].Status.State != (int)HorseBase.STATE.RACEHORSE))
 				{
 					modelChangeStep		= 11;
 					place				= PLACE.FARM;
@@ -2277,12 +2277,12 @@ public class LayerFarmStableStatus : LayerBase
 		float		toAngleY	= farmCamRot[farmLvIdx,1];
 		if (horse != null)
 		{
-			if (horse.Status.State == (int)HorseBase.STATE.MATERNITY)
+			if (horse.Status.State == (int)HorseBase.STATE.BROODMARE)
 			{
 				toAngleX		= farmMotherPos[farmLvIdx,horse.Status.placeIndex,4];
 				toAngleY		= farmMotherPos[farmLvIdx,horse.Status.placeIndex,5];
 			}
-			else if (horse.Status.State == (int)HorseBase.STATE.FARM)
+			else if (horse.Status.State == (int)HorseBase.STATE.BEFORE)
 			{
 				toAngleX		= farmChildrenPos[farmLvIdx,horse.Status.placeIndex,4];
 				toAngleY		= farmChildrenPos[farmLvIdx,horse.Status.placeIndex,5];
@@ -2357,7 +2357,7 @@ public class LayerFarmStableStatus : LayerBase
 		{
 			if (horseData[ii] != null)
 			{
-				if (horseData[ii].Status.State == (int)HorseBase.STATE.STABLE)
+				if (horseData[ii].Status.State == (int)HorseBase.STATE.RACEHORSE)
 				{
 					if (ii == targetHorseindex)
 					{
@@ -2447,13 +2447,13 @@ public class LayerFarmStableStatus : LayerBase
 		switch (horseData[targetHorseindex].Status.State)
 		{
 		default:
-		case	(int)HorseBase.STATE.FARM:
+		case	(int)HorseBase.STATE.BEFORE:
 			statusName			= "FarmStatusFarm";
 			break;
-		case	(int)HorseBase.STATE.STABLE:
+		case	(int)HorseBase.STATE.RACEHORSE:
 			statusName			= "FarmStatusStable";
 			break;
-		case	(int)HorseBase.STATE.MATERNITY:
+		case	(int)HorseBase.STATE.BROODMARE:
 			statusName			= "FarmStatusBreeding";
 			break;
 		}
@@ -2502,7 +2502,7 @@ public class LayerFarmStableStatus : LayerBase
 			horseStatus2.setStatus(horseData[targetHorseindex]);
 		}
 
-		if (horseData[targetHorseindex].Status.State != (int)HorseBase.STATE.STABLE)
+		if (horseData[targetHorseindex].Status.State != (int)HorseBase.STATE.RACEHORSE)
 		{
 			if (place == PLACE.FARM)
 			{
@@ -2510,7 +2510,7 @@ public class LayerFarmStableStatus : LayerBase
 						switch (horseData[targetHorseindex].Status.State)
 						{
 						default:
-						case	(int)HorseBase.STATE.FARM:
+						case	(int)HorseBase.STATE.BEFORE:
 							{
 								Vector3	cameraPos							= new Vector3(
 									farmChildrenStatusCamPos[farmLvIdx,horseData[targetHorseindex].Status.placeIndex,0],
@@ -2532,7 +2532,7 @@ public class LayerFarmStableStatus : LayerBase
 								camera3D.transform.localEulerAngles	= cameraEulerAngle;
 							}
 							break;
-						case	(int)HorseBase.STATE.MATERNITY:
+						case	(int)HorseBase.STATE.BROODMARE:
 							{
 								Vector3	cameraPos							= new Vector3(
 									farmMotherStatusCamPos[farmLvIdx,horseData[targetHorseindex].Status.placeIndex,0],
@@ -2628,7 +2628,7 @@ public class LayerFarmStableStatus : LayerBase
 				if ((statusMode == false) && (targetHorseindex >= 0))
 				{
 					HorseBase		horse		= horseData[targetHorseindex];
-					if (horse.Status.State == (int)HorseBase.STATE.STABLE)
+					if (horse.Status.State == (int)HorseBase.STATE.RACEHORSE)
 					{
 						// In the stable group, a left gesture steps back until it reaches a
 						// non-stabled horse or index 0. From the farm group it jumps to the first
@@ -2640,7 +2640,7 @@ public class LayerFarmStableStatus : LayerBase
 								targetHorseindex --;
 							}
 							horse		= horseData[targetHorseindex];
-							if ((horse.Status.State != (int)HorseBase.STATE.STABLE) || (targetHorseindex == 0))
+							if ((horse.Status.State != (int)HorseBase.STATE.RACEHORSE) || (targetHorseindex == 0))
 							{
 								break;
 							}
@@ -2664,7 +2664,7 @@ public class LayerFarmStableStatus : LayerBase
 				if ((statusMode == false) && (targetHorseindex >= 0))
 				{
 					HorseBase		horse		= horseData[targetHorseindex];
-					if (horse.Status.State != (int)HorseBase.STATE.STABLE)
+					if (horse.Status.State != (int)HorseBase.STATE.RACEHORSE)
 					{
 						// From the farm group, a right gesture steps forward to the first stabled
 						// horse or the last index. From the stable group it jumps to the last
@@ -2676,7 +2676,7 @@ public class LayerFarmStableStatus : LayerBase
 								targetHorseindex ++;
 							}
 							horse		= horseData[targetHorseindex];
-							if ((horse.Status.State == (int)HorseBase.STATE.STABLE) || (targetHorseindex == panelCommandHorseCount - 1))
+							if ((horse.Status.State == (int)HorseBase.STATE.RACEHORSE) || (targetHorseindex == panelCommandHorseCount - 1))
 							{
 								break;
 							}
@@ -2849,14 +2849,14 @@ public class LayerFarmStableStatus : LayerBase
 				bool	flag	= false;
 				if (place == PLACE.FARM)
 				{
-					if (horseData[ii].Status.State != (int)HorseBase.STATE.STABLE)
+					if (horseData[ii].Status.State != (int)HorseBase.STATE.RACEHORSE)
 					{
 						flag	= true;
 					}
 				}
 				else
 				{
-					if (horseData[ii].Status.State == (int)HorseBase.STATE.STABLE)
+					if (horseData[ii].Status.State == (int)HorseBase.STATE.RACEHORSE)
 					{
 						flag	= true;
 					}
@@ -2909,7 +2909,7 @@ public class LayerFarmStableStatus : LayerBase
 					bool		returnBool		= horse.stroke();
 					// Stroking lowers tiredness by 0.1, floored at 0, once per stabled horse until
 					// the flag is cleared. Flagged horse ids are sent with the next week request.
-					if ((returnBool == true) && (horse.Status.strokeFlag == false) && (horse.Status.State == (int)HorseBase.STATE.STABLE))
+					if ((returnBool == true) && (horse.Status.strokeFlag == false) && (horse.Status.State == (int)HorseBase.STATE.RACEHORSE))
 					{
 						horse.Status.Tired	-= 0.1f;
 						if (horse.Status.Tired < 0.0f)
@@ -3021,7 +3021,7 @@ public class LayerFarmStableStatus : LayerBase
 			if (horseData[ii] != null)
 			{
 				HorseBase.STATUS		status	= horseData[ii].Status;
-				if (status.State == (int)HorseBase.STATE.MATERNITY)
+				if (status.State == (int)HorseBase.STATE.BROODMARE)
 				{
 					if (horseData[ii].checkBreedingMonth() == true)
 					{
@@ -3029,7 +3029,7 @@ public class LayerFarmStableStatus : LayerBase
 						break;
 					}
 				}
-				else if (status.State == (int)HorseBase.STATE.FARM)
+				else if (status.State == (int)HorseBase.STATE.BEFORE)
 				{
 					if (status.Age == UtilityFunction.getDateToAge(status.stableDate))
 					{

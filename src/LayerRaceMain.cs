@@ -54,7 +54,7 @@ public class LayerRaceMain : LayerBase
 		int level = 0;
 		// Stored quality setting: 0 maps to level 0, 1 to level 1, 2 to level 5. Any other stored
 		// value falls back to level 0.
-		int @int = PlayerPrefs.GetInt("QUALITY_LV", 0);
+		int @int = PreviewLabs.PlayerPrefs.GetInt("QUALITY_LV", 0);
 		if (@int != 0)
 		{
 			if (@int == 1)

@@ -176,7 +176,7 @@ public class RaceAllManager : MonoBehaviour
 		//自分の馬（オープニング終了後にカメラ周りで使用する）を特定(最初に見つかった馬)
 		for (int i = 0; i < RaceUtility.HORSE_AMOUNT; i++)
 		{
-			if(oneRaceData.horseDataList[i].mine_flg)
+			if(((OneRaceHorseData)oneRaceData.horseDataList[i]).mine_flg)
 			{
 				raceManager.playerHorseNumber = i;
 				break;
@@ -516,9 +516,9 @@ public class RaceAllManager : MonoBehaviour
 		{
 			for (int j = 0; j < horseAmount; j++)
 			{
-				if (oneRaceData.horseDataList[j].ranking == i)
+				if (((OneRaceHorseData)oneRaceData.horseDataList[j]).ranking == i)
 				{
-					horseData = oneRaceData.horseDataList[j];
+					horseData = (OneRaceHorseData)oneRaceData.horseDataList[j];
 				} 
 			}
 			boardData.ranking[i] = horseData.number;
@@ -625,14 +625,14 @@ public class RaceAllManager : MonoBehaviour
 
 						// レース名ラベルの代わりにプレイ画像を代入
 						GameObject go1 = objAnchorBottom.FindChild("Anchor(Up)/raceTitle").gameObject;
-						NGUISupport.changeSpriteImage(go1,titleUrl,null);
+						NGUISupport.changeSpriteImage(go1,titleUrl);
 						// After the sprite swap, the title is rescaled to the size this image
 						// needs.
 						go1.transform.localScale = new Vector3(594,154,1);
 
 						// レースタイトルのクラスアップをクラスじゃない説明に入れ替え
 						GameObject go2 = objAnchorBottom.FindChild("Anchor(Up)/raceClass").gameObject;
-						NGUISupport.changeSpriteImage(go2,titleClassUrl,null);
+						NGUISupport.changeSpriteImage(go2,titleClassUrl);
 					}
 
 				}
@@ -927,7 +927,7 @@ public class RaceAllManager : MonoBehaviour
 		// Cheer plays once, without looping, after the commentary has reported the last corner, as
 		// long as the race phase is not FINISH. The isEnv check keeps it from restarting every
 		// frame.
-		if (raceManager.raceCommentary.isCommentaryLastCorner() && raceManager.phase != RaceManager.PHASE.FINISH)
+		if (raceManager.raceCommentary.isCommentaryLastCorner() && raceManager.phase != RaceManager.AFTER_GOAL_PHASE)
 		{
 			if (!SoundManager.isEnv(SoundManager.ENV.CHEER))
 			{

@@ -262,7 +262,7 @@ public class RaceHorses : RaceCollisions
                 }
 
                 //move the horse based on its calculation
-                raceHorse.move( timeMultiplier: timeMultiplier );
+                raceHorse.move( multiplier: timeMultiplier );
 
                 // measure the distances and times
                 measureDistances( raceHorse, num );
@@ -272,7 +272,7 @@ public class RaceHorses : RaceCollisions
                 {
                     // Speeds are recomputed only on frames whose millisecond count is an exact
                     // multiple of 30.
-                    raceHorse.setNextSpeed( timeMultiplier : timeMultiplier );         // speed update is at an interval
+                    raceHorse.setNextSpeed( speedSetting : timeMultiplier );         // speed update is at an interval
                 }
             }
         }

@@ -122,22 +122,22 @@ public class RaceResultBoardCommon : MonoBehaviour {
 		boardGrassCondition = transform.FindChild("boardSurfaceGrass").gameObject;
 		boardDirtCondition = transform.FindChild("boardSurfaceDirt").gameObject;
 		
-		NGUISupport.changeSpriteImage(boardGrassCondition, "race_result_board_surface_" + boardData.conditionGrass,null);
-		NGUISupport.changeSpriteImage(boardDirtCondition, "race_result_board_surface_" + boardData.conditionDirt,null);
+		NGUISupport.changeSpriteImage(boardGrassCondition, "race_result_board_surface_" + boardData.conditionGrass);
+		NGUISupport.changeSpriteImage(boardDirtCondition, "race_result_board_surface_" + boardData.conditionDirt);
 		
 		// ranking holds zero-based values, and the sprite names are one-based.
-		NGUISupport.changeSpriteImage(boardObjects[0], "race_result_board_place_" + (boardData.ranking[0] + 1),null);
-		NGUISupport.changeSpriteImage(boardObjects[1], "race_result_board_place_" + (boardData.ranking[1] + 1),null);
-		NGUISupport.changeSpriteImage(boardObjects[2], "race_result_board_place_" + (boardData.ranking[2] + 1),null);
-		NGUISupport.changeSpriteImage(boardObjects[3], "race_result_board_place_" + (boardData.ranking[3] + 1),null);
-		NGUISupport.changeSpriteImage(boardObjects[4], "race_result_board_place_" + (boardData.ranking[4] + 1),null);
+		NGUISupport.changeSpriteImage(boardObjects[0], "race_result_board_place_" + (boardData.ranking[0] + 1));
+		NGUISupport.changeSpriteImage(boardObjects[1], "race_result_board_place_" + (boardData.ranking[1] + 1));
+		NGUISupport.changeSpriteImage(boardObjects[2], "race_result_board_place_" + (boardData.ranking[2] + 1));
+		NGUISupport.changeSpriteImage(boardObjects[3], "race_result_board_place_" + (boardData.ranking[3] + 1));
+		NGUISupport.changeSpriteImage(boardObjects[4], "race_result_board_place_" + (boardData.ranking[4] + 1));
 		
 		// Each margin is the time gap between neighbouring places. For example, 95.37 and 95.52
 		// give 0.15, which maps to "1_2".
-		NGUISupport.changeSpriteImage(boardMargeObjects[0], "race_result_board_margin_" + getMargin(boardData.finishTime[1] - boardData.finishTime[0],GET_MARGIN_MODE_PICT),null);
-		NGUISupport.changeSpriteImage(boardMargeObjects[1], "race_result_board_margin_" + getMargin(boardData.finishTime[2] - boardData.finishTime[1],GET_MARGIN_MODE_PICT),null);
-		NGUISupport.changeSpriteImage(boardMargeObjects[2], "race_result_board_margin_" + getMargin(boardData.finishTime[3] - boardData.finishTime[2],GET_MARGIN_MODE_PICT),null);
-		NGUISupport.changeSpriteImage(boardMargeObjects[3], "race_result_board_margin_" + getMargin(boardData.finishTime[4] - boardData.finishTime[3],GET_MARGIN_MODE_PICT),null);
+		NGUISupport.changeSpriteImage(boardMargeObjects[0], "race_result_board_margin_" + getMargin(boardData.finishTime[1] - boardData.finishTime[0],GET_MARGIN_MODE_PICT));
+		NGUISupport.changeSpriteImage(boardMargeObjects[1], "race_result_board_margin_" + getMargin(boardData.finishTime[2] - boardData.finishTime[1],GET_MARGIN_MODE_PICT));
+		NGUISupport.changeSpriteImage(boardMargeObjects[2], "race_result_board_margin_" + getMargin(boardData.finishTime[3] - boardData.finishTime[2],GET_MARGIN_MODE_PICT));
+		NGUISupport.changeSpriteImage(boardMargeObjects[3], "race_result_board_margin_" + getMargin(boardData.finishTime[4] - boardData.finishTime[3],GET_MARGIN_MODE_PICT));
 		
 		//	完走タイム.
 		float tempfinishMinute = Mathf.Floor(boardData.finishTime[0]/60f);
@@ -145,28 +145,28 @@ public class RaceResultBoardCommon : MonoBehaviour {
 		float tempfinish10s = Mathf.Floor(tempfinishTenSecond * 0.1f);
 		float tempfinishSeconds = Mathf.Floor(tempfinishTenSecond) - (tempfinish10s * 10);
 		float tempfinishMillisecond = Mathf.Floor((tempfinishTenSecond - Mathf.Floor(tempfinishTenSecond)) * 10);
-        NGUISupport.changeSpriteImage(boardResultSetObjects[0,0], "race_result_board_time_" + tempfinishMinute,null);
-        NGUISupport.changeSpriteImage(boardResultSetObjects[0,1], "race_result_board_time_" + tempfinish10s,null);
-        NGUISupport.changeSpriteImage(boardResultSetObjects[0,2], "race_result_board_time_" + tempfinishSeconds,null);
-        NGUISupport.changeSpriteImage(boardResultSetObjects[0,3], "race_result_board_time_" + tempfinishMillisecond,null);
+        NGUISupport.changeSpriteImage(boardResultSetObjects[0,0], "race_result_board_time_" + tempfinishMinute);
+        NGUISupport.changeSpriteImage(boardResultSetObjects[0,1], "race_result_board_time_" + tempfinish10s);
+        NGUISupport.changeSpriteImage(boardResultSetObjects[0,2], "race_result_board_time_" + tempfinishSeconds);
+        NGUISupport.changeSpriteImage(boardResultSetObjects[0,3], "race_result_board_time_" + tempfinishMillisecond);
 		
 		//	4F.
         float tempMillisecond = Mathf.Floor((boardData.time4F - Mathf.Floor(boardData.time4F)) * 10);
         float tempSecond = Mathf.Floor(boardData.time4F);
         float tempSeconds = tempSecond - (Mathf.Floor(tempSecond * 0.1f) * 10);
         float temp10s = Mathf.Floor((tempSecond - tempSeconds) * 0.1f);
-        NGUISupport.changeSpriteImage(boardResultSetObjects[1,0], "race_result_board_time_" + Mathf.Floor(temp10s),null);
-        NGUISupport.changeSpriteImage(boardResultSetObjects[1,1], "race_result_board_time_" + Mathf.Floor(tempSeconds),null);
-        NGUISupport.changeSpriteImage(boardResultSetObjects[1,2], "race_result_board_time_" + tempMillisecond,null);
+        NGUISupport.changeSpriteImage(boardResultSetObjects[1,0], "race_result_board_time_" + Mathf.Floor(temp10s));
+        NGUISupport.changeSpriteImage(boardResultSetObjects[1,1], "race_result_board_time_" + Mathf.Floor(tempSeconds));
+        NGUISupport.changeSpriteImage(boardResultSetObjects[1,2], "race_result_board_time_" + tempMillisecond);
 		
 		//	3F.
         tempMillisecond = Mathf.Floor((boardData.time3F - Mathf.Floor(boardData.time3F)) * 10);
         tempSecond = Mathf.Floor(boardData.time3F);
         tempSeconds = tempSecond - (Mathf.Floor(tempSecond * 0.1f) * 10);
         temp10s = Mathf.Floor((tempSecond - tempSeconds) * 0.1f);
-        NGUISupport.changeSpriteImage(boardResultSetObjects[2,0], "race_result_board_time_" + Mathf.Floor(temp10s),null);
-        NGUISupport.changeSpriteImage(boardResultSetObjects[2,1], "race_result_board_time_" + Mathf.Floor(tempSeconds),null);
-        NGUISupport.changeSpriteImage(boardResultSetObjects[2,2], "race_result_board_time_" + tempMillisecond,null);
+        NGUISupport.changeSpriteImage(boardResultSetObjects[2,0], "race_result_board_time_" + Mathf.Floor(temp10s));
+        NGUISupport.changeSpriteImage(boardResultSetObjects[2,1], "race_result_board_time_" + Mathf.Floor(tempSeconds));
+        NGUISupport.changeSpriteImage(boardResultSetObjects[2,2], "race_result_board_time_" + tempMillisecond);
 
 		// Everything starts hidden so that turnOnLight can reveal it in order.
 		for(int i = 0; i < 5; i++) {

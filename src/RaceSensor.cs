@@ -520,13 +520,13 @@ public class RaceSensor : MonoBehaviour {
 				XmlElement courseSeqList 		= currentCourseSeqList[(string)courseSpecifics["terrain"]][(string)courseSpecifics["length"]];
 
 				string courseSeqListCheck = courseSeqList.InnerText;
+				int skipInt = 0;
 				if( courseSeqListCheck.Trim().Length > 0 ) {
 					// The removeGate attribute is required on every non-empty list. int.Parse
 					// throws if the value is not an integer.
 					gateRemovalIndex = int.Parse(courseSeqList.Attributes["removeGate"].Value);
 					findCameraSetList = courseSeqListCheck.Split(',');
 
-					int skipInt = 0;
 					for(int i = 0; i < findCameraSetList.Length; i++ ) {
 						findCameraSetList[i] = findCameraSetList[i].Trim(); 
 

@@ -181,7 +181,7 @@ public class RaceWinnersCircleCommon : MonoBehaviour
             spriteName = "race_name_jpn1";
         }
 
-        NGUISupport.changeSpriteImage(raceTitle, spriteName, null);
+        NGUISupport.changeSpriteImage(raceTitle, spriteName);
         raceTitle.transform.localScale = new Vector3(594, 154, 1);
 
         // レース名帯
@@ -245,8 +245,8 @@ public class RaceWinnersCircleCommon : MonoBehaviour
             horseClassStr = "FarmStatusClassOpen";
         }
 
-        NGUISupport.changeSpriteImage(raceClass, raceClassStr, null);
-        NGUISupport.changeSpriteImage(horseClass, horseClassStr, null);
+        NGUISupport.changeSpriteImage(raceClass, raceClassStr);
+        NGUISupport.changeSpriteImage(horseClass, horseClassStr);
 
         //ラベルの長さからポジションを変更
         float wide = NGUISupport.getLabelWidth(raceName);

@@ -161,7 +161,7 @@ public class TrainingAnimation : AnimationBase {
 			// frame crosses several thresholds, only the last clip plays.
 			if( groundType == GROUND_TYPE_TURF )
 			{
-				int seListIndexBase = (int)SoundManager.SE_TYPE.SE_032_TRAINING_TREAD_0;
+				int seListIndexBase = (int)SoundManager.SE.FOOTSTEPS_TURF0;
 				if( footStepsTime > 0.115f && footStepsCount < 0 ) {
 					se = SoundManager.Instance.seList[seListIndexBase];
 					footStepsCount = 0;
@@ -177,7 +177,7 @@ public class TrainingAnimation : AnimationBase {
 					effectFlag = true;
 				}
 			} else if( groundType == GROUND_TYPE_DIRT ) {
-				int seListIndexBase = (int)SoundManager.SE_TYPE.SE_035_TRAINING_TREAD_DOWN_0;
+				int seListIndexBase = (int)SoundManager.SE.FOOTSTEPS_DART0;
 				if( footStepsTime > 0.115f && footStepsCount < 0 ) {
 					se = SoundManager.Instance.seList[seListIndexBase];
 					footStepsCount = 0;

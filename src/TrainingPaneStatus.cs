@@ -119,7 +119,7 @@ public class TrainingPaneStatus : MonoBehaviour
 			// Rank tables are copied into a fresh array every frame, so getRareId and
 			// getRarePercent never touch the shared definitions.
 			int[] stateStamina = new int[HorseStatusDefine.STAMINA_RANK.Count];
-			HorseStatusDefine.STAMINA_RANK.CopyTo(stateStamina);
+			HorseStatusDefine.STAMINA_RANK.CopyTo(stateStamina, 0);
 			staminaStateRank = HorseStatusDefine.getRareId(stateStamina, data.status.calc_stamina);
 			staminaCurrentPercent = HorseStatusDefine.getRarePercent(stateStamina, 1000, data.status.calc_stamina, -1);
 			int staminaAddCnt = data.status.calc_stamina + data.getParamArray(select.index, 1, data.attenuationFlag);
@@ -148,7 +148,7 @@ public class TrainingPaneStatus : MonoBehaviour
 
 			#region Spontaneity
 			int[] stateSpont = new int[HorseStatusDefine.ACCELERATE_RANK.Count];
-			HorseStatusDefine.ACCELERATE_RANK.CopyTo(stateSpont);
+			HorseStatusDefine.ACCELERATE_RANK.CopyTo(stateSpont, 0);
 			spontaneityStateRank = HorseStatusDefine.getRareId(stateSpont, data.status.calc_accelerate);
 			spontaneityCurrentPercent = HorseStatusDefine.getRarePercent(stateSpont, 1000, data.status.calc_accelerate, -1);
 			int spontAddCnt = data.status.calc_accelerate + data.getParamArray(select.index, 2, data.attenuationFlag);
@@ -288,7 +288,7 @@ public class TrainingPaneStatus : MonoBehaviour
 
 			#region Gate
 			int[] stateGate = new int[HorseStatusDefine.GATE_RANK.Count];
-			HorseStatusDefine.GATE_RANK.CopyTo(stateGate);
+			HorseStatusDefine.GATE_RANK.CopyTo(stateGate, 0);
 			gateStateRank = HorseStatusDefine.getRareId(stateGate, data.status.calc_gate);
 			gateCurrentPercent = HorseStatusDefine.getRarePercent(stateGate, 1000, data.status.calc_gate, -1);
 			int gateAddCnt = data.status.calc_gate + data.getParamArray(select.index, 4, data.attenuationFlag);
@@ -317,7 +317,7 @@ public class TrainingPaneStatus : MonoBehaviour
 
 			#region Temperament
 			int[] statetemper = new int[HorseStatusDefine.TEMPERAMENT_RANK.Count];
-			HorseStatusDefine.TEMPERAMENT_RANK.CopyTo(statetemper);
+			HorseStatusDefine.TEMPERAMENT_RANK.CopyTo(statetemper, 0);
 			temperamentStateRank = HorseStatusDefine.getRareId(statetemper, data.status.calc_temperament);
 			temperamentCurrentPercent = HorseStatusDefine.getRarePercent(statetemper, 1000, data.status.calc_temperament, -1);
 			int tempAddCnt = data.status.calc_temperament + data.getParamArray(select.index, 5, data.attenuationFlag);
@@ -346,7 +346,7 @@ public class TrainingPaneStatus : MonoBehaviour
 
 			#region Nature
 			int[] stateNature = new int[HorseStatusDefine.SPIRIT_RANK.Count];
-			HorseStatusDefine.SPIRIT_RANK.CopyTo(stateNature);
+			HorseStatusDefine.SPIRIT_RANK.CopyTo(stateNature, 0);
 			natureStateRank = HorseStatusDefine.getRareId(stateNature, data.status.calc_spirit);
 			natureCurrentPercent = HorseStatusDefine.getRarePercent(stateNature, 1000, data.status.calc_spirit, -1);
 			int natuAddCnt = data.status.calc_spirit + data.getParamArray(select.index, 6, data.attenuationFlag);

@@ -241,7 +241,7 @@ public class layerOption : LayerBase {
 		SoundManager.playSe(SoundManager.SE.OK);
 		
 		int flag;
-		string bgm;
+		SoundManager.BGM bgm;
 		if(btnObj.name.CompareTo("Button(Bgm)") == 0) {
 			// 1 minus the stored value flips 0 and 1; a stored value outside 0 or 1 would give an
 			// out-of-range flag.

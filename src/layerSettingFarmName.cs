@@ -64,7 +64,7 @@ public class LayerSettingFarmName : LayerBase
 		int c = 0;
 		// The saved quality level picks the value passed to changeQuality: LOW gives 1, MIDDLE
 		// gives 4, HEIGHT gives 5. Any other saved value leaves it at 0.
-		switch (PlayerPrefs.GetInt("QUALITY_LV", (int)UtilityFunction.QUALITY_LV.LOW)) {
+		switch (PreviewLabs.PlayerPrefs.GetInt("QUALITY_LV", (int)UtilityFunction.QUALITY_LV.LOW)) {
 		case (int)UtilityFunction.QUALITY_LV.LOW:
 			c = 1;
 			break;
@@ -185,7 +185,7 @@ public class LayerSettingFarmName : LayerBase
 	}
 	private void goTitleCallBack(Dialog.BUTTON type)
 	{
-		if (type == Dialog.BUTTON.POSITIVE) {
+		if (type == Dialog.BUTTON.OK) {
 			goTitleFlag = true;
 			goTitleCount = 0;
 			SceneManager.Instance.nowLoadingStart();

@@ -675,7 +675,7 @@ public class webView : MonoBehaviour
             titleBarSpriteName = "CommonTitleBarOnline";
         }
         GameObject sprite = anchorUpObj.transform.FindChild("Sprite (TitlBar)").gameObject;
-        NGUISupport.changeSpriteImage(sprite, titleBarSpriteName, null);
+        NGUISupport.changeSpriteImage(sprite, titleBarSpriteName);
         sprite.transform.localScale = new Vector3(640, 82, 1);
     }
 

@@ -1,0 +1,34 @@
+// Stands in for NGUI 2.x UIGrid: lays its active children out in cells.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UIGrid : MonoBehaviour
+{
+	public enum Arrangement { Horizontal, Vertical }
+
+	public Arrangement arrangement = Arrangement.Horizontal;
+	public int maxPerLine;
+	public float cellWidth = 200f;
+	public float cellHeight = 200f;
+	public bool sorted;
+
+	// one cell per active child, in child order (by name when sorted), rows of maxPerLine (0: one line)
+	public void Reposition()
+	{
+		List<Transform> list = new List<Transform>();
+		foreach (Transform t in transform) {
+			if (t.gameObject.activeSelf) list.Add(t);
+		}
+		if (sorted) list.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
+		int x = 0, y = 0;
+		foreach (Transform t in list) {
+			float z = t.localPosition.z;
+			t.localPosition = (arrangement == Arrangement.Horizontal) ?
+				new Vector3(cellWidth * x, -cellHeight * y, z) : new Vector3(cellWidth * y, -cellHeight * x, z);
+			if (++x >= maxPerLine && maxPerLine > 0) {
+				x = 0;
+				++y;
+			}
+		}
+	}
+}

@@ -1,0 +1,8 @@
+// Stands in for NGUI 2.x UISlider: a value from 0 to 1.
+using UnityEngine;
+
+public class UISlider : MonoBehaviour
+{
+	float mValue = 1f;
+	public float sliderValue { get { return mValue; } set { mValue = Mathf.Clamp01(value); } }
+}

@@ -1,0 +1,8 @@
+// Unity engine stand-in: UnityEngine.Collider.
+namespace UnityEngine
+{
+	public class Collider : Component
+	{
+		public bool enabled = true;
+	}
+}

@@ -1,0 +1,35 @@
+// Unity engine stand-in: UnityEngine.Color.
+using System;
+
+namespace UnityEngine
+{
+	public struct Color
+	{
+		public float r, g, b, a;
+
+		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+		public Color(float r, float g, float b) : this(r, g, b, 1f) { }
+
+		public static Color white { get { return new Color(1f, 1f, 1f); } }
+		public static Color black { get { return new Color(0f, 0f, 0f); } }
+		public static Color red { get { return new Color(1f, 0f, 0f); } }
+		public static Color green { get { return new Color(0f, 1f, 0f); } }
+		public static Color blue { get { return new Color(0f, 0f, 1f); } }
+		public static Color yellow { get { return new Color(1f, 0.921568632f, 0.0156862754f); } }
+		public static Color cyan { get { return new Color(0f, 1f, 1f); } }
+		public static Color magenta { get { return new Color(1f, 0f, 1f); } }
+		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f); } }
+
+		public static Color Lerp(Color a, Color b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
+
+		public static Color operator +(Color a, Color b) { return new Color(a.r + b.r, a.g + b.g, a.b + b.b, a.a + b.a); }
+		public static Color operator -(Color a, Color b) { return new Color(a.r - b.r, a.g - b.g, a.b - b.b, a.a - b.a); }
+		public static Color operator *(Color a, float d) { return new Color(a.r * d, a.g * d, a.b * d, a.a * d); }
+		public static Color operator /(Color a, float d) { return new Color(a.r / d, a.g / d, a.b / d, a.a / d); }
+		public static bool operator ==(Color a, Color b) { Color d = a - b; return d.r * d.r + d.g * d.g + d.b * d.b + d.a * d.a < 9.99999944E-11f; }
+		public static bool operator !=(Color a, Color b) { return !(a == b); }
+		public override bool Equals(object o) { return o is Color c && r == c.r && g == c.g && b == c.b && a == c.a; }
+		public override int GetHashCode() { return HashCode.Combine(r, g, b, a); }
+		public override string ToString() { return string.Format("RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
+	}
+}

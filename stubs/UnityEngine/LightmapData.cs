@@ -1,0 +1,8 @@
+// Unity engine stand-in: UnityEngine.LightmapData.
+namespace UnityEngine
+{
+	public class LightmapData
+	{
+		public Texture2D lightmapFar;
+	}
+}

@@ -1,0 +1,7 @@
+// Unity engine stand-in: UnityEngine.SkinnedMeshRenderer.
+namespace UnityEngine
+{
+	public class SkinnedMeshRenderer : Renderer
+	{
+	}
+}

@@ -1,0 +1,13 @@
+// Unity engine stand-in: UnityEngine.Vector2.
+namespace UnityEngine
+{
+	public struct Vector2
+	{
+		public float x, y;
+
+		public Vector2(float x, float y) { this.x = x; this.y = y; }
+
+		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
+		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
+	}
+}
