@@ -153,7 +153,7 @@ public class HttpConnection
 
 	public IEnumerator SendStart (LayerBase layer)
 	{
-		
+		_startFlg = true;
 		Encoding enc = Encoding.GetEncoding ("UTF-8");
 
 		string sendSmartPhoneString = "pl_" + ((int)AppInfo.APP_PLATFORM_ID).ToString();
@@ -164,6 +164,7 @@ public class HttpConnection
 		string sendCTString = AppInfo.anomalyDetection(this.GetType().ToString());
 		
 		bool doRetry = false;
+		int retryCount = 0;
 		Stream writeStream = null;
 		Stream postStream = null;
 		
@@ -237,16 +238,19 @@ public class HttpConnection
 			// 設定
 			request.Method = "POST";
 			request.ContentType = "application/x-www-form-urlencoded";
+			if (_script.getHeaderData() != null) {
+				foreach (DictionaryEntry header in _script.getHeaderData()) {
+					request.Headers.Add(header.Key.ToString(), header.Value.ToString());
+				}
+			}
 			
 			
 			// 圧縮データ送信する場合は、下記ヘッダが必要
 			request.Headers.Add( "Content-Encoding", "gzip" );
 			request.ContentLength = data.Length;
 	
-			int retryCount = 0;
-			// Up to three tries share this one request object. A parse failure continues this
-			// loop, while a GetResponse failure breaks to the outer loop, which builds a new
-			// request.
+			// Up to three tries in all. A GetResponse or parse failure breaks to the outer loop,
+			// which builds a new request.
 			while (retryCount < 3) {
 				retryCount = retryCount + 1;
 				
@@ -401,7 +405,8 @@ public class HttpConnection
 						} else {
 							Debug.Log(retryCount + "回目 処理失敗のためリトライ");
 							// リトライする
-							continue;
+							doRetry = true;
+							break;
 						}
 					}
 				}
@@ -429,7 +434,8 @@ public class HttpConnection
 						
 					} else {
 						// リトライする
-						continue;
+						doRetry = true;
+						break;
 					}
 				}
 				
@@ -457,13 +463,6 @@ public class HttpConnection
 				postStream = null;
 			}
 			yield break;
-		}
-		
-
-		// callback
-		if (_callBack != null) {
-			_callBack (getScript ());
-
 		}
 		
 		if (writeStream != null) {

@@ -1,0 +1,181 @@
+// Stand-in for the game's server (not rebuilt): answers the client's requests on loopback from a small
+// in-memory state per device, with the real RSA hash-key exchange and TripleDES payloads.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Net;
+using System.Net.Sockets;
+using System.Security.Cryptography;
+using System.Text;
+using System.Text.Encodings.Web;
+using System.Text.Json;
+
+namespace GameServer
+{
+	public class Device
+	{
+		public string Id;
+		public string FarmName;
+		public string InviteId;
+		public int Week;
+		public int TutorialStep;
+	}
+
+	public class Server
+	{
+		readonly HttpListener listener = new HttpListener();
+		readonly Dictionary<string, Device> devices = new Dictionary<string, Device>();
+		readonly object gate = new object();
+		static readonly JsonSerializerOptions json = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
+		string hashKey;
+		Device current;
+
+		public readonly string Url;
+		/// <summary>The API paths received, in order.</summary>
+		public readonly List<string> Received = new List<string>();
+
+		public Server(int port)
+		{
+			if (port == 0) {
+				TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+				probe.Start();
+				port = ((IPEndPoint)probe.LocalEndpoint).Port;
+				probe.Stop();
+			}
+			Url = "http://127.0.0.1:" + port;
+			listener.Prefixes.Add(Url + "/");
+		}
+
+		public void Start()
+		{
+			listener.Start();
+			new System.Threading.Thread(Loop) { IsBackground = true }.Start();
+		}
+
+		public void Stop()
+		{
+			listener.Close();
+		}
+
+		public Device AddFarm(string deviceId, string farmName)
+		{
+			lock (gate) {
+				Device d = device(deviceId);
+				d.FarmName = farmName;
+				d.InviteId = (100000 + devices.Count).ToString();
+				return d;
+			}
+		}
+
+		void Loop()
+		{
+			while (listener.IsListening) {
+				HttpListenerContext ctx;
+				try { ctx = listener.GetContext(); } catch (Exception) { return; }
+				string reply;
+				try {
+					byte[] body;
+					using (MemoryStream m = new MemoryStream()) { ctx.Request.InputStream.CopyTo(m); body = m.ToArray(); }
+					if (body.Length > 3 && body[0] == 0x1f && body[1] == 0x8b) {
+						using (GZipStream z = new GZipStream(new MemoryStream(body), CompressionMode.Decompress))
+						using (MemoryStream m = new MemoryStream()) { z.CopyTo(m); body = m.ToArray(); }
+					}
+					string path = ctx.Request.Url.AbsolutePath;
+					int at = path.IndexOf("/game/", StringComparison.Ordinal);
+					path = at < 0 ? path.TrimStart('/') : path.Substring(at + 6);
+					lock (gate) {
+						Received.Add(path);
+						reply = JsonSerializer.Serialize(Handle(path, Form(Encoding.UTF8.GetString(body))), json);
+					}
+				} catch (Exception e) {
+					Console.WriteLine("game server stand-in: " + e.Message);
+					reply = "{\"connection_result\":\"4\"}";
+				}
+				byte[] bytes = Encoding.UTF8.GetBytes(reply);
+				ctx.Response.StatusCode = 200;
+				ctx.Response.ContentType = "application/json";
+				ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
+				ctx.Response.Close();
+			}
+		}
+
+		static Dictionary<string, string> Form(string body)
+		{
+			Dictionary<string, string> form = new Dictionary<string, string>();
+			foreach (string pair in body.Split('&', StringSplitOptions.RemoveEmptyEntries)) {
+				int eq = pair.IndexOf('=');
+				if (eq > 0) {
+					form[pair.Substring(0, eq)] = pair.Substring(eq + 1);
+				}
+			}
+			return form;
+		}
+
+		Device device(string id)
+		{
+			Device d;
+			if (!devices.TryGetValue(id, out d)) {
+				d = new Device { Id = id, TutorialStep = 10000 };
+				devices[id] = d;
+			}
+			return d;
+		}
+
+		Dictionary<string, object> Handle(string path, Dictionary<string, string> form)
+		{
+			Dictionary<string, object> r = new Dictionary<string, object> { ["connection_result"] = "1" };
+			switch (path) {
+			case "init/appversioncheck":
+				r["result_type"] = "1";
+				r["url"] = Url;
+				r["resource_url"] = Url + "/resource/";
+				break;
+			case "init/getassetbundlelist":
+				r["list"] = "";
+				r["clear"] = "0";
+				r["flag"] = "0";
+				r["md5check"] = "0";
+				break;
+			case "session/create":
+				using (RSA rsa = RSA.Create()) {
+					rsa.FromXmlString(Encoding.UTF8.GetString(Convert.FromBase64String(WebUtility.UrlDecode(form["pk"]))));
+					hashKey = RandomNumberGenerator.GetString("ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789", 24);
+					r["hash"] = Uri.EscapeDataString(Convert.ToBase64String(rsa.Encrypt(Encoding.UTF8.GetBytes(hashKey), RSAEncryptionPadding.Pkcs1)));
+				}
+				break;
+			case "session/auth":
+				using (JsonDocument auth = JsonDocument.Parse(Decrypt(WebUtility.UrlDecode(form["data"])))) {
+					current = device(auth.RootElement.GetProperty("device_id").GetString());
+				}
+				r["auth_result"] = current.FarmName == null ? "no_data" : "success";
+				r["invite_id"] = current.InviteId ?? "";
+				break;
+			default:
+				Console.WriteLine("game server stand-in: no answer for " + path);
+				r["connection_result"] = "4";
+				break;
+			}
+			return r;
+		}
+
+		static TripleDES Des(string key)
+		{
+			byte[] k = new byte[24];
+			byte[] b = Encoding.UTF8.GetBytes(key);
+			Array.Copy(b, k, Math.Min(24, b.Length));
+			TripleDES des = TripleDES.Create();
+			des.Key = k;
+			des.IV = k[..8];
+			return des;
+		}
+
+		/// <summary>The TripleDES payload under the session's hash key, as the client's TripleDes.cs makes it.</summary>
+		string Decrypt(string base64)
+		{
+			using (TripleDES des = Des(hashKey)) {
+				return Encoding.UTF8.GetString(des.DecryptCbc(Convert.FromBase64String(base64), des.IV));
+			}
+		}
+	}
+}
