@@ -24,9 +24,7 @@ public class DialogRecoverItem : MonoBehaviour
 		if(parentObj != null && (gameObject.name.Length > 30))
 		{
 			SoundManager.playSe(SoundManager.SE.OK,1.0f);
-			// Only the single character at index 30 of the object name is read, so row numbers
-			// above 9 cannot be told apart; names of 30 characters or fewer send nothing.
-			string no = gameObject.name.Substring(30,1);
+			string no = gameObject.name.Substring(30);
 			parentObj.SendMessage("pushItemButton",int.Parse(no));
 		}
 	}

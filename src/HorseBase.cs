@@ -1051,10 +1051,7 @@ public class HorseBase : MonoBehaviour {
 			return (totalMax - totalMin);
 		}
 		public int getTotalOnePercent () {
-			// Operator precedence scales only the min total by 0.01 before subtracting, so this is
-			// not 1 over the range. Example: max 300, min 100 gives 1/(300-1)*1000 = 3.34, floored
-			// to 3.
-			return ((int)Mathf.Floor (1f / (getParamTotalMax () - getParamTotalMin () * 0.01f) * 1000f));
+			return ((int)Mathf.Floor (1f / ((getParamTotalMax () - getParamTotalMin ()) * 0.01f) * 1000f));
 		}
 		public int getParamTotalMax () {
 			// Speed is weighted three times in every total; the Min, Peak, Now and MaxNow totals

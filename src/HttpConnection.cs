@@ -199,8 +199,6 @@ public class HttpConnection
 			// 送信するdataが200字以上だったらgzipで圧縮する。
 			byte[] data = enc.GetBytes(postData);
 			
-			// Only bodies over 200 bytes are gzipped, yet the gzip Content-Encoding header is
-			// always sent, even for small bodies.
 			if(data.Length > 200)
 			{
 				data = UtilityFunction.gZipEncode(enc.GetBytes(postData));
@@ -246,7 +244,7 @@ public class HttpConnection
 			
 			
 			// 圧縮データ送信する場合は、下記ヘッダが必要
-			request.Headers.Add( "Content-Encoding", "gzip" );
+			if (enc.GetByteCount(postData) > 200) request.Headers.Add( "Content-Encoding", "gzip" );
 			request.ContentLength = data.Length;
 	
 			// Up to three tries in all. A GetResponse or parse failure breaks to the outer loop,

@@ -1101,8 +1101,7 @@ public class LayerFarmMenu : MonoBehaviour
 	/// </summary>
 	public void tweenFinishColor(TweenColor col)
 	{
-		GameObject obj = this.transform.parent.gameObject;
-		// This searches under the parent layer, not under this menu's bottom anchor.
+		GameObject obj = this.transform.FindChild("Anchor(Bottom)").gameObject;
 		GameObject subMenuObj = obj.transform.FindChild("FarmSubMenu(Clone)").gameObject;
 		Destroy(subMenuObj);
 		flagSubMenu = false;

@@ -2006,9 +2006,7 @@ public class LayerFarmStableStatus : LayerBase
 		int			getIndex		= -1;
 		if (panelCommandHorseCount > 0)
 		{
-			// This test is true for every value of modNum, so an index is always derived whenever
-			// at least one horse is shown.
-			if ((-1.0f <= modNum) || (modNum <= 1.0f))
+			if ((-1.0f <= modNum) && (modNum <= 1.0f))
 			{
 				// Converts the panel offset into an icon index, rounding with a small bias: x =
 				// -320 gives ((-318 / 160) - 0.2) = -2.19, truncated to -2, negated to index 2.

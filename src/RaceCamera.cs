@@ -743,10 +743,9 @@ public class RaceCamera : MonoBehaviour
             focusPicker.isMagicEnabled = true;
 
             playerIcon = GameObject.Find("Sprite (icon_player)");
-            // playerIcon is dereferenced before its null check, so a missing icon throws here.
-            playerIcon.SetActive(false);
 
             if (playerIcon != null) {
+                playerIcon.SetActive(false);
                 if (playerHorseNumber != -1) {
                     updatePlayerIcon(playerHorseNumber);
                 } else {

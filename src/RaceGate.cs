@@ -52,11 +52,10 @@ public class RaceGate : SuperGameObject
             gateModel.name = gateName;
             gateModel.transform.parent	= this.gameObject.transform;
             gateModel.transform.localScale	= new Vector3(0.735f,0.9f,1.0f);
-            // The z angle takes horseZero's x angle, not its z angle; y is turned 90 degrees so
-            // the gate lies across the track.
+            // y is turned 90 degrees so the gate lies across the track.
             gateModel.transform.eulerAngles	= new Vector3( horseZero.gameObject.transform.eulerAngles.x, 	// x
                                                          horseZero.gameObject.transform.eulerAngles.y + 90,	// y
-                                                         horseZero.gameObject.transform.eulerAngles.x);	// z
+                                                         horseZero.gameObject.transform.eulerAngles.z);	// z
             gateModel.transform.position	= horseZero.gameObject.transform.position;
             // Translate is in the gate's local space after rotation, so the ±5.5 side offset
             // follows the turned gate. Inverse courses put it on the other side.

@@ -91,7 +91,7 @@ public class SceneManager : MonoBehaviour {
                     {
                         Fade.outStart(new Color(0.0f, 0.0f, 0.0f, 1.0f), 0.2f, gameObject, "fadeCallBack");
                     }
-                    if (nextSceneLodingFlag && !hasLayerNowLoading())
+                    if (nextSceneLodingFlag)
                     {
                         nowLoadingStart();
                     }
@@ -140,8 +140,6 @@ public class SceneManager : MonoBehaviour {
                     break;
 
                 case 4:
-                    // This matches the count added in step 0, but only if no overlay existed then;
-                    // if one already existed, step 0 added nothing and this still removes one.
                     if (nextSceneLodingFlag)
                     {
                         nowLoadingEnd();
