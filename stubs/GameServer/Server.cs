@@ -10,19 +10,21 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Text.Encodings.Web;
 using System.Text.Json;
+using System.Text.Json.Nodes;
 
 namespace GameServer
 {
 	public class Device
 	{
 		public string Id;
-		public string FarmName;
 		public string InviteId;
-		public int Week;
-		public int TutorialStep;
+		/// <summary>The device's farm, as the farm file has it and the requests change it; null until it has one.</summary>
+		public JsonObject Farm;
+		/// <summary>When the next action point began to recover (Unix seconds).</summary>
+		public long ApSince;
 	}
 
-	public class Server
+	public partial class Server
 	{
 		readonly HttpListener listener = new HttpListener();
 		readonly Dictionary<string, Device> devices = new Dictionary<string, Device>();
@@ -35,8 +37,15 @@ namespace GameServer
 		/// <summary>The API paths received, in order.</summary>
 		public readonly List<string> Received = new List<string>();
 
-		public Server(int port)
+		/// <summary>The farm every new farm starts as: farm.json beside the server, or a file from its command line.</summary>
+		public readonly string FarmFile;
+		/// <summary>Whether a device that comes without a farm gets one (a farm file was given on the command line).</summary>
+		readonly bool farmForEveryDevice;
+
+		public Server(int port, string farmFile = null)
 		{
+			FarmFile = farmFile ?? Path.Combine(AppContext.BaseDirectory, "farm.json");
+			farmForEveryDevice = farmFile != null;
 			if (port == 0) {
 				TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
 				probe.Start();
@@ -62,10 +71,17 @@ namespace GameServer
 		{
 			lock (gate) {
 				Device d = device(deviceId);
-				d.FarmName = farmName;
-				d.InviteId = (100000 + devices.Count).ToString();
+				NewFarm(d);
+				d.Farm["name"] = farmName;
 				return d;
 			}
+		}
+
+		void NewFarm(Device d)
+		{
+			d.Farm = JsonNode.Parse(File.ReadAllText(FarmFile)).AsObject();
+			d.ApSince = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+			d.InviteId = (100000 + devices.Count).ToString();
 		}
 
 		void Loop()
@@ -116,7 +132,7 @@ namespace GameServer
 		{
 			Device d;
 			if (!devices.TryGetValue(id, out d)) {
-				d = new Device { Id = id, TutorialStep = 10000 };
+				d = new Device { Id = id };
 				devices[id] = d;
 			}
 			return d;
@@ -148,10 +164,17 @@ namespace GameServer
 				using (JsonDocument auth = JsonDocument.Parse(Decrypt(WebUtility.UrlDecode(form["data"])))) {
 					current = device(auth.RootElement.GetProperty("device_id").GetString());
 				}
-				r["auth_result"] = current.FarmName == null ? "no_data" : "success";
+				if (current.Farm == null && farmForEveryDevice) {
+					NewFarm(current);
+				}
+				r["auth_result"] = current.Farm == null ? "no_data" : "success";
 				r["invite_id"] = current.InviteId ?? "";
 				break;
 			default:
+				// An asset bundle's download (art, not written): any answer gives the engine stand-in's blank bundle.
+				if (path.StartsWith("resource/") || Farm(path, form, r)) {
+					break;
+				}
 				Console.WriteLine("game server stand-in: no answer for " + path);
 				r["connection_result"] = "4";
 				break;
@@ -168,6 +191,14 @@ namespace GameServer
 			des.Key = k;
 			des.IV = k[..8];
 			return des;
+		}
+
+		/// <summary>A payload as the client's TripleDes.Decrypt reads it, under the session's hash key.</summary>
+		string Encrypt(string text)
+		{
+			using (TripleDES des = Des(hashKey)) {
+				return Convert.ToBase64String(des.EncryptCbc(Encoding.UTF8.GetBytes(text), des.IV));
+			}
 		}
 
 		/// <summary>The TripleDES payload under the session's hash key, as the client's TripleDes.cs makes it.</summary>

@@ -7,12 +7,13 @@ using UnityEngine;
 
 public static class Player
 {
-	// Each scene the game pushes ("prefabs/scenes/<name>"), with its scene component and the layer prefab(s) it shows.
+	// Each scene the game pushes ("prefabs/scenes/<name>"), with its scene component and the layer prefab(s) it shows; a layer
+	// the code finds as "<name>(Clone)" keeps that name in the scene.
 	static readonly (string scene, Type component, string[] layers)[] scenes = {
 		(Define.SCENE_NAME_TITLE, typeof(SceneBase), new[] { Define.LAYER_NAME_TITLE }),
 		(Define.SCENE_NAME_TAKE_OVER, typeof(SceneBase), new[] { Define.LAYER_NAME_TAKE_OVER }),
 		(Define.SCENE_NAME_SETTING, typeof(SceneSetting), new[] { Define.LAYER_NAME_SETTING_CREATE_FARM }),
-		(Define.SCENE_NAME_FARM, typeof(SceneBase), new[] { Define.LAYER_NAME_FARM_STABLE_STATUS }),
+		(Define.SCENE_NAME_FARM, typeof(SceneBase), new[] { Define.LAYER_NAME_FARM_STABLE_STATUS + "(Clone)" }),
 		(Define.SCENE_NAME_TRAINING, typeof(SceneTraining), new[] { Define.LAYER_NAME_TRAINING }),
 		(Define.SCENE_NAME_RACE_MAIN, typeof(SceneBase), new[] { "layerRace/layerRaceMain" }),
 		(Define.SCENE_NAME_ONLINE_RACE_MAIN, typeof(SceneBase), new[] { "layerOnlineRace/layerOnlineRaceMain" }),
@@ -36,7 +37,7 @@ public static class Player
 				GameObject scene = new GameObject(entry.scene);
 				scene.AddComponent(entry.component);
 				foreach (string layer in entry.layers) {
-					GameObject l = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("prefabs/layers/" + layer));
+					GameObject l = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("prefabs/layers/" + layer.Replace("(Clone)", "")));
 					l.name = layer.Substring(layer.LastIndexOf('/') + 1);
 					l.transform.parent = scene.transform;
 				}
@@ -48,6 +49,15 @@ public static class Player
 			GameObject sound = new GameObject("soundManager");
 			sound.AddComponent<SoundManager>().seList = Array.ConvertAll(Enum.GetNames(typeof(SoundManager.SE)), n => new AudioClip { name = n });
 			return sound;
+		});
+		// A horse icon on the farm: its button tells the icon it was touched, as the prefab wires it.
+		Resources.Register("prefabs/layers/layerFarm/parts/FarmHorseIcon", () => {
+			GameObject icon = new GameObject("FarmHorseIcon", typeof(FarmHorseIcon));
+			UIButtonMessage button = new GameObject("Button").AddComponent<UIButtonMessage>();
+			button.transform.parent = icon.transform;
+			button.target = icon;
+			button.functionName = "pushButtonIcon";
+			return icon;
 		});
 		GameObject camera = new GameObject("Camera(3D)", typeof(Camera), typeof(SuperCamera));
 		camera.tag = "Camera(3D)";
@@ -122,6 +132,11 @@ public static class Player
 		foreach (UILabel label in UnityEngine.Object.FindObjectsOfType(typeof(UILabel))) {
 			if (label.gameObject.activeInHierarchy && !string.IsNullOrEmpty(label.text)) {
 				Console.WriteLine("  " + label.name + ": " + label.text);
+			}
+		}
+		foreach (UISprite sprite in UnityEngine.Object.FindObjectsOfType(typeof(UISprite))) {
+			if (sprite.gameObject.activeInHierarchy && !string.IsNullOrEmpty(sprite.spriteName)) {
+				Console.WriteLine("  " + sprite.transform.parent.name + "/" + sprite.name + ": [" + sprite.spriteName + "]");
 			}
 		}
 	}

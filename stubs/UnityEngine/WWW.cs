@@ -1,4 +1,5 @@
 // Unity engine stand-in: UnityEngine.WWW, a real HTTP request (HttpClient) that runs in the background; a coroutine may wait on it.
+// Asked whether it is done, it waits for the answer (30 s at most), so that runs do not depend on how fast frames go.
 using System;
 using System.IO;
 using System.Net;
@@ -17,7 +18,7 @@ namespace UnityEngine
 
 		public string url { get; private set; }
 		public string error { get; private set; }
-		public bool isDone { get { return task.IsCompleted; } }
+		public bool isDone { get { task.Wait(30000); return task.IsCompleted; } }
 		public byte[] bytes { get { return data ?? new byte[0]; } }
 		public string text { get { return data == null ? "" : Encoding.UTF8.GetString(data); } }
 		public AssetBundle assetBundle { get { return bundle ?? (bundle = new AssetBundle { name = Path.GetFileNameWithoutExtension(url.Split('?')[0]) }); } }

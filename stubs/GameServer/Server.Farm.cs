@@ -1,0 +1,90 @@
+// Stand-in for the game's server: the farm's requests, answered from the device's farm.
+using System;
+using System.Collections.Generic;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+	public partial class Server
+	{
+		static int Int(JsonNode n)
+		{
+			return int.Parse((string)n);
+		}
+
+		/// <summary>The action points the time since the last spend has given back, capped at the maximum.</summary>
+		static void Recover(Device d, long now)
+		{
+			JsonObject f = d.Farm;
+			int one = Int(f["action_point_one_recovery_second"]);
+			int ap = Int(f["action_point"]);
+			int gained = (int)((now - d.ApSince) / one);
+			f["action_point"] = Math.Min(Int(f["max_action_point"]), ap + gained).ToString();
+			d.ApSince = Int(f["action_point"]) >= Int(f["max_action_point"]) ? now : d.ApSince + (long)gained * one;
+		}
+
+		JsonObject Horse(string id)
+		{
+			foreach (JsonNode h in current.Farm["horse"].AsArray()) {
+				if ((string)h["horse_id"] == id) {
+					return h.AsObject();
+				}
+			}
+			return null;
+		}
+
+		bool Farm(string path, Dictionary<string, string> form, Dictionary<string, object> r)
+		{
+			JsonObject f = current?.Farm;
+			if (f == null) {
+				return false;
+			}
+			long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+			switch (path) {
+			case "farm/get":
+				Recover(current, now);
+				// Each week moves the date and the horses' ages on by one and spends an action point.
+				int week = Math.Min(int.Parse(form["week"]), Int(f["action_point"]));
+				if (week > 0) {
+					if (Int(f["action_point"]) == Int(f["max_action_point"])) {
+						current.ApSince = now;
+					}
+					f["action_point"] = (Int(f["action_point"]) - week).ToString();
+					f["date"] = (Int(f["date"]) + week).ToString();
+					foreach (JsonNode h in f["horse"].AsArray()) {
+						h["age"] = (Int(h["age"]) + week).ToString();
+					}
+				}
+				foreach (string id in form["stroke"].Split(',', StringSplitOptions.RemoveEmptyEntries)) {
+					JsonObject h = Horse(id);
+					if (h != null && h["tired"] != null) {
+						h["tired"] = Math.Max(0f, float.Parse((string)h["tired"]) - 0.1f).ToString("0.###");
+					}
+				}
+				JsonObject data = f.DeepClone().AsObject();
+				data.Remove("items");
+				data.Remove("schedule");
+				data["server_date"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+				// How far the next point's recovery has gone (the client counts the rest down from the one-point time).
+				data["action_point_rest_recovery_second"] = (Int(f["action_point"]) >= Int(f["max_action_point"]) ? 0 : now - current.ApSince).ToString();
+				// The schedule's events of every date the farm has reached are sent once.
+				JsonArray events = new JsonArray();
+				JsonObject schedule = f["schedule"].AsObject();
+				foreach (KeyValuePair<string, JsonNode> day in new List<KeyValuePair<string, JsonNode>>(schedule)) {
+					if (int.Parse(day.Key) <= Int(f["date"])) {
+						foreach (JsonNode id in day.Value.AsArray()) {
+							events.Add(id.DeepClone());
+						}
+						schedule.Remove(day.Key);
+					}
+				}
+				data["event_array"] = events;
+				r["data"] = Encrypt(Uri.EscapeDataString(data.ToJsonString(json)));
+				break;
+			default:
+				return false;
+			}
+			return true;
+		}
+	}
+}

@@ -1,0 +1,36 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+[Collection("game")]
+public class FarmTests
+{
+	readonly GameFixture game;
+
+	public FarmTests(GameFixture game)
+	{
+		this.game = game;
+	}
+
+	[Fact]
+	public void FarmScreen()
+	{
+		game.Launch("farm");
+		GameServer.Device device = game.Server.AddFarm(PluginManager.Instance.getUIID(), "Meadow");
+		Player.Command("send layerTitle pushButtonStart");
+		Assert.Equal("SceneFarm(Clone)", game.TopScene());
+		Assert.Equal("Meadow", PreviewLabs.PlayerPrefs.GetString("NAME", ""));
+		Assert.Equal((string)device.Farm["money"], PreviewLabs.PlayerPrefs.GetString("MONEY", ""));
+		Assert.Equal("8", PreviewLabs.PlayerPrefs.GetString("DATE", ""));
+
+		// The broodmare's breeding month makes the skip ask first; "yes" sends the week.
+		Player.Command("send layerFarmMenu pushButtonCalendarMonth");
+		Player.Command("send CommonDialog(Clone) pushButtonOK");
+		Assert.Equal("9", PreviewLabs.PlayerPrefs.GetString("DATE", ""));
+		Assert.Equal("4", (string)device.Farm["action_point"]);
+
+		Player.Command("send layerFarmMenu pushButtonBack");
+		Player.Command("tap FarmHorseIcon02/Button");
+		Assert.NotNull(GameObject.Find("FarmStatusStable"));
+	}
+}
