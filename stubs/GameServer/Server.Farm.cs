@@ -33,6 +33,50 @@ namespace GameServer
 			return null;
 		}
 
+		JsonObject Item(string id)
+		{
+			foreach (JsonNode i in current.Farm["items"].AsArray()) {
+				if ((string)i["item_id"] == id) {
+					return i.AsObject();
+				}
+			}
+			return null;
+		}
+
+		/// <summary>An owned item is used up; one not owned is paid in shells (use_type 1) or medals (2), ret_code 1 or 2 when short.</summary>
+		string UseItem(JsonObject f, JsonObject item, int useType, JsonObject horse)
+		{
+			if (useType == 0) {
+				if (Int(item["quantity"]) == 0) {
+					return "3";
+				}
+				item["quantity"] = (Int(item["quantity"]) - 1).ToString();
+			} else {
+				string cost = useType == 1 ? "money" : "medal";
+				if (Int(f[cost]) < Int(item[cost])) {
+					return useType.ToString();
+				}
+				f[cost] = (Int(f[cost]) - Int(item[cost])).ToString();
+			}
+			int value = Int(item["value"]);
+			switch ((string)item["type"]) {
+			case "0":
+				horse["weight"] = (Int(horse["weight"]) + value).ToString();
+				break;
+			case "1":
+				horse["tired"] = Math.Max(0f, float.Parse((string)horse["tired"]) - value).ToString("0.###");
+				break;
+			default:
+				if ((string)item["item_id"] == "100010") {
+					f["action_point"] = Math.Min(Int(f["max_action_point"]), Int(f["action_point"]) + value).ToString();
+				} else if (horse != null) {
+					horse["rest_count"] = "0";
+				}
+				break;
+			}
+			return "0";
+		}
+
 		bool Farm(string path, Dictionary<string, string> form, Dictionary<string, object> r)
 		{
 			JsonObject f = current?.Farm;
@@ -80,6 +124,12 @@ namespace GameServer
 				}
 				data["event_array"] = events;
 				r["data"] = Encrypt(Uri.EscapeDataString(data.ToJsonString(json)));
+				break;
+			case "farm/getiteminfo":
+				r["item_info"] = Item(form["item_id"]).DeepClone();
+				break;
+			case "farm/useitem":
+				r["ret_code"] = UseItem(f, Item(form["item_id"]), int.Parse(form["use_type"]), Horse(form["horse_id"]));
 				break;
 			default:
 				return false;
