@@ -268,8 +268,6 @@ public class HttpConnection
 					// On the third failure the result is left as ERROR_NORMAL, and the coroutine
 					// ends without calling the callback.
 					if (retryCount < 3) {
-						setErrorCount(0);
-						
 						// リトライする
 						doRetry = true;
 						

@@ -77,6 +77,23 @@ namespace GameServer
 			}
 		}
 
+		/// <summary>The device's farm answers its next request with this result code ("next_result", as a farm file may hold it).</summary>
+		public void AnswerNext(string deviceId, string code)
+		{
+			lock (gate) {
+				device(deviceId).Farm["next_result"] = code;
+			}
+		}
+
+		/// <summary>Forgets the session (its hash key and device), as a real server does when a session ends.</summary>
+		public void EndSession()
+		{
+			lock (gate) {
+				hashKey = null;
+				current = null;
+			}
+		}
+
 		void NewFarm(Device d)
 		{
 			d.Farm = JsonNode.Parse(File.ReadAllText(FarmFile)).AsObject();
@@ -141,6 +158,16 @@ namespace GameServer
 		Dictionary<string, object> Handle(string path, Dictionary<string, string> form)
 		{
 			Dictionary<string, object> r = new Dictionary<string, object> { ["connection_result"] = "1" };
+			// The farm's next request is answered with the code it holds, once; code 2 ends the session, so its request has none.
+			string next = path.StartsWith("init/") || path.StartsWith("session/") ? null : (string)current?.Farm?["next_result"];
+			if (next != null) {
+				current.Farm.Remove("next_result");
+				if (next != "2") {
+					r["connection_result"] = next;
+					return r;
+				}
+				EndSession();
+			}
 			switch (path) {
 			case "init/appversioncheck":
 				r["result_type"] = "1";
@@ -173,6 +200,11 @@ namespace GameServer
 			default:
 				// An asset bundle's download (art, not written): any answer gives the engine stand-in's blank bundle.
 				if (path.StartsWith("resource/") || Farm(path, form, r)) {
+					break;
+				}
+				if (current == null) {
+					// No session (none begun, or it ended): the session's error, as a real server answers.
+					r["connection_result"] = "2";
 					break;
 				}
 				Console.WriteLine("game server stand-in: no answer for " + path);

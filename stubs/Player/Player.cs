@@ -59,6 +59,14 @@ public static class Player
 			button.functionName = "pushButtonIcon";
 			return icon;
 		});
+		// The loading overlay holds the running horse its script finds by name.
+		Resources.Register("prefabs/layers/layerNowLoading", () => {
+			GameObject loading = new GameObject("layerNowLoading", typeof(LayerNowLoading));
+			new GameObject("HorseAnimartion", typeof(UISprite)).transform.parent = loading.transform;
+			return loading;
+		});
+		// The web view's layer carries its page's script (webView), as the prefab does.
+		Resources.Register("prefabs/layers/" + Define.LAYER_FOLDER_WEB_VIEW + Define.LAYER_NAME_WEB_VIEW, () => new GameObject(Define.LAYER_NAME_WEB_VIEW, typeof(webView)));
 		GameObject camera = new GameObject("Camera(3D)", typeof(Camera), typeof(SuperCamera));
 		camera.tag = "Camera(3D)";
 		GameObject gui = new GameObject("Camera(GUI)", typeof(Camera));
