@@ -59,6 +59,24 @@ public static class Player
 			button.functionName = "pushButtonIcon";
 			return icon;
 		});
+		// The horses' status panels are prefabs of their own, which the farm layer instantiates and names itself.
+		foreach (Type panel in new[] { typeof(FarmStatusFarm), typeof(FarmStatusStable), typeof(FarmStatusBreeding) }) {
+			Type type = panel;
+			Resources.Register("prefabs/layers/layerFarm/parts/" + type.Name, () => new GameObject(type.Name, type));
+		}
+		// The farm's info icons: their button tells the farm menu (the target the icons' manager sets) it was touched, with itself.
+		foreach (string icon in new[] { "FarmInfo", "FarmEventNotice", "FarmEventNoticeS", "FarmPresent", "FarmFirstPurchase", "FarmNewspaper" }) {
+			string name = icon;
+			Resources.Register("prefabs/layers/layerFarm/parts/" + name, () => {
+				GameObject obj = new GameObject(name);
+				UIButtonMessage button = new GameObject("Button").AddComponent<UIButtonMessage>();
+				button.transform.parent = obj.transform;
+				button.functionName = "pushFarmeInfo";
+				return obj;
+			});
+		}
+		// The web view's layer: the webView script on it, as the prefab holds it (the layer's name is not the script's).
+		Resources.Register("prefabs/layers/" + Define.LAYER_FOLDER_WEB_VIEW + Define.LAYER_NAME_WEB_VIEW, () => new GameObject(Define.LAYER_NAME_WEB_VIEW, typeof(webView)));
 		GameObject camera = new GameObject("Camera(3D)", typeof(Camera), typeof(SuperCamera));
 		camera.tag = "Camera(3D)";
 		GameObject gui = new GameObject("Camera(GUI)", typeof(Camera));
@@ -128,6 +146,10 @@ public static class Player
 		System.Collections.Stack stack = (System.Collections.Stack)typeof(SceneManager).GetField("stack", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(SceneManager.Instance);
 		foreach (GameObject scene in stack) {
 			Console.WriteLine("scene " + scene.name + (scene.activeSelf ? "" : " (disabled)"));
+		}
+		WebViewObject page = webView.getWebViewObject();
+		if (page != null) {
+			Console.WriteLine("  web view: " + page.url + " post: " + page.postData + " cookie: " + page.cookie);
 		}
 		foreach (UILabel label in UnityEngine.Object.FindObjectsOfType(typeof(UILabel))) {
 			if (label.gameObject.activeInHierarchy && !string.IsNullOrEmpty(label.text)) {

@@ -20,6 +20,13 @@ namespace UnityEngine
 		// Not Unity's: binds a path to an asset the Player builds; objects made while it runs are placeholder assets.
 		public static void Register(string path, Func<Object> make) { made[path] = make; cache.Remove(path); }
 
+		// Whether the Player registers a prefab of this name (the game instantiates those itself).
+		internal static bool Registered(string name)
+		{
+			foreach (string path in made.Keys) if (path.EndsWith("/" + name, StringComparison.Ordinal)) return true;
+			return false;
+		}
+
 		public static Object Load(string path)
 		{
 			Object o;

@@ -34,12 +34,12 @@ namespace UnityEngine
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
 		// Follows a path of child names; on a placeholder a missing child is made as a placeholder, unless it is named as a
-		// copy made at run time ("(Clone)"), which no prefab holds.
+		// copy made at run time ("(Clone)"), which no prefab holds, or as a prefab of its own the Player registers.
 		internal Transform Seek(string[] path, int i, bool make)
 		{
 			if (i == path.Length) return this;
 			Transform c = children.Find(t => t.name == path[i]);
-			if (c == null && make && !path[i].Contains("(Clone)")) c = Resources.Placeholder(path[i], this).transform;
+			if (c == null && make && !path[i].Contains("(Clone)") && !Resources.Registered(path[i])) c = Resources.Placeholder(path[i], this).transform;
 			return c == null ? null : c.Seek(path, i + 1, make);
 		}
 
