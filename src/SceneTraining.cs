@@ -18,4 +18,9 @@ public class SceneTraining : SceneBase
 	{
 		tutorialFlag = flag;
 	}
+
+	public HorseBase.STATUS getMyHorseStatus()
+	{
+		return myHorseStatus;
+	}
 }

@@ -2,9 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// Training menu selector, on "trainingSelect": index is the chosen menu entry (the row of
-/// TrainingSelectData), and the sled, yoke and sheet pickers are its slots. To remove the menu,
-/// set destroyReadyFlag; TrainingPaneStatus answers with destroyOkFlag once it has run a frame with
-/// the data.
+/// TrainingSelectData), the sled picker's value; the yoke and sheet pickers are the other slots. To remove the
+/// menu (its "Container"), set destroyReadyFlag; TrainingPaneStatus answers with destroyOkFlag once it has run a
+/// frame with the data, and the menu goes.
 /// </summary>
 public class TrainingSelect : MonoBehaviour
 {
@@ -14,6 +14,17 @@ public class TrainingSelect : MonoBehaviour
 	public UIPickerVertical sledSlot;
 	public UIPickerVertical yokeSlot;
 	public UIPickerVertical sheetSlot;
+
+	void Update()
+	{
+		index = sledSlot.value;
+		if (destroyOkFlag) {
+			Transform container = transform.FindChild("Container");
+			if (container != null) {
+				Destroy(container.gameObject);
+			}
+		}
+	}
 
 	public void getSlot(out UIPickerVertical sled, out UIPickerVertical yoke, out UIPickerVertical sheet)
 	{

@@ -59,6 +59,44 @@ public static class Player
 			button.functionName = "pushButtonIcon";
 			return icon;
 		});
+		// The training's 3D run (TrainingRun finds these by name): its camera, the jockey horses and the pool's horse; the
+		// course models with their paths (VectorCourse reads its markers: a straight line) and the gate; the rank panel.
+		Func<string, Transform, GameObject> child = (name, parent) => {
+			GameObject g = new GameObject(name);
+			g.transform.parent = parent;
+			return g;
+		};
+		Resources.Register("prefabs/training/trainingRun", () => {
+			GameObject run = new GameObject("trainingRun", typeof(TrainingRun));
+			child("Main Camera", run.transform).AddComponent<Camera>().gameObject.tag = "MainCamera";
+			foreach (string horse in new[] { "trainingHorse1", "trainingHorse2" }) {
+				child("horseJockey", child("horseModel", child(horse, run.transform).transform).transform);
+				run.transform.Find(horse).gameObject.AddComponent<RaceHorse>();
+			}
+			child("trainingPoolHorse", run.transform);
+			return run;
+		});
+		foreach (string model in new[] { "trainingModelCourse:trainingCourseGrass,trainingCourseDirt,trainingCourseWoodChip,gateJapan", "trainingModelHanrou:trainingCourseHanrou" }) {
+			string[] parts = model.Split(':');
+			Resources.Register("prefabs/training/" + parts[0], () => {
+				GameObject course = new GameObject(parts[0]);
+				foreach (string name in parts[1].Split(',')) {
+					GameObject path = child(name, course.transform);
+					for (int i = 0; name != "gateJapan" && i <= 60; i++) {
+						child("point", path.transform).transform.localPosition = new Vector3(i * 5f, 0f, 0f);
+					}
+				}
+				return course;
+			});
+		}
+		Resources.Register("prefabs/training/trainingInformation", () => {
+			GameObject panel = new GameObject("trainingInformation");
+			foreach (string stat in new[] { "speed", "stamina", "explosiveness", "nature", "temperament", "gate", "distance" }) {
+				child(stat == "distance" ? "distanceLabel" : stat + "Rank", panel.transform);
+				child(stat + "Arrow", panel.transform);
+			}
+			return panel;
+		});
 		GameObject camera = new GameObject("Camera(3D)", typeof(Camera), typeof(SuperCamera));
 		camera.tag = "Camera(3D)";
 		GameObject gui = new GameObject("Camera(GUI)", typeof(Camera));
