@@ -56,12 +56,6 @@ public class LayerTraining : LayerBase
 		}
 	}
 
-	public void pushButtonClose()
-	{
-		SoundManager.playSe(SoundManager.SE.CANCEL, 1.0f);
-		destroyTrainingScene();
-	}
-
 	void recvTraining(HttpConnectionScriptBase baseScript)
 	{
 		HttpConnectionScriptSendTrainingData script = (HttpConnectionScriptSendTrainingData)baseScript;
