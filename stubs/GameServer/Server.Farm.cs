@@ -87,7 +87,7 @@ namespace GameServer
 			switch (path) {
 			case "farm/get":
 				Recover(current, now);
-				// Each week moves the date and the horses' ages on by one and spends an action point.
+				// Each week moves the date and the horses' ages on by one, spends an action point and opens the week's training.
 				int week = Math.Min(int.Parse(form["week"]), Int(f["action_point"]));
 				if (week > 0) {
 					if (Int(f["action_point"]) == Int(f["max_action_point"])) {
@@ -97,6 +97,9 @@ namespace GameServer
 					f["date"] = (Int(f["date"]) + week).ToString();
 					foreach (JsonNode h in f["horse"].AsArray()) {
 						h["age"] = (Int(h["age"]) + week).ToString();
+						if (h["training_flg"] != null) {
+							h["training_flg"] = "0";
+						}
 					}
 				}
 				foreach (string id in form["stroke"].Split(',', StringSplitOptions.RemoveEmptyEntries)) {
