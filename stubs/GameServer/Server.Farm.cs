@@ -89,6 +89,8 @@ namespace GameServer
 				Recover(current, now);
 				// Each week moves the date and the horses' ages on by one and spends an action point.
 				int week = Math.Min(int.Parse(form["week"]), Int(f["action_point"]));
+				// A skip with no action points left: ERROR_CP_USE_ITEM (5) if the farm owns the action-point item, else ERROR_CP_BUY_ITEM (6).
+				int apEvent = week < int.Parse(form["week"]) ? (Int(Item("100010")["quantity"]) > 0 ? 5 : 6) : 0;
 				if (week > 0) {
 					if (Int(f["action_point"]) == Int(f["max_action_point"])) {
 						current.ApSince = now;
@@ -121,6 +123,9 @@ namespace GameServer
 						}
 						schedule.Remove(day.Key);
 					}
+				}
+				if (apEvent > 0) {
+					events.Add(apEvent);
 				}
 				data["event_array"] = events;
 				r["data"] = Encrypt(Uri.EscapeDataString(data.ToJsonString(json)));

@@ -59,6 +59,15 @@ public static class Player
 			button.functionName = "pushButtonIcon";
 			return icon;
 		});
+		// The trophy dialog: its panel opens with a scale tween that tells the dialog when it has ended, as the prefab wires it.
+		Resources.Register("prefabs/Common/CommonDialogTrophy", () => {
+			GameObject dialog = new GameObject("CommonDialogTrophy", typeof(DialogTrophy));
+			TweenScale open = new GameObject("Panel").AddComponent<TweenScale>();
+			open.transform.parent = dialog.transform;
+			open.eventReceiver = dialog;
+			open.callWhenFinished = "tweenScaleFinish";
+			return dialog;
+		});
 		GameObject camera = new GameObject("Camera(3D)", typeof(Camera), typeof(SuperCamera));
 		camera.tag = "Camera(3D)";
 		GameObject gui = new GameObject("Camera(GUI)", typeof(Camera));
