@@ -31,6 +31,23 @@ public class EventTests
 		Player.Command("send CommonDialog(Clone) pushButtonOK");
 	}
 
+	/// <summary>A skip whose event opens the given dialog, then "OK" on it and on the dialog that follows.</summary>
+	GameServer.Device SkipAndAccept(string device, string keys, string dialog)
+	{
+		GameServer.Device d = Farm(device, keys);
+		Skip();
+		Player.Command("send " + dialog + " pushButtonOK");
+		Player.Command("send CommonDialog(Clone) pushButtonOK");
+		return d;
+	}
+
+	/// <summary>The shortage path's end: the medal shop's page in the web view.</summary>
+	void AssertPaymentPage()
+	{
+		Assert.Equal("sceneWebView(Clone)", game.TopScene());
+		Assert.Equal("payment/index", DataManager.Instance.webView.page);
+	}
+
 	const string Extension = "\"schedule\": {\"9\": [21]}, \"extension_lv\": \"0\", \"home_extension\": {\"type\": \"TYPE\", \"shell\": \"3000\", \"medal\": \"50\", \"year\": \"1\", \"max\": \"4\", \"cancel_max\": \"2\", \"max2\": \"2\", \"cancel_max2\": \"1\"}";
 
 	[Fact]
@@ -64,12 +81,8 @@ public class EventTests
 	public void FarmExtensionMedalsShort()
 	{
 		// The stable's extension is paid in medals: 50 asked, 10 owned.
-		GameServer.Device d = Farm("extension-short", "{" + Extension.Replace("TYPE", "2") + "}");
-		Skip();
-		Player.Command("send CommonDialogExtension(Clone) pushButtonOK");
-		Player.Command("send CommonDialog(Clone) pushButtonOK");
-		Assert.Equal("sceneWebView(Clone)", game.TopScene());
-		Assert.Equal("payment/index", DataManager.Instance.webView.page);
+		GameServer.Device d = SkipAndAccept("extension-short", "{" + Extension.Replace("TYPE", "2") + "}", "CommonDialogExtension(Clone)");
+		AssertPaymentPage();
 		Assert.Equal("10", (string)d.Farm["medal"]);
 		Assert.Equal("0", (string)d.Farm["extension_lv"]);
 	}
@@ -78,10 +91,7 @@ public class EventTests
 	public void ActionPointRecoveryByItem()
 	{
 		// No action points and no action-point item: the skip offers to buy one for 3 medals.
-		GameServer.Device d = Farm("action-points", "{\"action_point\": \"0\"}");
-		Skip();
-		Player.Command("send CommonDialogItemUse(Clone) pushButtonOK");
-		Player.Command("send CommonDialog(Clone) pushButtonOK");
+		GameServer.Device d = SkipAndAccept("action-points", "{\"action_point\": \"0\"}", "CommonDialogItemUse(Clone)");
 		Assert.Equal("7", (string)d.Farm["medal"]);
 		Assert.Equal("9", (string)d.Farm["date"]);
 		Assert.Equal("4", (string)d.Farm["action_point"]);
@@ -91,12 +101,8 @@ public class EventTests
 	[Fact]
 	public void ActionPointRecoveryByItemMedalsShort()
 	{
-		GameServer.Device d = Farm("action-points-short", "{\"action_point\": \"0\", \"medal\": \"1\"}");
-		Skip();
-		Player.Command("send CommonDialogItemUse(Clone) pushButtonOK");
-		Player.Command("send CommonDialog(Clone) pushButtonOK");
-		Assert.Equal("sceneWebView(Clone)", game.TopScene());
-		Assert.Equal("payment/index", DataManager.Instance.webView.page);
+		GameServer.Device d = SkipAndAccept("action-points-short", "{\"action_point\": \"0\", \"medal\": \"1\"}", "CommonDialogItemUse(Clone)");
+		AssertPaymentPage();
 		Assert.Equal("1", (string)d.Farm["medal"]);
 		Assert.Equal("8", (string)d.Farm["date"]);
 	}
