@@ -1059,6 +1059,11 @@ public class LayerFarmStableStatus : LayerBase
 				eventManager.pushGoginBonus();
 			}
 			else
+			if (scriptFarm.isEvent((int)FarmEventManager.EVENT_ID.LOGIN_INFO) && DataManager.Instance.appInfo.informationFlag)
+			{
+				eventManager.pushGoLoginInfo();
+			}
+			else
 			if (scriptFarm.isEvent((int)FarmEventManager.EVENT_ID.WEEK_EVENT_HORSE_MOTHER_SALE))
 			{
 				eventManager.pushHorseMotherSale();

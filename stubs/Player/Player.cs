@@ -68,6 +68,14 @@ public static class Player
 			open.callWhenFinished = "tweenScaleFinish";
 			return dialog;
 		});
+		// The farm's secretary-mission icon: its button tells the farm menu which icon was touched, as the prefab wires it.
+		Resources.Register("prefabs/layers/layerFarm/parts/FarmSecretaryMission", () => {
+			GameObject icon = new GameObject("FarmSecretaryMission");
+			UIButtonMessage button = new GameObject("Button").AddComponent<UIButtonMessage>();
+			button.transform.parent = icon.transform;
+			button.functionName = "pushFarmeInfo";
+			return icon;
+		});
 		GameObject camera = new GameObject("Camera(3D)", typeof(Camera), typeof(SuperCamera));
 		camera.tag = "Camera(3D)";
 		GameObject gui = new GameObject("Camera(GUI)", typeof(Camera));
