@@ -71,7 +71,7 @@ public static class Player
 			Resources.Register("prefabs/layers/layerFarm/parts/" + type.Name, () => new GameObject(type.Name, type));
 		}
 		// The farm's info icons: their button tells the farm menu (the target the icons' manager sets) it was touched, with itself.
-		foreach (string icon in new[] { "FarmInfo", "FarmEventNotice", "FarmEventNoticeS", "FarmPresent", "FarmFirstPurchase", "FarmNewspaper" }) {
+		foreach (string icon in new[] { "FarmInfo", "FarmEventNotice", "FarmEventNoticeS", "FarmPresent", "FarmFirstPurchase", "FarmNewspaper", "FarmSecretaryMission" }) {
 			string name = icon;
 			Resources.Register("prefabs/layers/layerFarm/parts/" + name, () => {
 				GameObject obj = new GameObject(name);
@@ -120,6 +120,15 @@ public static class Player
 				child(stat + "Arrow", panel.transform);
 			}
 			return panel;
+		});
+		// The trophy dialog: its panel opens with a scale tween that tells the dialog when it has ended, as the prefab wires it.
+		Resources.Register("prefabs/Common/CommonDialogTrophy", () => {
+			GameObject dialog = new GameObject("CommonDialogTrophy", typeof(DialogTrophy));
+			TweenScale open = new GameObject("Panel").AddComponent<TweenScale>();
+			open.transform.parent = dialog.transform;
+			open.eventReceiver = dialog;
+			open.callWhenFinished = "tweenScaleFinish";
+			return dialog;
 		});
 		GameObject camera = new GameObject("Camera(3D)", typeof(Camera), typeof(SuperCamera));
 		camera.tag = "Camera(3D)";
