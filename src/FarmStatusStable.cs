@@ -589,11 +589,7 @@ public class FarmStatusStable : FarmStatusBase {
 	void	retireCompReturnFarmCallBackFunc(){
 
 		// 牧場に戻る
-		GameObject		scene	= this.gameObject.transform.parent.gameObject;
-		// Goes two levels up from this object to reach the layer that owns the back button. It
-		// does nothing if that layer is absent.
-		scene					= scene.transform.parent.gameObject;
-		LayerFarmStableStatus	layer	= scene.GetComponent<LayerFarmStableStatus>();
+		LayerFarmStableStatus	layer	= farmObj.GetComponent<LayerFarmStableStatus>();
 	if( layer != null ){
 			layer.pushButtonBack();
 		}

@@ -1766,7 +1766,7 @@ public class LayerFarmStableStatus : LayerBase
 			{
 			}
 		}
-		else if (horse.Status.Sex != Define.HORSE_GENDER_FEMALE)
+		else if (horse.Status.Sex == Define.HORSE_GENDER_FEMALE)
 		{
 			HttpConnectionCheckEnterBroodmare	script;
 			script					= new HttpConnectionCheckEnterBroodmare();

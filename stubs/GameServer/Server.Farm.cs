@@ -123,6 +123,9 @@ namespace GameServer
 					}
 				}
 				data["event_array"] = events;
+				// So are the horses' stable and breeding messages.
+				f["in_stable_mes_idx"] = "-1";
+				f["breeding_mes_idx"] = "-1";
 				r["data"] = Encrypt(Uri.EscapeDataString(data.ToJsonString(json)));
 				break;
 			case "farm/getiteminfo":

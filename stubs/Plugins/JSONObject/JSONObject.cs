@@ -1,4 +1,4 @@
-// Stands in for JSONObject (early version: list and keys are ArrayList; str keeps the raw text between the quotes, unescaped).
+// Stands in for JSONObject (early version: list and keys are ArrayList; str keeps the raw text between the quotes, unescaped but for \" and \\).
 using System;
 using System.Collections;
 using System.Globalization;
@@ -42,12 +42,13 @@ public class JSONObject {
 		return s[i];
 	}
 
-	// Raw text up to the closing quote; a backslash keeps the next character as it is.
+	// Raw text up to the closing quote; a backslash keeps the next character as it is, and is dropped before a quote
+	// or a backslash (a string holding JSON text, as farm/get's horse_comment).
 	static string ReadString(string s, ref int i) {
 		int start = ++i;
 		while(i < s.Length && s[i] != '"') i += s[i] == '\\' ? 2 : 1;
 		if(i >= s.Length) throw new FormatException("JSON: unterminated string");
-		return s.Substring(start, i++ - start);
+		return s.Substring(start, i++ - start).Replace("\\\"", "\"").Replace("\\\\", "\\");
 	}
 
 	static void Parse(string s, ref int i, JSONObject o) {
