@@ -1,6 +1,5 @@
 // Stand-in for the game's server: the horses' care and actions (recovery items, stabling, retire, sale, broodmares,
 // comments), answered from the device's farm and changing it.
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -46,7 +45,7 @@ namespace GameServer
 			}
 		}
 
-		/// <summary>A foal goes into the stable when it has room (ret_code 1); a stable below its level limit can be extended.</summary>
+		/// <summary>A foal goes into the stable when it has room (ret_code 1, else 2), as a race horse just begun.</summary>
 		string EnterStable(JsonObject f, JsonObject horse)
 		{
 			if (InState("1").Count() >= Int(f["stable_count"])) {
