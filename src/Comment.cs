@@ -4,7 +4,8 @@ using UnityEngine;
 /// 共通のコメントウインドウ: the texts are shown one page at a time and a touch turns the page.
 /// On the last page NORMAL waits for one more touch, calls back and closes; WINDOW calls back at
 /// once and stays open with that text (so callers end with an empty page when the last text must
-/// be read first).
+/// be read first). WINDOW calls back once, again only after a page turn or a new callback, so a
+/// text set in its place later stands there as a caption.
 /// </summary>
 public class Comment : MonoBehaviour {
 
@@ -78,6 +79,7 @@ public class Comment : MonoBehaviour {
 		}
 		if (page < texts.Length - 1) {
 			page++;
+			endFlag = false;
 			showPage();
 			if ((nextPageFuncName != null) && (nextPageFuncName.CompareTo(string.Empty) != 0)) {
 				nextPageTarget.SendMessage(nextPageFuncName, page);
@@ -111,7 +113,6 @@ public class Comment : MonoBehaviour {
 	{
 		texts = str;
 		page = 0;
-		endFlag = false;
 		showPage();
 	}
 
@@ -125,6 +126,7 @@ public class Comment : MonoBehaviour {
 	{
 		target = inTarget;
 		funcName = inFuncName;
+		endFlag = false;
 	}
 
 	//ページが送られるたびに新しいページ番号(Int32)を渡して呼び出す

@@ -172,7 +172,7 @@ namespace GameServer
 				break;
 			default:
 				// An asset bundle's download (art, not written): any answer gives the engine stand-in's blank bundle.
-				if (path.StartsWith("resource/") || Farm(path, form, r)) {
+				if (path.StartsWith("resource/") || Farm(path, form, r) || Born(path, form, r)) {
 					break;
 				}
 				Console.WriteLine("game server stand-in: no answer for " + path);

@@ -59,6 +59,14 @@ public static class Player
 			button.functionName = "pushButtonIcon";
 			return icon;
 		});
+		// The foal's name input: its field (a UIInput) shows the typed name in Input/Label, which BornInput reads.
+		Resources.Register("prefabs/layers/layerBorn/parts/BornInput", () => {
+			GameObject input = new GameObject("BornInput", typeof(BornInput));
+			new GameObject("Input", typeof(UIInput)).transform.parent = input.transform;
+			return input;
+		});
+		// The web view's layer: the webView script on it, as the prefab holds it (the layer's name is not the script's).
+		Resources.Register("prefabs/layers/" + Define.LAYER_FOLDER_WEB_VIEW + Define.LAYER_NAME_WEB_VIEW, () => new GameObject(Define.LAYER_NAME_WEB_VIEW, typeof(webView)));
 		GameObject camera = new GameObject("Camera(3D)", typeof(Camera), typeof(SuperCamera));
 		camera.tag = "Camera(3D)";
 		GameObject gui = new GameObject("Camera(GUI)", typeof(Camera));
