@@ -130,6 +130,12 @@ public static class Player
 			open.callWhenFinished = "tweenScaleFinish";
 			return dialog;
 		});
+		// The foal's name input: its field (a UIInput) shows the typed name in Input/Label, which BornInput reads.
+		Resources.Register("prefabs/layers/layerBorn/parts/BornInput", () => {
+			GameObject input = new GameObject("BornInput", typeof(BornInput));
+			new GameObject("Input", typeof(UIInput)).transform.parent = input.transform;
+			return input;
+		});
 		GameObject camera = new GameObject("Camera(3D)", typeof(Camera), typeof(SuperCamera));
 		camera.tag = "Camera(3D)";
 		GameObject gui = new GameObject("Camera(GUI)", typeof(Camera));
