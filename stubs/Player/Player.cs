@@ -67,6 +67,39 @@ public static class Player
 		});
 		// The web view's layer carries its page's script (webView), as the prefab does.
 		Resources.Register("prefabs/layers/" + Define.LAYER_FOLDER_WEB_VIEW + Define.LAYER_NAME_WEB_VIEW, () => new GameObject(Define.LAYER_NAME_WEB_VIEW, typeof(webView)));
+		// The draw's and the fusion's layers carry the script that plays them, as their prefabs do.
+		Resources.Register("prefabs/layers/" + Define.LAYER__NAME_GACHA_RECEIPT, () => new GameObject(Define.LAYER__NAME_GACHA_RECEIPT, typeof(GachaReceipt)));
+		Resources.Register("prefabs/layers/" + Define.LAYER__NAME_GACHA_MERGE, () => new GameObject(Define.LAYER__NAME_GACHA_MERGE, typeof(GachaMerge)));
+		// A child of parent named name, with these components: a part of a prefab built here.
+		static GameObject Part(GameObject parent, string name, params Type[] components)
+		{
+			GameObject part = new GameObject(name, components);
+			part.transform.parent = parent.transform;
+			return part;
+		}
+		// The hall of fame's layer holds the zoom slider and the back button, and its horse info the record's labels and marks
+		// and a row of the race list: its script finds each by name.
+		Resources.Register("prefabs/layers/" + Define.LAYER_NAME_HALL_OF_FAME, () => {
+			GameObject layer = new GameObject(Define.LAYER_NAME_HALL_OF_FAME, typeof(LayerHallOfFame));
+			Part(Part(layer, "zoomSlider"), "Slider", typeof(UISlider));
+			Part(layer, "Button (back)", typeof(UIButtonMessage));
+			return layer;
+		});
+		Resources.Register("prefabs/hallOfFame/hallOfFameHorseInfo", () => {
+			GameObject info = new GameObject("hallOfFameHorseInfo");
+			GameObject scrollable = Part(Part(info, "horseInfo"), "scrollable");
+			foreach (string label in new[] { "horse_name", "genderAndColour", "jockey", "wins", "earnings", "winnings", "rightGrass", "leftGrass", "rightDirt", "leftDirt", "distance", "growth", "aptitude", "style" }) {
+				Part(scrollable, "Label (" + label + ")", typeof(UILabel));
+			}
+			foreach (string mark in new[] { "speedRank", "staminaRank", "accelerationRank", "natureRank", "temperamentRank", "gateRank", "tight-cornering", "clockwise-run", "anti-clockwise-run", "bad-ground", "slope" }) {
+				Part(scrollable, "Sprite (" + mark + ")", typeof(UISprite));
+			}
+			GameObject row = Part(scrollable, "GameObject (listItem)");
+			foreach (string label in new[] { "age", "month", "race", "rank", "type", "jockey" }) {
+				Part(row, "Label (" + label + ")", typeof(UILabel));
+			}
+			return info;
+		});
 		GameObject camera = new GameObject("Camera(3D)", typeof(Camera), typeof(SuperCamera));
 		camera.tag = "Camera(3D)";
 		GameObject gui = new GameObject("Camera(GUI)", typeof(Camera));
