@@ -31,6 +31,13 @@ public static class Player
 	/// <summary>Binds the scenes and builds the first scene: its cameras, and "Managers" with the game's start.</summary>
 	public static void Boot()
 	{
+		// A child of parent named name, with these components: a part of a prefab built here.
+		static GameObject Part(GameObject parent, string name, params Type[] components)
+		{
+			GameObject part = new GameObject(name, components);
+			part.transform.parent = parent.transform;
+			return part;
+		}
 		foreach (var s in scenes) {
 			var entry = s;
 			Resources.Register("prefabs/scenes/" + entry.scene, () => {
@@ -85,19 +92,13 @@ public static class Player
 		Resources.Register("prefabs/layers/" + Define.LAYER_FOLDER_WEB_VIEW + Define.LAYER_NAME_WEB_VIEW, () => new GameObject(Define.LAYER_NAME_WEB_VIEW, typeof(webView)));
 		// The training's 3D run (TrainingRun finds these by name): its camera, the jockey horses and the pool's horse; the
 		// course models with their paths (VectorCourse reads its markers: a straight line) and the gate; the rank panel.
-		Func<string, Transform, GameObject> child = (name, parent) => {
-			GameObject g = new GameObject(name);
-			g.transform.parent = parent;
-			return g;
-		};
 		Resources.Register("prefabs/training/trainingRun", () => {
 			GameObject run = new GameObject("trainingRun", typeof(TrainingRun));
-			child("Main Camera", run.transform).AddComponent<Camera>().gameObject.tag = "MainCamera";
+			Part(run, "Main Camera", typeof(Camera)).tag = "MainCamera";
 			foreach (string horse in new[] { "trainingHorse1", "trainingHorse2" }) {
-				child("horseJockey", child("horseModel", child(horse, run.transform).transform).transform);
-				run.transform.Find(horse).gameObject.AddComponent<RaceHorse>();
+				Part(Part(Part(run, horse, typeof(RaceHorse)), "horseModel"), "horseJockey");
 			}
-			child("trainingPoolHorse", run.transform);
+			Part(run, "trainingPoolHorse");
 			return run;
 		});
 		foreach (string model in new[] { "trainingModelCourse:trainingCourseGrass,trainingCourseDirt,trainingCourseWoodChip,gateJapan", "trainingModelHanrou:trainingCourseHanrou" }) {
@@ -105,9 +106,9 @@ public static class Player
 			Resources.Register("prefabs/training/" + parts[0], () => {
 				GameObject course = new GameObject(parts[0]);
 				foreach (string name in parts[1].Split(',')) {
-					GameObject path = child(name, course.transform);
+					GameObject path = Part(course, name);
 					for (int i = 0; name != "gateJapan" && i <= 60; i++) {
-						child("point", path.transform).transform.localPosition = new Vector3(i * 5f, 0f, 0f);
+						Part(path, "point").transform.localPosition = new Vector3(i * 5f, 0f, 0f);
 					}
 				}
 				return course;
@@ -116,8 +117,8 @@ public static class Player
 		Resources.Register("prefabs/training/trainingInformation", () => {
 			GameObject panel = new GameObject("trainingInformation");
 			foreach (string stat in new[] { "speed", "stamina", "explosiveness", "nature", "temperament", "gate", "distance" }) {
-				child(stat == "distance" ? "distanceLabel" : stat + "Rank", panel.transform);
-				child(stat + "Arrow", panel.transform);
+				Part(panel, stat == "distance" ? "distanceLabel" : stat + "Rank");
+				Part(panel, stat + "Arrow");
 			}
 			return panel;
 		});
@@ -135,6 +136,32 @@ public static class Player
 			GameObject input = new GameObject("BornInput", typeof(BornInput));
 			new GameObject("Input", typeof(UIInput)).transform.parent = input.transform;
 			return input;
+		});
+		// The draw's and the fusion's layers carry the script that plays them, as their prefabs do.
+		Resources.Register("prefabs/layers/" + Define.LAYER__NAME_GACHA_RECEIPT, () => new GameObject(Define.LAYER__NAME_GACHA_RECEIPT, typeof(GachaReceipt)));
+		Resources.Register("prefabs/layers/" + Define.LAYER__NAME_GACHA_MERGE, () => new GameObject(Define.LAYER__NAME_GACHA_MERGE, typeof(GachaMerge)));
+		// The hall of fame's layer holds the zoom slider and the back button, and its horse info the record's labels and marks
+		// and a row of the race list: its script finds each by name.
+		Resources.Register("prefabs/layers/" + Define.LAYER_NAME_HALL_OF_FAME, () => {
+			GameObject layer = new GameObject(Define.LAYER_NAME_HALL_OF_FAME, typeof(LayerHallOfFame));
+			Part(Part(layer, "zoomSlider"), "Slider", typeof(UISlider));
+			Part(layer, "Button (back)", typeof(UIButtonMessage));
+			return layer;
+		});
+		Resources.Register("prefabs/hallOfFame/hallOfFameHorseInfo", () => {
+			GameObject info = new GameObject("hallOfFameHorseInfo");
+			GameObject scrollable = Part(Part(info, "horseInfo"), "scrollable");
+			foreach (string label in new[] { "horse_name", "genderAndColour", "jockey", "wins", "earnings", "winnings", "rightGrass", "leftGrass", "rightDirt", "leftDirt", "distance", "growth", "aptitude", "style" }) {
+				Part(scrollable, "Label (" + label + ")", typeof(UILabel));
+			}
+			foreach (string mark in new[] { "speedRank", "staminaRank", "accelerationRank", "natureRank", "temperamentRank", "gateRank", "tight-cornering", "clockwise-run", "anti-clockwise-run", "bad-ground", "slope" }) {
+				Part(scrollable, "Sprite (" + mark + ")", typeof(UISprite));
+			}
+			GameObject row = Part(scrollable, "GameObject (listItem)");
+			foreach (string label in new[] { "age", "month", "race", "rank", "type", "jockey" }) {
+				Part(row, "Label (" + label + ")", typeof(UILabel));
+			}
+			return info;
 		});
 		GameObject camera = new GameObject("Camera(3D)", typeof(Camera), typeof(SuperCamera));
 		camera.tag = "Camera(3D)";
