@@ -175,7 +175,8 @@ namespace GameServer
 				r["resource_url"] = Url + "/resource/";
 				break;
 			case "init/getassetbundlelist":
-				r["list"] = "";
+				// Lines "preload,name,file": the title preloads the first, the options load both.
+				r["list"] = "1,commonItemAtlas,commonItemAtlas.unity3d\n0,CommonEventAtlas,CommonEventAtlas.unity3d";
 				r["clear"] = "0";
 				r["flag"] = "0";
 				r["md5check"] = "0";
@@ -199,7 +200,7 @@ namespace GameServer
 				break;
 			default:
 				// An asset bundle's download (art, not written): any answer gives the engine stand-in's blank bundle.
-				if (path.StartsWith("resource/") || Farm(path, form, r)) {
+				if (path.StartsWith("resource/") || Farm(path, form, r) || Options(path, form, r)) {
 					break;
 				}
 				if (current == null) {

@@ -26,6 +26,9 @@ public static class Player
 		(Define.SCENE_NAME_GACHA_MERGE, typeof(SceneBase), new[] { Define.LAYER__NAME_GACHA_MERGE }),
 		(Define.SCENE_NAME_HALL_OF_FAME, typeof(SceneBase), new[] { Define.LAYER_NAME_HALL_OF_FAME }),
 		(Define.SCENE_NAME_WEB_VIEW, typeof(SceneBase), new[] { Define.LAYER_FOLDER_WEB_VIEW + Define.LAYER_NAME_WEB_VIEW }),
+		// No code pushes the dress and harness changes: the owner page does, through the web view's scenePush.
+		("SceneChangeDress", typeof(SceneSetting), new[] { Define.LAYER_NAME_SETTING_CHANGE_DRESS }),
+		("SceneChangeHarness", typeof(SceneSetting), new[] { Define.LAYER_NAME_SETTING_CHANGE_HARNESS }),
 	};
 
 	/// <summary>Binds the scenes and builds the first scene: its cameras, and "Managers" with the game's start.</summary>
@@ -83,6 +86,18 @@ public static class Player
 		}
 		// The web view's layer: the webView script on it, as the prefab holds it (the layer's name is not the script's).
 		Resources.Register("prefabs/layers/" + Define.LAYER_FOLDER_WEB_VIEW + Define.LAYER_NAME_WEB_VIEW, () => new GameObject(Define.LAYER_NAME_WEB_VIEW, typeof(webView)));
+		// The options layer and the dress picker: their buttons, where their scripts find them, tell them which one was touched.
+		Resources.Register("prefabs/layers/" + Define.LAYER_NAME_OPTION, () => Buttons(new GameObject(Define.LAYER_NAME_OPTION, typeof(layerOption)), "Anchor(Up)/",
+			"Sound/Button(Bgm)", "Sound/Button(Se)", "push/Button(Push)", "3DEffect/Button(Training)", "3DEffect/Button(Gacha)", "3DEffect/Button(HorseMix)",
+			"Farm/Button(PassMonthNotice)", "3DQuality/Button(QualityFast)", "3DQuality/Button(QualityNormal)", "3DQuality/Button(QualityHeight)", "Button(ChacheLoad)", "Button(ZaltevikId)"));
+		Resources.Register("prefabs/layers/layerSetting/parts/SettingDressSelect", () => Buttons(new GameObject("SettingDressSelect", typeof(SettingDressSelect)), "",
+			"Button(White)", "Button(Black)", "Button(Green)", "Button(Blue)", "Button(Gray)", "Button(Purple)"));
+		// The support widget's layer holds the invite id's panel its script finds by name.
+		Resources.Register("prefabs/layers/" + Define.LAYER_NAME_SUPPORTWIDGET, () => {
+			GameObject widget = new GameObject(Define.LAYER_NAME_SUPPORTWIDGET, typeof(layerSupportWidget));
+			new GameObject("ZaltevikID").transform.parent = widget.transform.Find("Anchor(Up)");
+			return widget;
+		});
 		GameObject camera = new GameObject("Camera(3D)", typeof(Camera), typeof(SuperCamera));
 		camera.tag = "Camera(3D)";
 		GameObject gui = new GameObject("Camera(GUI)", typeof(Camera));
@@ -93,6 +108,17 @@ public static class Player
 		gui.AddComponent<Fade>();
 		gui.AddComponent<ResolutionSupport>();
 		new GameObject("Managers", typeof(GameMain));
+	}
+
+	/// <summary>A prefab whose buttons (paths under it) send pushButton with themselves to it.</summary>
+	static GameObject Buttons(GameObject prefab, string under, params string[] paths)
+	{
+		foreach (string path in paths) {
+			UIButtonMessage button = prefab.transform.Find(under + path).gameObject.AddComponent<UIButtonMessage>();
+			button.target = prefab;
+			button.functionName = "pushButton";
+		}
+		return prefab;
 	}
 
 	/// <summary>Runs one typed command; false once the player should stop.</summary>

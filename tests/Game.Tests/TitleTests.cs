@@ -20,7 +20,8 @@ public class TitleTests
 		int sent = game.Server.Received.Count;
 		Player.Command("send layerTitle pushButtonStart");
 		Player.Frames(60);
-		Assert.Equal(new[] { "init/appversioncheck", "init/getassetbundlelist", "session/create", "session/auth" }, game.Server.Received.GetRange(sent, 4));
+		// The list's preload line is downloaded before the session.
+		Assert.Equal(new[] { "init/appversioncheck", "init/getassetbundlelist", "resource/commonItemAtlas.unity3d", "session/create", "session/auth" }, game.Server.Received.GetRange(sent, 5));
 		Assert.Equal("SceneTakeOver(Clone)", game.TopScene());
 
 		// The same device, once the server holds its farm, goes to the farm.
