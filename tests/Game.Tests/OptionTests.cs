@@ -73,7 +73,7 @@ public class OptionTests
 	}
 
 	[Fact]
-	public void ChangeDress()
+	public void ChangeDressAndHarness()
 	{
 		GameServer.Device d = Farm("dress");
 		PagePushes("SceneChangeDress");
@@ -89,6 +89,19 @@ public class OptionTests
 		Player.Command("send webViewButtonClose(Clone) pushButtonClose");
 		PagePushes("SceneChangeDress");
 		Assert.Equal(3, SceneManager.Instance.peek().GetComponent<SceneSetting>().DressDesign);
+
+		// The harness change reads the harness, sends it back and returns to the farm.
+		d.Farm["hood_color"] = "2";
+		Player.Command("send layerSettingChangeDress pushButtonReturn");
+		Player.Command("send webViewButtonClose(Clone) pushButtonClose");
+		PagePushes("SceneChangeHarness");
+		Assert.Equal(2, SceneManager.Instance.peek().GetComponent<SceneSetting>().MenkoColor);
+		d.Farm["hood_color"] = "0";
+		Player.Command("send layerSettingChangeHarness pushButtonNext");
+		Player.Command("send layerSettingChangeHarness pushButtonNext");
+		Player.Command("send layerSettingChangeHarness pushButtonNext");
+		Assert.Equal("2", (string)d.Farm["hood_color"]);
+		Assert.Equal("SceneFarm(Clone)", game.TopScene());
 	}
 
 	[Fact]
