@@ -201,6 +201,17 @@ public static class Player
 		return prefab;
 	}
 
+	// The text of a send, or its number for a method of the object that takes an int (a picker's changeSlot).
+	static object Arg(GameObject target, string method, string text)
+	{
+		int n;
+		foreach (MonoBehaviour b in UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour))) {
+			System.Reflection.MethodInfo m = b.gameObject == target ? b.GetType().GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic) : null;
+			if (m != null && m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType == typeof(int) && int.TryParse(text, out n)) return n;
+		}
+		return text;
+	}
+
 	/// <summary>Runs one typed command; false once the player should stop.</summary>
 	public static bool Command(string line)
 	{
@@ -233,7 +244,7 @@ public static class Player
 			} else {
 				string[] m = w.Length > 2 ? w[2].Split(' ', 2) : new string[0];
 				if (m.Length == 0) return true;
-				if (m.Length > 1) target.SendMessage(m[0], m[1]);
+				if (m.Length > 1) target.SendMessage(m[0], Arg(target, m[0], m[1]));
 				else target.SendMessage(m[0]);
 			}
 			break;
