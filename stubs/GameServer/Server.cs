@@ -158,8 +158,13 @@ namespace GameServer
 		Dictionary<string, object> Handle(string path, Dictionary<string, string> form)
 		{
 			Dictionary<string, object> r = new Dictionary<string, object> { ["connection_result"] = "1" };
-			// The farm's next request is answered with the code it holds, once; code 2 ends the session, so its request has none.
+			// The farm's next request (after as many as "next_result_after" says) is answered with the code it holds, once; code
+			// 2 ends the session, so its request has none.
 			string next = path.StartsWith("init/") || path.StartsWith("session/") ? null : (string)current?.Farm?["next_result"];
+			if (next != null && current.Farm["next_result_after"] != null && Int(current.Farm["next_result_after"]) > 0) {
+				current.Farm["next_result_after"] = (Int(current.Farm["next_result_after"]) - 1).ToString();
+				next = null;
+			}
 			if (next != null) {
 				current.Farm.Remove("next_result");
 				if (next != "2") {
