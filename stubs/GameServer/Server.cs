@@ -199,7 +199,7 @@ namespace GameServer
 				break;
 			default:
 				// An asset bundle's download (art, not written): any answer gives the engine stand-in's blank bundle.
-				if (path.StartsWith("resource/") || Farm(path, form, r) || Training(path, form, r)) {
+				if (path.StartsWith("resource/") || Farm(path, form, r) || Training(path, form, r) || Purchase(path, form, r)) {
 					break;
 				}
 				if (current == null) {

@@ -81,8 +81,16 @@ public static class Player
 				return obj;
 			});
 		}
-		// The web view's layer: the webView script on it, as the prefab holds it (the layer's name is not the script's).
-		Resources.Register("prefabs/layers/" + Define.LAYER_FOLDER_WEB_VIEW + Define.LAYER_NAME_WEB_VIEW, () => new GameObject(Define.LAYER_NAME_WEB_VIEW, typeof(webView)));
+		// The web view's layer: the webView script on it, as the prefab holds it (the layer's name is not the script's), and its
+		// SNS frame's buttons with their scripts (the Twitter button's start puts SNManager on the frame).
+		Resources.Register("prefabs/layers/" + Define.LAYER_FOLDER_WEB_VIEW + Define.LAYER_NAME_WEB_VIEW, () => {
+			GameObject layer = new GameObject(Define.LAYER_NAME_WEB_VIEW, typeof(webView));
+			GameObject frame = new GameObject("socialNetworkingUI");
+			frame.transform.parent = layer.transform.Find("Anchor(Up)");
+			new GameObject("buttonFaceBook", typeof(SNFaceBook)).transform.parent = frame.transform;
+			new GameObject("buttonTwitter", typeof(SNTwitter)).transform.parent = frame.transform;
+			return layer;
+		});
 		// The training's 3D run (TrainingRun finds these by name): its camera, the jockey horses and the pool's horse; the
 		// course models with their paths (VectorCourse reads its markers: a straight line) and the gate; the rank panel.
 		Func<string, Transform, GameObject> child = (name, parent) => {
@@ -120,6 +128,23 @@ public static class Player
 				child(stat + "Arrow", panel.transform);
 			}
 			return panel;
+		});
+		// The SNS layer holds the FacebookAccessor its script looks up, and the invite and message buttons with their labels;
+		// the buttons tell the layer they were touched, with themselves (the layer sets which handler).
+		Resources.Register("prefabs/layers/" + Define.LAYER_NAME_SNS, () => {
+			GameObject layer = new GameObject(Define.LAYER_NAME_SNS, typeof(layerSns));
+			new GameObject("FacebookAccessor", typeof(FacebookAccessor)).transform.parent = layer.transform;
+			Transform facebook = layer.transform.Find("Anchor(Up)/Facebook");
+			foreach (string name in new[] { "Button(FacebookInvite)", "Button(FacebookMessage)" }) {
+				GameObject button = new GameObject(name);
+				button.transform.parent = facebook;
+				button.AddComponent<UIButtonMessage>().target = layer;
+				child("Label", button.transform).AddComponent<UILabel>();
+				child("Background", button.transform).AddComponent<UISprite>();
+			}
+			child("Label(InviteNum)", facebook).AddComponent<UILabel>();
+			child("Label(MessageNum)", facebook).AddComponent<UILabel>();
+			return layer;
 		});
 		GameObject camera = new GameObject("Camera(3D)", typeof(Camera), typeof(SuperCamera));
 		camera.tag = "Camera(3D)";

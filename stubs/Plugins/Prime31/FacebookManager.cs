@@ -1,4 +1,5 @@
-// Stands in for Prime31's FacebookManager (Facebook plugin events); only the stand-in's failures are raised.
+// Stands in for Prime31's FacebookManager (Facebook plugin events); the stand-in's failures are raised, and a request
+// dialog's completion once a test has signed in.
 using System;
 
 namespace Prime31 {
@@ -16,6 +17,10 @@ namespace Prime31 {
 
 		internal static void loginFailed() {
 			if(loginFailedEvent != null) loginFailedEvent(new P31Error());
+		}
+
+		internal static void dialogCompletedWithUrl(string url) {
+			if(dialogCompletedWithUrlEvent != null) dialogCompletedWithUrlEvent(url);
 		}
 
 		internal static void dialogFailed() {

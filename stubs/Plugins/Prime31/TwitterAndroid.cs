@@ -1,10 +1,14 @@
-// Stands in for Prime31's TwitterAndroid (Twitter sign-in): never signed in; login and posts report failure.
+// Stands in for Prime31's TwitterAndroid (Twitter sign-in): never signed in, so login and posts report failure, unless a
+// test has set signedIn; then a post goes through.
 public class TwitterAndroid {
+	// Set only by a test.
+	public static bool signedIn;
+
 	public static void init(string consumerKey, string consumerSecret) {
 	}
 
 	public static bool isLoggedIn() {
-		return false;
+		return signedIn;
 	}
 
 	public static void showLoginDialog() {
@@ -12,6 +16,6 @@ public class TwitterAndroid {
 	}
 
 	public static void postStatusUpdate(string status) {
-		TwitterManager.tweetFailed();
+		if(!signedIn) TwitterManager.tweetFailed();
 	}
 }
