@@ -91,8 +91,15 @@ public static class Player
 				return obj;
 			});
 		}
-		// The web view's layer: the webView script on it, as the prefab holds it (the layer's name is not the script's).
-		Resources.Register("prefabs/layers/" + Define.LAYER_FOLDER_WEB_VIEW + Define.LAYER_NAME_WEB_VIEW, () => new GameObject(Define.LAYER_NAME_WEB_VIEW, typeof(webView)));
+		// The web view's layer: the webView script on it, as the prefab holds it (the layer's name is not the script's), and its
+		// SNS frame's buttons with their scripts (the Twitter button's start puts SNManager on the frame).
+		Resources.Register("prefabs/layers/" + Define.LAYER_FOLDER_WEB_VIEW + Define.LAYER_NAME_WEB_VIEW, () => {
+			GameObject layer = new GameObject(Define.LAYER_NAME_WEB_VIEW, typeof(webView));
+			GameObject frame = Part(layer.transform.Find("Anchor(Up)").gameObject, "socialNetworkingUI");
+			Part(frame, "buttonFaceBook", typeof(SNFaceBook));
+			Part(frame, "buttonTwitter", typeof(SNTwitter));
+			return layer;
+		});
 		// The training's 3D run (TrainingRun finds these by name): its camera, the jockey horses and the pool's horse; the
 		// course models with their paths (VectorCourse reads its markers: a straight line) and the gate; the rank panel.
 		Resources.Register("prefabs/training/trainingRun", () => {
@@ -177,6 +184,22 @@ public static class Player
 			GameObject widget = new GameObject(Define.LAYER_NAME_SUPPORTWIDGET, typeof(layerSupportWidget));
 			new GameObject("ZaltevikID").transform.parent = widget.transform.Find("Anchor(Up)");
 			return widget;
+		});
+		// The SNS layer holds the FacebookAccessor its script looks up, and the invite and message buttons with their labels;
+		// the buttons tell the layer they were touched, with themselves (the layer sets which handler).
+		Resources.Register("prefabs/layers/" + Define.LAYER_NAME_SNS, () => {
+			GameObject layer = new GameObject(Define.LAYER_NAME_SNS, typeof(layerSns));
+			Part(layer, "FacebookAccessor", typeof(FacebookAccessor));
+			Transform facebook = layer.transform.Find("Anchor(Up)/Facebook");
+			foreach (string name in new[] { "Button(FacebookInvite)", "Button(FacebookMessage)" }) {
+				GameObject button = Part(facebook.gameObject, name, typeof(UIButtonMessage));
+				button.GetComponent<UIButtonMessage>().target = layer;
+				Part(button, "Label", typeof(UILabel));
+				Part(button, "Background", typeof(UISprite));
+			}
+			Part(facebook.gameObject, "Label(InviteNum)", typeof(UILabel));
+			Part(facebook.gameObject, "Label(MessageNum)", typeof(UILabel));
+			return layer;
 		});
 		GameObject camera = new GameObject("Camera(3D)", typeof(Camera), typeof(SuperCamera));
 		camera.tag = "Camera(3D)";
