@@ -18,6 +18,8 @@ namespace GameServer
 	{
 		public string Id;
 		public string InviteId;
+		/// <summary>The push-notification registration id the device last sent (its device token).</summary>
+		public string Token;
 		/// <summary>The device's farm, as the farm file has it and the requests change it; null until it has one.</summary>
 		public JsonObject Farm;
 		/// <summary>When the next action point began to recover (Unix seconds).</summary>
@@ -163,6 +165,7 @@ namespace GameServer
 			case "session/auth":
 				using (JsonDocument auth = JsonDocument.Parse(Decrypt(WebUtility.UrlDecode(form["data"])))) {
 					current = device(auth.RootElement.GetProperty("device_id").GetString());
+					current.Token = auth.RootElement.GetProperty("device_token").GetString();
 				}
 				if (current.Farm == null && farmForEveryDevice) {
 					NewFarm(current);
@@ -172,7 +175,7 @@ namespace GameServer
 				break;
 			default:
 				// An asset bundle's download (art, not written): any answer gives the engine stand-in's blank bundle.
-				if (path.StartsWith("resource/") || Farm(path, form, r)) {
+				if (path.StartsWith("resource/") || Farm(path, form, r) || Account(path, form, r)) {
 					break;
 				}
 				Console.WriteLine("game server stand-in: no answer for " + path);

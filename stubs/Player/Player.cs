@@ -59,6 +59,31 @@ public static class Player
 			button.functionName = "pushButtonIcon";
 			return icon;
 		});
+		// The web view's layer carries the web view's script (its name is not the script's).
+		Resources.Register("prefabs/layers/" + Define.LAYER_FOLDER_WEB_VIEW + Define.LAYER_NAME_WEB_VIEW, () => new GameObject(Define.LAYER_NAME_WEB_VIEW, typeof(webView)));
+		// The farm name page's Next button calls the page, so that it takes no touch while the button is disabled.
+		Resources.Register("prefabs/layers/" + Define.LAYER_NAME_SETTING_CREATE_FARM, () => {
+			GameObject page = new GameObject("layerSettingFarmName", typeof(LayerSettingFarmName));
+			UIButtonMessage next = page.transform.Find("Anchor(Up)/Button(Next)").gameObject.AddComponent<UIButtonMessage>();
+			next.target = page;
+			next.functionName = "pushButtonNext";
+			return page;
+		});
+		// The colour and dress pickers: each colour button tells its picker which button was touched.
+		foreach (var p in new[] {
+			(typeof(SettingColorSelect), "pushButtonColor", new[] { "Black", "Blue", "Brown", "Gray", "Green", "LiteBlue", "LitePurple", "Pink", "Purple", "Red", "White", "Yellow" }),
+			(typeof(SettingDressSelect), "pushButton", new[] { "Black", "Blue", "Gray", "Green", "Purple", "White" }) }) {
+			var picker = p;
+			Resources.Register("prefabs/layers/layerSetting/parts/" + picker.Item1.Name, () => {
+				GameObject select = new GameObject(picker.Item1.Name, picker.Item1);
+				foreach (string colour in picker.Item3) {
+					UIButtonMessage button = select.transform.Find("Button(" + colour + ")").gameObject.AddComponent<UIButtonMessage>();
+					button.target = select;
+					button.functionName = picker.Item2;
+				}
+				return select;
+			});
+		}
 		GameObject camera = new GameObject("Camera(3D)", typeof(Camera), typeof(SuperCamera));
 		camera.tag = "Camera(3D)";
 		GameObject gui = new GameObject("Camera(GUI)", typeof(Camera));
@@ -77,6 +102,11 @@ public static class Player
 		string[] w = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
 		if (w.Length == 0) return true;
 		GameObject target = w.Length > 1 ? GameObject.Find(w[1]) : null;
+		// An object whose name holds a space ("singleton NeighGCMManager") takes the next word too.
+		string[] v = line.Trim().Split(' ', 4, StringSplitOptions.RemoveEmptyEntries);
+		if (target == null && v.Length > 2 && (target = GameObject.Find(v[1] + " " + v[2])) != null) {
+			w = v.Length > 3 ? new[] { v[0], v[1] + " " + v[2], v[3] } : new[] { v[0], v[1] + " " + v[2] };
+		}
 		switch (w[0]) {
 		case "quit":
 			return false;
