@@ -28,6 +28,28 @@ public class AccountTests : IDisposable
 	}
 
 	[Fact]
+	public void TakeOverChoice()
+	{
+		Start("account-choice", "token-choice");
+		Player.Command("key Escape");
+		Assert.Equal("SceneTitle(Clone)", game.TopScene());
+	}
+
+	[Fact]
+	public void RestoreByWebPage()
+	{
+		string id = Start("account-web", "token-web");
+		Player.Command("send layerTakeOver pushButtonContinue");
+		Assert.Equal("sceneWebView(Clone)", game.TopScene());
+		// The page restored the farm on the server and answers through the web view's bridge.
+		game.Server.AddFarm(id, "Restored");
+		Player.Command("send layerWebView callbackIframe {\"__VALUES__\":{\"data\":{\"connection_result\":\"1\"}}}");
+		Player.Command("send CommonDialog(Clone) pushButtonOK");
+		Assert.Equal("SceneFarm(Clone)", game.TopScene());
+		Assert.Equal("Restored", PreviewLabs.PlayerPrefs.GetString("NAME", ""));
+	}
+
+	[Fact]
 	public void NewFarmCreation()
 	{
 		string id = Start("account-new", "token-new");
