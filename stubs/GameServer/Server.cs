@@ -18,6 +18,8 @@ namespace GameServer
 	{
 		public string Id;
 		public string InviteId;
+		/// <summary>The push-notification registration id the device last sent (its device token).</summary>
+		public string Token;
 		/// <summary>The device's farm, as the farm file has it and the requests change it; null until it has one.</summary>
 		public JsonObject Farm;
 		/// <summary>When the next action point began to recover (Unix seconds).</summary>
@@ -196,6 +198,7 @@ namespace GameServer
 			case "session/auth":
 				using (JsonDocument auth = JsonDocument.Parse(Decrypt(WebUtility.UrlDecode(form["data"])))) {
 					current = device(auth.RootElement.GetProperty("device_id").GetString());
+					current.Token = auth.RootElement.GetProperty("device_token").GetString();
 				}
 				if (current.Farm == null && farmForEveryDevice) {
 					NewFarm(current);
@@ -205,7 +208,9 @@ namespace GameServer
 				break;
 			default:
 				// An asset bundle's download (art, not written): any answer gives the engine stand-in's blank bundle.
-				if (path.StartsWith("resource/") || Farm(path, form, r) || Training(path, form, r) || Events(path, form, r) || Horses(path, form, r) || Born(path, form, r) || HallOfFame(path, form, r) || Options(path, form, r) || Purchase(path, form, r)) {
+				// Each area of the game answers its own requests (Server.<Area>.cs).
+				if (path.StartsWith("resource/") || Farm(path, form, r) || Events(path, form, r) || Horses(path, form, r) || Training(path, form, r)
+					|| Born(path, form, r) || HallOfFame(path, form, r) || Options(path, form, r) || Purchase(path, form, r) || Account(path, form, r)) {
 					break;
 				}
 				if (current == null) {

@@ -174,10 +174,10 @@ public static class Player
 			return info;
 		});
 		// The options layer and the dress picker: their buttons, where their scripts find them, tell them which one was touched.
-		Resources.Register("prefabs/layers/" + Define.LAYER_NAME_OPTION, () => Buttons(new GameObject(Define.LAYER_NAME_OPTION, typeof(layerOption)), "Anchor(Up)/",
+		Resources.Register("prefabs/layers/" + Define.LAYER_NAME_OPTION, () => Buttons(new GameObject(Define.LAYER_NAME_OPTION, typeof(layerOption)), "pushButton", "Anchor(Up)/",
 			"Sound/Button(Bgm)", "Sound/Button(Se)", "push/Button(Push)", "3DEffect/Button(Training)", "3DEffect/Button(Gacha)", "3DEffect/Button(HorseMix)",
 			"Farm/Button(PassMonthNotice)", "3DQuality/Button(QualityFast)", "3DQuality/Button(QualityNormal)", "3DQuality/Button(QualityHeight)", "Button(ChacheLoad)", "Button(ZaltevikId)"));
-		Resources.Register("prefabs/layers/layerSetting/parts/SettingDressSelect", () => Buttons(new GameObject("SettingDressSelect", typeof(SettingDressSelect)), "",
+		Resources.Register("prefabs/layers/layerSetting/parts/SettingDressSelect", () => Buttons(new GameObject("SettingDressSelect", typeof(SettingDressSelect)), "pushButton", "",
 			"Button(White)", "Button(Black)", "Button(Green)", "Button(Blue)", "Button(Gray)", "Button(Purple)"));
 		// The support widget's layer holds the invite id's panel its script finds by name.
 		Resources.Register("prefabs/layers/" + Define.LAYER_NAME_SUPPORTWIDGET, () => {
@@ -201,6 +201,11 @@ public static class Player
 			Part(facebook.gameObject, "Label(MessageNum)", typeof(UILabel));
 			return layer;
 		});
+		// The farm name page's Next button calls the page, so that it takes no touch while the button is disabled; the colour
+		// picker's buttons tell it which one was touched.
+		Resources.Register("prefabs/layers/" + Define.LAYER_NAME_SETTING_CREATE_FARM, () => Buttons(new GameObject("layerSettingFarmName", typeof(LayerSettingFarmName)), "pushButtonNext", "Anchor(Up)/", "Button(Next)"));
+		Resources.Register("prefabs/layers/layerSetting/parts/SettingColorSelect", () => Buttons(new GameObject("SettingColorSelect", typeof(SettingColorSelect)), "pushButtonColor", "",
+			"Button(Black)", "Button(Blue)", "Button(Brown)", "Button(Gray)", "Button(Green)", "Button(LiteBlue)", "Button(LitePurple)", "Button(Pink)", "Button(Purple)", "Button(Red)", "Button(White)", "Button(Yellow)"));
 		GameObject camera = new GameObject("Camera(3D)", typeof(Camera), typeof(SuperCamera));
 		camera.tag = "Camera(3D)";
 		GameObject gui = new GameObject("Camera(GUI)", typeof(Camera));
@@ -213,13 +218,13 @@ public static class Player
 		new GameObject("Managers", typeof(GameMain));
 	}
 
-	/// <summary>A prefab whose buttons (paths under it) send pushButton with themselves to it.</summary>
-	static GameObject Buttons(GameObject prefab, string under, params string[] paths)
+	/// <summary>A prefab whose buttons (paths under it) send function with themselves to it.</summary>
+	static GameObject Buttons(GameObject prefab, string function, string under, params string[] paths)
 	{
 		foreach (string path in paths) {
 			UIButtonMessage button = prefab.transform.Find(under + path).gameObject.AddComponent<UIButtonMessage>();
 			button.target = prefab;
-			button.functionName = "pushButton";
+			button.functionName = function;
 		}
 		return prefab;
 	}
@@ -241,6 +246,11 @@ public static class Player
 		string[] w = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
 		if (w.Length == 0) return true;
 		GameObject target = w.Length > 1 ? GameObject.Find(w[1]) : null;
+		// An object whose name holds a space ("singleton NeighGCMManager") takes the next word too.
+		string[] v = line.Trim().Split(' ', 4, StringSplitOptions.RemoveEmptyEntries);
+		if (target == null && v.Length > 2 && (target = GameObject.Find(v[1] + " " + v[2])) != null) {
+			w = v.Length > 3 ? new[] { v[0], v[1] + " " + v[2], v[3] } : new[] { v[0], v[1] + " " + v[2] };
+		}
 		switch (w[0]) {
 		case "quit":
 			return false;
