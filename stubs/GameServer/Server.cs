@@ -198,7 +198,9 @@ namespace GameServer
 			case "session/auth":
 				using (JsonDocument auth = JsonDocument.Parse(Decrypt(WebUtility.UrlDecode(form["data"])))) {
 					current = device(auth.RootElement.GetProperty("device_id").GetString());
-					current.Token = auth.RootElement.GetProperty("device_token").GetString();
+					// A start before the device's registration sends no token: the one it sent before stays.
+					string token = auth.RootElement.GetProperty("device_token").GetString();
+					current.Token = string.IsNullOrEmpty(token) ? current.Token : token;
 				}
 				if (current.Farm == null && farmForEveryDevice) {
 					NewFarm(current);
