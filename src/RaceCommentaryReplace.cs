@@ -58,7 +58,8 @@ public class RaceCommentaryReplace
 		int		num	= 100;
 		while( f == true && 0 <= num )
 		{
-			if( source.Contains( Localiz.str[615] ) == true )
+			// With the string table's text absent the delimiters are empty and there is nothing to replace.
+			if( Localiz.str[615] != string.Empty && source.Contains( Localiz.str[615] ) == true )
 			{
 				int		start	= source.IndexOf( Localiz.str[616] );
 				int		end		= source.IndexOf( Localiz.str[617] );

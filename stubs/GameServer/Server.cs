@@ -22,6 +22,9 @@ namespace GameServer
 		public JsonObject Farm;
 		/// <summary>When the next action point began to recover (Unix seconds).</summary>
 		public long ApSince;
+		/// <summary>The race last sent (race/racegetdata), the last result received (race/raceresult) and the "date/horse_id" of each horse that has run.</summary>
+		public JsonObject Race, RaceResult;
+		public readonly HashSet<string> Ran = new HashSet<string>();
 	}
 
 	public partial class Server
@@ -111,8 +114,8 @@ namespace GameServer
 				byte[] bytes = Encoding.UTF8.GetBytes(reply);
 				ctx.Response.StatusCode = 200;
 				ctx.Response.ContentType = "application/json";
-				ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
-				ctx.Response.Close();
+				// Headers and body in one write: a kept-alive client then gets its answer without waiting on a delayed ack.
+				ctx.Response.Close(bytes, false);
 			}
 		}
 
@@ -172,7 +175,7 @@ namespace GameServer
 				break;
 			default:
 				// An asset bundle's download (art, not written): any answer gives the engine stand-in's blank bundle.
-				if (path.StartsWith("resource/") || Farm(path, form, r)) {
+				if (path.StartsWith("resource/") || Farm(path, form, r) || Race(path, form, r)) {
 					break;
 				}
 				Console.WriteLine("game server stand-in: no answer for " + path);

@@ -15,7 +15,8 @@ public static class Player
 		(Define.SCENE_NAME_SETTING, typeof(SceneSetting), new[] { Define.LAYER_NAME_SETTING_CREATE_FARM }),
 		(Define.SCENE_NAME_FARM, typeof(SceneBase), new[] { Define.LAYER_NAME_FARM_STABLE_STATUS + "(Clone)" }),
 		(Define.SCENE_NAME_TRAINING, typeof(SceneTraining), new[] { Define.LAYER_NAME_TRAINING }),
-		(Define.SCENE_NAME_RACE_MAIN, typeof(SceneBase), new[] { "layerRace/layerRaceMain" }),
+		// The race's scene prefab is named sceneRaceMain: the code finds "sceneRaceMain(Clone)/layerRaceMain(Clone)" (paths ignore case).
+		("sceneRaceMain", typeof(SceneBase), new[] { "layerRace/layerRaceMain(Clone)" }),
 		(Define.SCENE_NAME_ONLINE_RACE_MAIN, typeof(SceneBase), new[] { "layerOnlineRace/layerOnlineRaceMain" }),
 		(Define.SCENE_NAME_MAINTENANCE, typeof(SceneBase), new[] { Define.LAYER_NAME_MAINTENANCE }),
 		(Define.SCENE_NAME_BORN, typeof(SceneBase), new[] { Define.LAYER_NAME_BORN }),
@@ -59,6 +60,52 @@ public static class Player
 			button.functionName = "pushButtonIcon";
 			return icon;
 		});
+		// The web view's layer carries the web view's script (its page answers through webView.callbackIframe).
+		Resources.Register("prefabs/layers/" + Define.LAYER_FOLDER_WEB_VIEW + Define.LAYER_NAME_WEB_VIEW, () => new GameObject(Define.LAYER_NAME_WEB_VIEW, typeof(webView)));
+		// The paddock's 3D model: its manager walks the runners and its navigation shows the buttons.
+		Resources.Register("prefabs/paddock/paddock", () => new GameObject("paddock", typeof(PaddockManager), typeof(PaddockNavigation)));
+		// The race's course model: the main turf path of the racetrack the server's races run on, as the markers of a plain
+		// loop (the course's art is not written), and the scene's four baked lightmap slots the course's lightmaps go in.
+		Resources.Register("prefabs/race/courses/courseTokyo", () => {
+			GameObject course = new GameObject("courseTokyo");
+			Transform path = new GameObject("tokyoGrassMain", typeof(VectorCourse)).transform;
+			path.parent = course.transform;
+			for (int i = 0; i < 120; i++) {
+				Transform marker = new GameObject("marker").transform;
+				marker.parent = path;
+				marker.position = new Vector3(320f * Mathf.Cos(i * Mathf.PI / 60f), 0f, 320f * Mathf.Sin(i * Mathf.PI / 60f));
+			}
+			return course;
+		});
+		// The race's runners: the race manager over twelve lanes' horses, in gate order.
+		Resources.Register("prefabs/race/raceSceneObjects/horses", () => {
+			GameObject horses = new GameObject("horses", typeof(RaceManager));
+			for (int i = 1; i <= 12; i++) {
+				new GameObject("horse" + i, typeof(RaceHorse)).transform.parent = horses.transform;
+			}
+			return horses;
+		});
+		// The race commentary: its four lines, each a label the typewriter streams into.
+		Resources.Register("prefabs/race/raceSceneObjects/raceCommentary", () => {
+			GameObject commentary = new GameObject("raceCommentary", typeof(RaceCommentary));
+			for (int i = 0; i < 4; i++) {
+				new GameObject("sysFont" + i, typeof(UILabel), typeof(Typewriter)).transform.parent = commentary.transform;
+			}
+			return commentary;
+		});
+		// The race camera's controls: the runner picker, its tint, and the switch and mirror buttons the camera wires to itself.
+		Resources.Register("prefabs/race/cameras/cameraControls", () => {
+			GameObject controls = new GameObject("cameraControls");
+			new GameObject("FocusSelector", typeof(UIPanel), typeof(UIPickerHorizontal)).transform.parent = controls.transform;
+			new GameObject("Sprite (cameraControlsScrollDisabledTint)", typeof(UISprite)).transform.parent = controls.transform;
+			foreach (string name in new[] { "ButtonSwitch", "ButtonMirror" }) {
+				GameObject button = new GameObject(name, typeof(UIButton), typeof(UIButtonMessage));
+				button.transform.parent = controls.transform;
+				new GameObject("Background", typeof(UISprite)).transform.parent = button.transform;
+			}
+			return controls;
+		});
+		LightmapSettings.lightmaps = new[] { new LightmapData(), new LightmapData(), new LightmapData(), new LightmapData() };
 		GameObject camera = new GameObject("Camera(3D)", typeof(Camera), typeof(SuperCamera));
 		camera.tag = "Camera(3D)";
 		GameObject gui = new GameObject("Camera(GUI)", typeof(Camera));

@@ -44,11 +44,19 @@ namespace UnityEngine
 			root.name = src.name + "(Clone)";
 			root.transform.lp = src.transform.position;
 			root.transform.lr = src.transform.rotation;
+			// A field Unity does not serialize (private, no [SerializeField]) that holds a plain object gets the copy's own, as its
+			// initializer makes it; it is not shared with the original.
 			foreach (Object o in map.Values)
-				if (o is Component && !(o is Transform))
+				if (o is Component && !(o is Transform)) {
+					object fresh = null;
 					for (Type t = o.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
-						foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-							f.SetValue(o, Repoint(f.GetValue(o), map));
+						foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+							object v = f.GetValue(o);
+							if (v != null && !f.IsPublic && !f.IsDefined(typeof(SerializeField)) && !v.GetType().IsValueType && !(v is Object || v is string || v is IList || v is Delegate))
+								v = f.GetValue(fresh ?? (fresh = Activator.CreateInstance(o.GetType(), true)));
+							f.SetValue(o, Repoint(v, map));
+						}
+				}
 			Engine.Refresh(root);
 			return c != null ? map[c] : root;
 		}

@@ -65,7 +65,8 @@ namespace UnityEngine
 		}
 
 		// On a placeholder, null public or [SerializeField] fields holding a GameObject or Component get a placeholder child
-		// named after the field (arrays of them: empty), as the unwritten prefab would have held them.
+		// named after the field (arrays of them: empty), as the unwritten prefab would have held them; a Component field
+		// whose type the object itself carries gets that one.
 		internal static void Fill(Component c)
 		{
 			if (depth > 3) return;
@@ -77,7 +78,7 @@ namespace UnityEngine
 						if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.GetValue(c) != null || !(et == typeof(GameObject) || et.IsSubclassOf(typeof(Component)))) continue;
 						if (ft.IsArray) f.SetValue(c, Array.CreateInstance(et, 0));
 						else if (ft == typeof(GameObject)) f.SetValue(c, c.transform.Find(f.Name).gameObject);
-						else if (!ft.IsAbstract) f.SetValue(c, c.transform.Find(f.Name).GetComponent(ft));
+						else if (!ft.IsAbstract) f.SetValue(c, c.go.components.Find(ft.IsInstanceOfType) ?? c.transform.Find(f.Name).GetComponent(ft));
 					}
 			} finally { depth--; }
 		}
