@@ -24,6 +24,9 @@ namespace GameServer
 		public JsonObject Farm;
 		/// <summary>When the next action point began to recover (Unix seconds).</summary>
 		public long ApSince;
+		/// <summary>The race last sent (race/racegetdata), the last result received (race/raceresult) and the "date/horse_id" of each horse that has run.</summary>
+		public JsonObject Race, RaceResult;
+		public readonly HashSet<string> Ran = new HashSet<string>();
 	}
 
 	public partial class Server
@@ -130,8 +133,8 @@ namespace GameServer
 				byte[] bytes = Encoding.UTF8.GetBytes(reply);
 				ctx.Response.StatusCode = 200;
 				ctx.Response.ContentType = "application/json";
-				ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
-				ctx.Response.Close();
+				// Headers and body in one write: a kept-alive client then gets its answer without waiting on a delayed ack.
+				ctx.Response.Close(bytes, false);
 			}
 		}
 
@@ -212,7 +215,7 @@ namespace GameServer
 				// An asset bundle's download (art, not written): any answer gives the engine stand-in's blank bundle.
 				// Each area of the game answers its own requests (Server.<Area>.cs).
 				if (path.StartsWith("resource/") || Farm(path, form, r) || Events(path, form, r) || Horses(path, form, r) || Training(path, form, r)
-					|| Born(path, form, r) || HallOfFame(path, form, r) || Options(path, form, r) || Purchase(path, form, r) || Account(path, form, r)) {
+					|| Born(path, form, r) || Race(path, form, r) || HallOfFame(path, form, r) || Options(path, form, r) || Purchase(path, form, r) || Account(path, form, r)) {
 					break;
 				}
 				if (current == null) {
