@@ -32,8 +32,23 @@ public static class Player
 		("SceneChangeHarness", typeof(SceneSetting), new[] { Define.LAYER_NAME_SETTING_CHANGE_HARNESS }),
 	};
 
-	/// <summary>Binds the scenes and builds the first scene: its cameras, and "Managers" with the game's start.</summary>
-	public static void Boot()
+	// The debug tools' scenes, Unity scenes of their own: a scene name on the Player's command line builds one in place of the
+	// game's first scene. Each holds the objects its script's Start finds, by name: a prefab registered here (a path), else an
+	// object carrying the script of that name (a placeholder); a viewer's model holds the clips its buttons name.
+	static readonly (string scene, string[] objects, string[] clips)[] debugScenes = {
+		// The debug track: the course and the race camera's controls it finds, and its script, beside which it finds the race
+		// manager it hands the race to.
+		("DebugTrack", new[] { "prefabs/race/courses/courseTokyo", "prefabs/race/cameras/cameraControls", "DebugTrackMain" }, new string[0]),
+		// The course length: its course's main turf path and the horse it runs.
+		("DebugCourseLength", new[] { "prefabs/race/courses/courseHappyvalley", "raceHorse", "DebugCourseLength" }, new string[0]),
+		("AnimationHokanGuide", new[] { "AnimationHokanGuide" }, new[] { "walkAbareGuide", "walkGuide", "walkKaroyakaGuide", "walkKubiJougeGuide", "walkKubiSitaGuide" }),
+		("AnimationHokanHorseBaby", new[] { "AnimationHokanHorseBaby" }, new[] { "hidariMukiBaby", "kubiBuruburuBaby", "kubiNobasiBaby", "kubiSukosiBaby", "kusaBaby",
+			"migiAsiAgeBaby", "sleepBaby", "standbyBaby", "tailHappyBaby", "tailWhipBaby" }),
+	};
+
+	/// <summary>Binds the scenes and builds the first scene: its cameras, and "Managers" with the game's start (or the named
+	/// debug scene's objects, with the frame rate and mouse position shown).</summary>
+	public static void Boot(string debugScene = null)
 	{
 		// A child of parent named name, with these components: a part of a prefab built here.
 		static GameObject Part(GameObject parent, string name, params Type[] components)
@@ -209,16 +224,23 @@ public static class Player
 			"Button(Black)", "Button(Blue)", "Button(Brown)", "Button(Gray)", "Button(Green)", "Button(LiteBlue)", "Button(LitePurple)", "Button(Pink)", "Button(Purple)", "Button(Red)", "Button(White)", "Button(Yellow)"));
 		// The paddock's 3D model: its manager walks the runners and its navigation shows the buttons.
 		Resources.Register("prefabs/paddock/paddock", () => new GameObject("paddock", typeof(PaddockManager), typeof(PaddockNavigation)));
-		// The race's course model: the main turf path of the racetrack the server's races run on, as the markers of a plain
-		// loop (the course's art is not written), and the scene's four baked lightmap slots the course's lightmaps go in.
-		Resources.Register("prefabs/race/courses/courseTokyo", () => {
-			GameObject course = new GameObject("courseTokyo");
-			GameObject path = Part(course, "tokyoGrassMain", typeof(VectorCourse));
-			for (int i = 0; i < 120; i++) {
-				Part(path, "marker").transform.position = new Vector3(320f * Mathf.Cos(i * Mathf.PI / 60f), 0f, 320f * Mathf.Sin(i * Mathf.PI / 60f));
-			}
-			return course;
-		});
+		// The race's course models (the course's art is not written): the main turf path of the racetrack the server's races
+		// run on (and of the course length's) as the markers of a plain loop, the debug track's 2000 m chute as the loop's
+		// markers up to the one its race joins the main path at, and the scene's four baked lightmap slots the course's
+		// lightmaps go in.
+		foreach (string model in new[] { "courseTokyo:tokyoGrassMain:tokyoGrass2000", "courseHappyvalley:happyvalleyGrassMain" }) {
+			string[] parts = model.Split(':');
+			Resources.Register("prefabs/race/courses/" + parts[0], () => {
+				GameObject course = new GameObject(parts[0]);
+				for (int p = 1; p < parts.Length; p++) {
+					GameObject path = Part(course, parts[p], typeof(VectorCourse));
+					for (int i = 0; i < (p == 1 ? 120 : 41); i++) {
+						Part(path, "marker").transform.position = new Vector3(320f * Mathf.Cos(i * Mathf.PI / 60f), 0f, 320f * Mathf.Sin(i * Mathf.PI / 60f));
+					}
+				}
+				return course;
+			});
+		}
 		// The race's runners: the race manager over twelve lanes' horses, in gate order.
 		Resources.Register("prefabs/race/raceSceneObjects/horses", () => {
 			GameObject horses = new GameObject("horses", typeof(RaceManager));
@@ -255,7 +277,22 @@ public static class Player
 		new GameObject("Background", typeof(UISprite)).transform.parent = dummy.transform;
 		gui.AddComponent<Fade>();
 		gui.AddComponent<ResolutionSupport>();
-		new GameObject("Managers", typeof(GameMain));
+		Application.loadedLevelName = debugScene ?? "SceneMain";
+		if (debugScene == null) {
+			new GameObject("Managers", typeof(GameMain));
+			return;
+		}
+		gui.AddComponent<Fps>();
+		gui.AddComponent<MousePosition>();
+		var d = Array.Find(debugScenes, e => e.scene == debugScene);
+		GameObject obj = null;
+		foreach (string path in d.objects) {
+			obj = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(path));
+			obj.name = path.Substring(path.LastIndexOf('/') + 1);
+		}
+		foreach (string clip in d.clips) {
+			obj.GetComponent<Animation>().AddClip(new AnimationClip { name = clip }, clip);
+		}
 	}
 
 	/// <summary>A prefab whose buttons (paths under it) send function with themselves to it.</summary>
@@ -306,6 +343,11 @@ public static class Player
 		case "tap":
 		case "send":
 		case "type":
+			if (target == null && w[0] == "tap") {
+				// No object of that name: the debug tools' IMGUI button of that text.
+				GUI.Press(line.Trim().Substring(4).Trim());
+				break;
+			}
 			if (target == null) {
 				Console.WriteLine("no active object " + w[1]);
 				return true;
@@ -336,7 +378,7 @@ public static class Player
 		}
 	}
 
-	// The scenes on the stack, top first, and the text of every active label.
+	// The scenes on the stack, top first, and the text of every active label (and a debug scene's models and IMGUI).
 	static void Look()
 	{
 		System.Collections.Stack stack = (System.Collections.Stack)typeof(SceneManager).GetField("stack", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(SceneManager.Instance);
@@ -357,11 +399,22 @@ public static class Player
 				Console.WriteLine("  " + sprite.transform.parent.name + "/" + sprite.name + ": [" + sprite.spriteName + "]");
 			}
 		}
+		// A debug scene: the clip each model plays, and what its IMGUI drew in the last frame (buttons in brackets).
+		foreach (Animation animation in UnityEngine.Object.FindObjectsOfType(typeof(Animation))) {
+			foreach (AnimationState state in animation) {
+				if (Application.loadedLevelName != "SceneMain" && animation.gameObject.activeInHierarchy && animation.IsPlaying(state.name)) {
+					Console.WriteLine("  " + animation.name + " plays " + state.name);
+				}
+			}
+		}
+		if (GUI.shown.Count > 0) {
+			Console.WriteLine("  GUI: " + string.Join(" ", GUI.shown));
+		}
 	}
 
 	public static void Main(string[] args)
 	{
-		Boot();
+		Boot(args.Length > 0 ? args[0] : null);
 		Frames(90);
 		string line;
 		while (!Engine.QuitRequested && (line = Console.ReadLine()) != null && Command(line)) {

@@ -1,9 +1,10 @@
 // Unity engine stand-in: UnityEngine.Animation. Keeps the clips and states the scripts set; moves nothing.
+using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class Animation : Behaviour
+	public class Animation : Behaviour, IEnumerable
 	{
 		public bool playAutomatically = true;
 		List<AnimationState> states = new List<AnimationState>();
@@ -33,5 +34,6 @@ namespace UnityEngine
 		public void Stop() { foreach (AnimationState s in states) Stop(s); }
 		void Stop(AnimationState s) { s.enabled = false; s.time = 0f; }
 		public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.playing; }
+		public IEnumerator GetEnumerator() { return states.GetEnumerator(); }
 	}
 }

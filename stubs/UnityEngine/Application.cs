@@ -15,7 +15,8 @@ namespace UnityEngine
 		public static bool isEditor { get { return false; } }
 		public static bool genuine { get { return true; } }
 		public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); } }
-		public static string loadedLevelName { get { return "SceneMain"; } }
+		// The scene the Player built: the game's, or a debug tool's that its command line names.
+		public static string loadedLevelName = "SceneMain";
 
 		public static void OpenURL(string url) { Console.WriteLine("OpenURL: " + url); openedURL = url; }
 		public static void Quit() { Engine.QuitRequested = true; }

@@ -29,6 +29,7 @@ namespace UnityEngine
 			StepRoutines(frameStart, false);
 			foreach (MonoBehaviour b in behaviours.ToArray()) if (b.onEnabled && b.started) Message(b, "LateUpdate");
 			foreach (MonoBehaviour b in behaviours.ToArray()) if (b.onEnabled && b.started) Message(b, "OnGUI");
+			GUI.EndFrame();
 			StepRoutines(++step, true);
 			while (doomed.Count > 0) {
 				Object[] list = doomed.ToArray();

@@ -1,11 +1,17 @@
-// Unity engine stand-in: UnityEngine.Event. There is no GUI event loop: the current event is never a key.
+// Unity engine stand-in: UnityEngine.Event. The current event is the frame's key press (Input.PressKey), if any.
+using System;
+
 namespace UnityEngine
 {
 	public class Event
 	{
 		public bool isKey;
+		public KeyCode keyCode;
 
-		public static Event current { get { return new Event(); } }
-		public static Event KeyboardEvent(string key) { return new Event { isKey = true }; }
+		public static Event current { get { KeyCode k = Input.Pressed(); return new Event { isKey = k != KeyCode.None, keyCode = k }; } }
+		public static Event KeyboardEvent(string key) { return new Event { isKey = true, keyCode = (KeyCode)Enum.Parse(typeof(KeyCode), key, true) }; }
+
+		public override bool Equals(object obj) { Event e = obj as Event; return e != null && e.isKey == isKey && e.keyCode == keyCode; }
+		public override int GetHashCode() { return (int)keyCode; }
 	}
 }

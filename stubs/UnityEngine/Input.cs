@@ -11,6 +11,7 @@ namespace UnityEngine
 		internal static void BeginFrame() { now = next; next = new HashSet<KeyCode>(); }
 		internal static void EndFrame() { now.Clear(); }
 		internal static void Reset() { next.Clear(); now.Clear(); }
+		internal static KeyCode Pressed() { foreach (KeyCode k in now) return k; return KeyCode.None; }
 
 		public static bool GetKey(KeyCode key) { return now.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return now.Contains(key); }
@@ -28,5 +29,5 @@ namespace UnityEngine
 		public Vector2 position;
 	}
 
-	public enum KeyCode { None = 0, Escape = 27, Menu = 319 }
+	public enum KeyCode { None = 0, Escape = 27, Space = 32, Menu = 319 }
 }
