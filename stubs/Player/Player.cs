@@ -378,7 +378,7 @@ public static class Player
 		}
 	}
 
-	// The scenes on the stack, top first, and the text of every active label (and a debug scene's models and IMGUI).
+	// The scenes on the stack, top first, the open dialogs, the text of every active label (and a debug scene's models and IMGUI).
 	static void Look()
 	{
 		System.Collections.Stack stack = (System.Collections.Stack)typeof(SceneManager).GetField("stack", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(SceneManager.Instance);
@@ -388,6 +388,10 @@ public static class Player
 		WebViewObject page = webView.getWebViewObject();
 		if (page != null) {
 			Console.WriteLine("  web view: " + page.url + " post: " + page.postData + " cookie: " + page.cookie);
+		}
+		// An open dialog, whose text (the string table's) is empty.
+		foreach (Dialog dialog in UnityEngine.Object.FindObjectsOfType(typeof(Dialog))) {
+			Console.WriteLine("  dialog " + dialog.name + " on " + dialog.transform.parent.name);
 		}
 		foreach (UILabel label in UnityEngine.Object.FindObjectsOfType(typeof(UILabel))) {
 			if (label.gameObject.activeInHierarchy && !string.IsNullOrEmpty(label.text)) {
