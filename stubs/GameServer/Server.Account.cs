@@ -1,6 +1,7 @@
 // Stand-in for the game's server: the account's requests (a new farm's name and creation, the take-over by device token).
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Net;
 using System.Text.Json.Nodes;
 
@@ -45,7 +46,8 @@ namespace GameServer
 				JsonObject data = JsonNode.Parse(WebUtility.UrlDecode(form["data"])).AsObject();
 				current = device((string)data["device_id"]);
 				current.Token = (string)data["device_token"];
-				NewFarm(current);
+				// A farm made here is new: farms/new.json, the tutorial's first step and its one young horse.
+				NewFarm(current, Path.Combine(AppContext.BaseDirectory, "farms", "new.json"));
 				current.Farm["name"] = (string)data["farm_name"];
 				current.Farm["invit_id"] = (string)data["invit_id"];
 				foreach (string key in chosen) {

@@ -96,9 +96,9 @@ namespace GameServer
 			}
 		}
 
-		void NewFarm(Device d)
+		void NewFarm(Device d, string file = null)
 		{
-			d.Farm = JsonNode.Parse(File.ReadAllText(FarmFile)).AsObject();
+			d.Farm = JsonNode.Parse(File.ReadAllText(file ?? FarmFile)).AsObject();
 			d.ApSince = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 			d.InviteId = (100000 + devices.Count).ToString();
 		}
@@ -210,7 +210,7 @@ namespace GameServer
 				// An asset bundle's download (art, not written): any answer gives the engine stand-in's blank bundle.
 				// Each area of the game answers its own requests (Server.<Area>.cs).
 				if (path.StartsWith("resource/") || Farm(path, form, r) || Events(path, form, r) || Horses(path, form, r) || Training(path, form, r)
-					|| Born(path, form, r) || HallOfFame(path, form, r) || Options(path, form, r) || Purchase(path, form, r) || Account(path, form, r)) {
+					|| Born(path, form, r) || HallOfFame(path, form, r) || Options(path, form, r) || Purchase(path, form, r) || Account(path, form, r) || Tutorial(path, form, r)) {
 					break;
 				}
 				if (current == null) {

@@ -14,7 +14,8 @@ public static class Player
 		(Define.SCENE_NAME_TAKE_OVER, typeof(SceneBase), new[] { Define.LAYER_NAME_TAKE_OVER }),
 		(Define.SCENE_NAME_SETTING, typeof(SceneSetting), new[] { Define.LAYER_NAME_SETTING_CREATE_FARM }),
 		(Define.SCENE_NAME_FARM, typeof(SceneBase), new[] { Define.LAYER_NAME_FARM_STABLE_STATUS + "(Clone)" }),
-		(Define.SCENE_NAME_TRAINING, typeof(SceneTraining), new[] { Define.LAYER_NAME_TRAINING }),
+		// The training's prefab is named as the tutorial finds it ("sceneTraining(Clone)"); Resources paths ignore case.
+		("sceneTraining", typeof(SceneTraining), new[] { Define.LAYER_NAME_TRAINING }),
 		(Define.SCENE_NAME_RACE_MAIN, typeof(SceneBase), new[] { "layerRace/layerRaceMain" }),
 		(Define.SCENE_NAME_ONLINE_RACE_MAIN, typeof(SceneBase), new[] { "layerOnlineRace/layerOnlineRaceMain" }),
 		(Define.SCENE_NAME_MAINTENANCE, typeof(SceneBase), new[] { Define.LAYER_NAME_MAINTENANCE }),

@@ -108,7 +108,7 @@ namespace UnityEngine
 			GameObject g = o as GameObject;
 			Component c = o as Component;
 			if (g != null) {
-				if (g.transform._parent != null) g.transform._parent.children.Remove(g.transform);
+				if (g.transform._parent != null) { g.transform._parent.children.Remove(g.transform); (g.transform._parent.gone ??= new HashSet<string>()).Add(g.name); }
 				objects.Remove(g);
 				foreach (Transform t in g.transform.children.ToArray()) Kill(t.go);
 				foreach (Component x in g.components.ToArray()) Kill(x);

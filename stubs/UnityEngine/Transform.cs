@@ -8,6 +8,8 @@ namespace UnityEngine
 	{
 		internal Transform _parent;
 		internal List<Transform> children = new List<Transform>();
+		// The names of children destroyed here: the prefab's child is gone, so a placeholder does not make it again.
+		internal HashSet<string> gone;
 		internal Vector3 lp, ls = Vector3.one;
 		internal Quaternion lr = Quaternion.identity;
 
@@ -34,12 +36,13 @@ namespace UnityEngine
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
 		// Follows a path of child names; on a placeholder a missing child is made as a placeholder, unless it is named as a
-		// copy made at run time ("(Clone)"), which no prefab holds, or as a prefab of its own the Player registers.
+		// copy made at run time ("(Clone)"), which no prefab holds, or as a prefab of its own the Player registers, or as a
+		// child the code destroyed.
 		internal Transform Seek(string[] path, int i, bool make)
 		{
 			if (i == path.Length) return this;
 			Transform c = children.Find(t => t.name == path[i]);
-			if (c == null && make && !path[i].Contains("(Clone)") && !Resources.Registered(path[i])) c = Resources.Placeholder(path[i], this).transform;
+			if (c == null && make && !path[i].Contains("(Clone)") && !Resources.Registered(path[i]) && (gone == null || !gone.Contains(path[i]))) c = Resources.Placeholder(path[i], this).transform;
 			return c == null ? null : c.Seek(path, i + 1, make);
 		}
 

@@ -19,7 +19,7 @@ public class TrainingTests
 		Player.Command("send layerTitle pushButtonStart");
 		Player.Command("tap FarmHorseIcon02/Button");
 		Player.Command("send FarmStatusStable pushButtonTraining");
-		Assert.Equal("SceneTraining(Clone)", game.TopScene());
+		Assert.Equal("sceneTraining(Clone)", game.TopScene());
 		return d.Farm["horse"][1].AsObject();
 	}
 
@@ -49,6 +49,6 @@ public class TrainingTests
 		Assert.NotNull(GameObject.Find("layerTraining/CommonDialogItemUse(Clone)"));
 		Assert.Null(GameObject.Find("trainingHorse1"));
 		Assert.Equal("520", (string)horse["speed"]);
-		Assert.Equal("SceneTraining(Clone)", game.TopScene());
+		Assert.Equal("sceneTraining(Clone)", game.TopScene());
 	}
 }
