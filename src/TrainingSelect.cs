@@ -4,7 +4,7 @@ using UnityEngine;
 /// Training menu selector, on "trainingSelect": index is the chosen menu entry (the row of
 /// TrainingSelectData), the sled picker's value; the yoke and sheet pickers are the other slots. To remove the
 /// menu (its "Container"), set destroyReadyFlag; TrainingPaneStatus answers with destroyOkFlag once it has run a
-/// frame with the data, and the menu goes.
+/// frame with the data, and the menu goes (is deactivated).
 /// </summary>
 public class TrainingSelect : MonoBehaviour
 {
@@ -19,10 +19,8 @@ public class TrainingSelect : MonoBehaviour
 	{
 		index = sledSlot.value;
 		if (destroyOkFlag) {
-			Transform container = transform.FindChild("Container");
-			if (container != null) {
-				Destroy(container.gameObject);
-			}
+			// Put away, not destroyed: the tutorial still finds its buttons while the training runs.
+			transform.FindChild("Container").gameObject.SetActive(false);
 		}
 	}
 

@@ -134,6 +134,11 @@ namespace GameServer
 				if (apEvent > 0) {
 					events.Add(apEvent);
 				}
+				// A new farm's tutorial events are sent in each farm/get the game sends at their step (farms/new.json).
+				foreach (JsonNode id in f["tutorial_schedule"]?[form["tutorial"]]?.AsArray() ?? new JsonArray()) {
+					events.Add(id.DeepClone());
+				}
+				data.Remove("tutorial_schedule");
 				data["event_array"] = events;
 				// So are the horses' stable and breeding messages.
 				f["in_stable_mes_idx"] = "-1";

@@ -57,5 +57,18 @@ public class TutorialTests : IDisposable
 		Assert.Contains("farm/resettutorial", game.Server.Received);
 		Assert.Equal("101", (string)device.Farm["tutorial_step"]);
 		Assert.Equal(104, Step());
+
+		// The training's part: the training with the menu the tutorial asks for, the refresh dialog on the return, the race page.
+		Commands("tap CommonComment(Clone)", "tap CommonComment(Clone)", "tap CommonComment(Clone)", "send FarmStatusStable pushButtonTraining",
+			"tap CommonComment(Clone)", "tap CommonComment(Clone)", "send sledSlot changeSlot 1", "send sheetSlot changeSlot 1",
+			"send sheetSlot dispatchScrollEventEvent", "send layerTraining pushButtonStartRace", "wait 300", "tap CommonComment(Clone)",
+			"send CommonDialogRecoverItem(Clone)1 pushButton", "send CommonDialogItemUse(Clone) pushButtonOK",
+			"send CommonDialog(Clone) pushButtonOK", "tap CommonComment(Clone)", "tap CommonComment(Clone)", "send FarmStatusStable pushButtonRun");
+		Assert.Contains("training/index", game.Server.Received);
+		Assert.Contains("farm/useitem", game.Server.Received);
+		Assert.Equal(game.Server.Url + "/neigh/web/race/recommendation?field=5&week=8&horse_id=1&tutorial=1",
+			webView.getWebViewObject().url);
+		Assert.Equal("sceneWebView(Clone)", game.TopScene());
+		Assert.Equal(125, Step());
 	}
 }
