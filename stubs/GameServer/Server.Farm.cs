@@ -116,19 +116,15 @@ namespace GameServer
 				data["server_date"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
 				// How far the next point's recovery has gone (the client counts the rest down from the one-point time).
 				data["action_point_rest_recovery_second"] = (Int(f["action_point"]) >= Int(f["max_action_point"]) ? 0 : now - current.ApSince).ToString();
-				data.Remove("tutorial_schedule");
-				// The schedule's events of every date the farm has reached are sent once, and so are those of a new farm's
-				// "tutorial_schedule" of every tutorial step it has saved.
+				// The schedule's events of every date the farm has reached are sent once.
 				JsonArray events = new JsonArray();
-				foreach ((string key, int reached) in new[] { ("schedule", Int(f["date"])), ("tutorial_schedule", Int(f["tutorial_step"])) }) {
-					JsonObject schedule = f[key]?.AsObject() ?? new JsonObject();
-					foreach (KeyValuePair<string, JsonNode> day in new List<KeyValuePair<string, JsonNode>>(schedule)) {
-						if (int.Parse(day.Key) <= reached) {
-							foreach (JsonNode id in day.Value.AsArray()) {
-								events.Add(id.DeepClone());
-							}
-							schedule.Remove(day.Key);
+				JsonObject schedule = f["schedule"].AsObject();
+				foreach (KeyValuePair<string, JsonNode> day in new List<KeyValuePair<string, JsonNode>>(schedule)) {
+					if (int.Parse(day.Key) <= Int(f["date"])) {
+						foreach (JsonNode id in day.Value.AsArray()) {
+							events.Add(id.DeepClone());
 						}
+						schedule.Remove(day.Key);
 					}
 				}
 				if (apEvent > 0) {
