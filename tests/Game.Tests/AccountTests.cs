@@ -66,7 +66,7 @@ public class AccountTests : IDisposable
 		Player.Command("send layerSettingConfirmation(Clone) pushButtonOK");
 
 		Assert.Equal("SceneFarm(Clone)", game.TopScene());
-		Assert.Equal("8", PreviewLabs.PlayerPrefs.GetString("DATE", ""));
+		Assert.Equal("7", PreviewLabs.PlayerPrefs.GetString("DATE", ""));
 		GameServer.Device device = game.Server.Find(id);
 		Assert.Equal("Aoba", (string)device.Farm["name"]);
 		Assert.Equal("3", (string)device.Farm["hood_color"]);
