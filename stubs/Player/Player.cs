@@ -14,8 +14,9 @@ public static class Player
 		(Define.SCENE_NAME_TAKE_OVER, typeof(SceneBase), new[] { Define.LAYER_NAME_TAKE_OVER }),
 		(Define.SCENE_NAME_SETTING, typeof(SceneSetting), new[] { Define.LAYER_NAME_SETTING_CREATE_FARM }),
 		(Define.SCENE_NAME_FARM, typeof(SceneBase), new[] { Define.LAYER_NAME_FARM_STABLE_STATUS + "(Clone)" }),
-		(Define.SCENE_NAME_TRAINING, typeof(SceneTraining), new[] { Define.LAYER_NAME_TRAINING }),
-		// The race's scene prefab is named sceneRaceMain: the code finds "sceneRaceMain(Clone)/layerRaceMain(Clone)" (paths ignore case).
+		// The training's and the race's scene prefabs are named as the code finds them ("sceneTraining(Clone)",
+		// "sceneRaceMain(Clone)/layerRaceMain(Clone)"); Resources paths ignore case.
+		("sceneTraining", typeof(SceneTraining), new[] { Define.LAYER_NAME_TRAINING }),
 		("sceneRaceMain", typeof(SceneBase), new[] { "layerRace/layerRaceMain(Clone)" }),
 		(Define.SCENE_NAME_ONLINE_RACE_MAIN, typeof(SceneBase), new[] { "layerOnlineRace/layerOnlineRaceMain" }),
 		(Define.SCENE_NAME_MAINTENANCE, typeof(SceneBase), new[] { Define.LAYER_NAME_MAINTENANCE }),
