@@ -42,7 +42,8 @@ namespace GameServer
 		/// <summary>The API paths received, in order.</summary>
 		public readonly List<string> Received = new List<string>();
 
-		/// <summary>The farm every new farm starts as: farm.json beside the server, or a file from its command line.</summary>
+		/// <summary>The farm a device is given (a farm in play): farm.json beside the server, or a file from its command line. A farm
+		/// made in the game (make/createfarm) is new and starts as farms/new.json.</summary>
 		public readonly string FarmFile;
 		/// <summary>Whether a device that comes without a farm gets one (a farm file was given on the command line).</summary>
 		readonly bool farmForEveryDevice;
