@@ -316,9 +316,9 @@ public class LayerOnlineRaceSceneRace : LayerOnlineRaceSceneBase
 
             case PHASE.END:
                 // Stored so the same race is known as already watched before switching to the
-                // result phase.
+                // result phase, which takes this layer's place (as the offline race's does).
                 layerOnlineRaceMain.setLastWatchFinishRaceOpenId(layerOnlineRaceMain.getOneRaceData().raceData.open_id);
-                layerOnlineRaceMain.changePhaseResult();
+                layerOnlineRaceMain.changePhaseResult(true);
                 break;
         }
     }

@@ -78,6 +78,42 @@ namespace GameServer
 			return r;
 		}
 
+		/// <summary>A race's payload (§3.3): its keys, and the farm's race horse h in a random gate among runners made from it.</summary>
+		static JsonObject RaceData(JsonObject f, JsonObject h, string openId, int number, string raceId)
+		{
+			Random rand = new Random();
+			JsonObject data = new JsonObject();
+			data["open_id"] = openId;
+			data["race_id"] = raceId;
+			data["date"] = (string)f["date"];
+			data["number"] = number.ToString();
+			data["name"] = "Race" + raceId;
+			data["rank"] = "1";
+			data["number_color"] = "0";
+			data["racetrack_id"] = "4";
+			data["ground"] = "0";
+			data["course_inout"] = "0";
+			data["distance"] = "1400";
+			data["age_lower"] = "0";
+			data["age_apper"] = "0";
+			data["special_condition"] = "0";
+			data["money"] = "1000";
+			data["weather"] = "0";
+			data["grass_condition"] = "0";
+			data["dirt_condition"] = "0";
+			data["aw_condition"] = "0";
+			data["skip_time"] = "0";
+			data["rand_seed"] = rand.Next(1, 100000).ToString();
+			// The player's horse draws a gate; the others are it with abilities from 85% to 115%.
+			int mine = rand.Next(RUNNERS);
+			JsonArray runners = new JsonArray();
+			for (int n = 0; n < RUNNERS; n++) {
+				runners.Add(Runner(h, (string)f["name"], n, n == mine, n == mine ? 1f : 0.85f + 0.3f * (float)rand.NextDouble()));
+			}
+			data["horse_array"] = runners;
+			return data;
+		}
+
 		bool Race(string path, Dictionary<string, string> form, Dictionary<string, object> r)
 		{
 			JsonObject f = current?.Farm;
@@ -93,40 +129,12 @@ namespace GameServer
 					if ((string)h["state"] != "1" || (string)h["race_join_flg"] != "1" || current.Ran.Contains(f["date"] + "/" + h["horse_id"])) {
 						continue;
 					}
-					Random rand = new Random();
 					int number = 1;
 					foreach (string ran in current.Ran) {
 						number += ran.StartsWith(f["date"] + "/") ? 1 : 0;
 					}
+					data = RaceData(f, h.AsObject(), (Int(f["date"]) * 100 + number).ToString(), number, (string)f["selected_race_id"]);
 					data["exist_flg"] = "1";
-					data["open_id"] = (Int(f["date"]) * 100 + number).ToString();
-					data["race_id"] = (string)f["selected_race_id"];
-					data["date"] = (string)f["date"];
-					data["number"] = number.ToString();
-					data["name"] = "Race" + (string)f["selected_race_id"];
-					data["rank"] = "1";
-					data["number_color"] = "0";
-					data["racetrack_id"] = "4";
-					data["ground"] = "0";
-					data["course_inout"] = "0";
-					data["distance"] = "1400";
-					data["age_lower"] = "0";
-					data["age_apper"] = "0";
-					data["special_condition"] = "0";
-					data["money"] = "1000";
-					data["weather"] = "0";
-					data["grass_condition"] = "0";
-					data["dirt_condition"] = "0";
-					data["aw_condition"] = "0";
-					data["skip_time"] = "0";
-					data["rand_seed"] = rand.Next(1, 100000).ToString();
-					// The player's horse draws a gate; the others are it with abilities from 85% to 115%.
-					int mine = rand.Next(RUNNERS);
-					JsonArray runners = new JsonArray();
-					for (int n = 0; n < RUNNERS; n++) {
-						runners.Add(Runner(h.AsObject(), (string)f["name"], n, n == mine, n == mine ? 1f : 0.85f + 0.3f * (float)rand.NextDouble()));
-					}
-					data["horse_array"] = runners;
 					current.Race = data;
 					break;
 				}

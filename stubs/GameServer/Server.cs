@@ -27,6 +27,8 @@ namespace GameServer
 		/// <summary>The race last sent (race/racegetdata), the last result received (race/raceresult) and the "date/horse_id" of each horse that has run.</summary>
 		public JsonObject Race, RaceResult;
 		public readonly HashSet<string> Ran = new HashSet<string>();
+		/// <summary>The online races sent (prefix/getdata) and the results received (prefix/raceresult), by "prefix/open_id".</summary>
+		public readonly Dictionary<string, JsonObject> OnlineRaces = new Dictionary<string, JsonObject>(), OnlineResults = new Dictionary<string, JsonObject>();
 	}
 
 	public partial class Server
@@ -215,7 +217,7 @@ namespace GameServer
 				// An asset bundle's download (art, not written): any answer gives the engine stand-in's blank bundle.
 				// Each area of the game answers its own requests (Server.<Area>.cs).
 				if (path.StartsWith("resource/") || Farm(path, form, r) || Events(path, form, r) || Horses(path, form, r) || Training(path, form, r)
-					|| Born(path, form, r) || Race(path, form, r) || HallOfFame(path, form, r) || Options(path, form, r) || Purchase(path, form, r) || Account(path, form, r)) {
+					|| Born(path, form, r) || Race(path, form, r) || HallOfFame(path, form, r) || Options(path, form, r) || Purchase(path, form, r) || Account(path, form, r) || OnlineRace(path, form, r)) {
 					break;
 				}
 				if (current == null) {

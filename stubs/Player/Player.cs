@@ -17,7 +17,8 @@ public static class Player
 		(Define.SCENE_NAME_TRAINING, typeof(SceneTraining), new[] { Define.LAYER_NAME_TRAINING }),
 		// The race's scene prefab is named sceneRaceMain: the code finds "sceneRaceMain(Clone)/layerRaceMain(Clone)" (paths ignore case).
 		("sceneRaceMain", typeof(SceneBase), new[] { "layerRace/layerRaceMain(Clone)" }),
-		(Define.SCENE_NAME_ONLINE_RACE_MAIN, typeof(SceneBase), new[] { "layerOnlineRace/layerOnlineRaceMain" }),
+		// The online race's likewise: the code finds "sceneOnlineRaceMain(Clone)/layerOnlineRaceMain(Clone)".
+		("sceneOnlineRaceMain", typeof(SceneBase), new[] { "layerOnlineRace/layerOnlineRaceMain(Clone)" }),
 		(Define.SCENE_NAME_MAINTENANCE, typeof(SceneBase), new[] { Define.LAYER_NAME_MAINTENANCE }),
 		(Define.SCENE_NAME_BORN, typeof(SceneBase), new[] { Define.LAYER_NAME_BORN }),
 		(Define.SCENE_NAME_OPTION, typeof(SceneBase), new[] { Define.LAYER_NAME_OPTION }),

@@ -1,0 +1,59 @@
+using System.Text.Json.Nodes;
+using Xunit;
+
+[Collection("game")]
+public class OnlineRaceTests
+{
+	readonly GameFixture game;
+
+	public OnlineRaceTests(GameFixture game)
+	{
+		this.game = game;
+	}
+
+	const string entry = "send layerWebView callbackIframe {\"__VALUES__\":{\"page\":\"top\",\"phase\":\"change_phase_stand\",\"open_id\":\"101\",\"race_unique_id\":\"1\",\"online_race_type\":\"0\"}}";
+
+	[Fact]
+	public void EnterOnlineRace()
+	{
+		game.Launch("onlinerace");
+		GameServer.Device device = game.Server.AddFarm(PluginManager.Instance.getUIID(), "Online");
+		device.Farm["online_open_flg"] = "1";
+		Player.Command("send layerTitle pushButtonStart");
+		Player.Command("send layerFarmMenu pushButtonRace");
+		Assert.Equal("onlinerace2/landing", DataManager.Instance.webView.page);
+
+		// The lobby's page enters race 101: the race is run unseen and its result sent; the lobby comes back with the message.
+		Player.Command(entry);
+		Assert.Equal("onlinerace/top?messageId=1", DataManager.Instance.webView.page);
+		Assert.Equal("sceneWebView(Clone)", game.TopScene());
+		Assert.Single(device.OnlineResults);
+		JsonObject result = device.OnlineResults["onlinerace/101"];
+		Assert.Equal(12, result.Count);
+		Assert.Contains(result, runner => (string)runner.Value["mine_flag"] == "1" && (string)runner.Value["horse_id"] == "1002");
+		Assert.Equal("4", (string)device.Farm["action_point"]);
+
+		// The same race again: already entered (3), the code's message 4; the server keeps its one result.
+		int sent = game.Server.Received.FindAll(p => p == "onlinerace/raceresult").Count;
+		Player.Command(entry);
+		Assert.Equal("onlinerace/top?messageId=4", DataManager.Instance.webView.page);
+		Assert.Equal(sent + 1, game.Server.Received.FindAll(p => p == "onlinerace/raceresult").Count);
+		Assert.Single(device.OnlineResults);
+		Assert.Equal("4", (string)device.Farm["action_point"]);
+	}
+
+	[Fact]
+	public void EnterOnlineRaceWithoutActionPoints()
+	{
+		game.Launch("onlinerace-nopoints");
+		GameServer.Device device = game.Server.AddFarm(PluginManager.Instance.getUIID(), "Online");
+		device.Farm["online_open_flg"] = "1";
+		device.Farm["action_point"] = "0";
+		Player.Command("send layerTitle pushButtonStart");
+		Player.Command("send layerFarmMenu pushButtonRace");
+		Player.Command(entry);
+		// Action points short (2): the code's message 3, and no result held.
+		Assert.Equal("onlinerace/top?messageId=3", DataManager.Instance.webView.page);
+		Assert.Empty(device.OnlineResults);
+	}
+}
