@@ -56,4 +56,32 @@ public class OnlineRaceTests
 		Assert.Equal("onlinerace/top?messageId=3", DataManager.Instance.webView.page);
 		Assert.Empty(device.OnlineResults);
 	}
+
+	[Fact]
+	public void WatchOnlineRace()
+	{
+		game.Launch("onlinerace-watch");
+		GameServer.Device device = game.Server.AddFarm(PluginManager.Instance.getUIID(), "Online");
+		device.Farm["online_open_flg"] = "1";
+		Player.Command("send layerTitle pushButtonStart");
+		Player.Command("send layerFarmMenu pushButtonRace");
+		// A race not entered: its information page, then the race, its board and the result page, then the lobby again.
+		Player.Command("send layerWebView callbackIframe {\"__VALUES__\":{\"page\":\"watch_race_top\",\"phase\":\"info\",\"open_id\":\"102\",\"race_unique_id\":\"2\",\"online_race_type\":\"0\"}}");
+		Assert.Equal("onlinerace/information", DataManager.Instance.webView.page);
+		// Its paddock walks the race's runners.
+		Player.Command("send layerWebView callbackIframe {\"__VALUES__\":{\"phase\":1}}");
+		Assert.NotNull(UnityEngine.GameObject.Find("paddock").GetComponent<PaddockManager>().horses[11]);
+		Player.Command("send layerPaddock(Clone) pushButtonBack");
+		Player.Command("send layerWebView callbackIframe {\"__VALUES__\":{\"phase\":3}}");
+		Player.Frames(300);
+		Player.Command("send horses skipButtonTouchHandler");
+		Player.Frames(150);
+		Player.Command("send horses beginResultBoard");
+		Player.Command("send resultBoardAnchorCommon(Clone) pushDisplay");
+		Player.Command("send resultBoardAnchorCommon(Clone) pushDisplay");
+		Assert.Equal("onlinerace/raceresultboard", DataManager.Instance.webView.page);
+		Player.Command("send layerWebView callbackIframe {\"__VALUES__\":{}}");
+		Assert.Equal("onlinerace/top?messageId=0", DataManager.Instance.webView.page);
+		Assert.Equal("sceneWebView(Clone)", game.TopScene());
+	}
 }
