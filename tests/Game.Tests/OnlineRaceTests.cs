@@ -11,16 +11,29 @@ public class OnlineRaceTests
 		this.game = game;
 	}
 
+	/// <summary>A new device with a farm whose online race is open.</summary>
+	GameServer.Device Farm(string name)
+	{
+		game.Launch(name);
+		GameServer.Device device = game.Server.AddFarm(PluginManager.Instance.getUIID(), "Online");
+		device.Farm["online_open_flg"] = "1";
+		return device;
+	}
+
+	/// <summary>The farm, then its race button: the lobby.</summary>
+	static void Lobby()
+	{
+		Player.Command("send layerTitle pushButtonStart");
+		Player.Command("send layerFarmMenu pushButtonRace");
+	}
+
 	const string entry = "send layerWebView callbackIframe {\"__VALUES__\":{\"page\":\"top\",\"phase\":\"change_phase_stand\",\"open_id\":\"101\",\"race_unique_id\":\"1\",\"online_race_type\":\"0\"}}";
 
 	[Fact]
 	public void EnterOnlineRace()
 	{
-		game.Launch("onlinerace");
-		GameServer.Device device = game.Server.AddFarm(PluginManager.Instance.getUIID(), "Online");
-		device.Farm["online_open_flg"] = "1";
-		Player.Command("send layerTitle pushButtonStart");
-		Player.Command("send layerFarmMenu pushButtonRace");
+		GameServer.Device device = Farm("onlinerace");
+		Lobby();
 		Assert.Equal("onlinerace2/landing", DataManager.Instance.webView.page);
 
 		// The lobby's page enters race 101: the race is run unseen and its result sent; the lobby comes back with the message.
@@ -45,12 +58,9 @@ public class OnlineRaceTests
 	[Fact]
 	public void EnterOnlineRaceWithoutActionPoints()
 	{
-		game.Launch("onlinerace-nopoints");
-		GameServer.Device device = game.Server.AddFarm(PluginManager.Instance.getUIID(), "Online");
-		device.Farm["online_open_flg"] = "1";
+		GameServer.Device device = Farm("onlinerace-nopoints");
 		device.Farm["action_point"] = "0";
-		Player.Command("send layerTitle pushButtonStart");
-		Player.Command("send layerFarmMenu pushButtonRace");
+		Lobby();
 		Player.Command(entry);
 		// Action points short (2): the code's message 3, and no result held.
 		Assert.Equal("onlinerace/top?messageId=3", DataManager.Instance.webView.page);
@@ -60,11 +70,8 @@ public class OnlineRaceTests
 	[Fact]
 	public void WatchOnlineRace()
 	{
-		game.Launch("onlinerace-watch");
-		GameServer.Device device = game.Server.AddFarm(PluginManager.Instance.getUIID(), "Online");
-		device.Farm["online_open_flg"] = "1";
-		Player.Command("send layerTitle pushButtonStart");
-		Player.Command("send layerFarmMenu pushButtonRace");
+		Farm("onlinerace-watch");
+		Lobby();
 		// A race not entered: its information page, then the race, its board and the result page, then the lobby again.
 		Player.Command("send layerWebView callbackIframe {\"__VALUES__\":{\"page\":\"watch_race_top\",\"phase\":\"info\",\"open_id\":\"102\",\"race_unique_id\":\"2\",\"online_race_type\":\"0\"}}");
 		Assert.Equal("onlinerace/information", DataManager.Instance.webView.page);
