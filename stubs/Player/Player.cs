@@ -79,18 +79,11 @@ public static class Player
 			return sound;
 		});
 		// A horse icon on the farm: its button tells the icon it was touched, as the prefab wires it.
-		Resources.Register("prefabs/layers/layerFarm/parts/FarmHorseIcon", () => {
-			GameObject icon = new GameObject("FarmHorseIcon", typeof(FarmHorseIcon));
-			UIButtonMessage button = new GameObject("Button").AddComponent<UIButtonMessage>();
-			button.transform.parent = icon.transform;
-			button.target = icon;
-			button.functionName = "pushButtonIcon";
-			return icon;
-		});
+		Resources.Register("prefabs/layers/layerFarm/parts/FarmHorseIcon", () => Buttons(new GameObject("FarmHorseIcon", typeof(FarmHorseIcon)), "pushButtonIcon", "", "Button"));
 		// The loading overlay holds the running horse its script finds by name.
 		Resources.Register("prefabs/layers/layerNowLoading", () => {
 			GameObject loading = new GameObject("layerNowLoading", typeof(LayerNowLoading));
-			new GameObject("HorseAnimartion", typeof(UISprite)).transform.parent = loading.transform;
+			Part(loading, "HorseAnimartion", typeof(UISprite));
 			return loading;
 		});
 		// The horses' status panels are prefabs of their own, which the farm layer instantiates and names itself.
@@ -153,8 +146,7 @@ public static class Player
 		// The trophy dialog: its panel opens with a scale tween that tells the dialog when it has ended, as the prefab wires it.
 		Resources.Register("prefabs/Common/CommonDialogTrophy", () => {
 			GameObject dialog = new GameObject("CommonDialogTrophy", typeof(DialogTrophy));
-			TweenScale open = new GameObject("Panel").AddComponent<TweenScale>();
-			open.transform.parent = dialog.transform;
+			TweenScale open = Part(dialog, "Panel", typeof(TweenScale)).GetComponent<TweenScale>();
 			open.eventReceiver = dialog;
 			open.callWhenFinished = "tweenScaleFinish";
 			return dialog;
@@ -162,7 +154,7 @@ public static class Player
 		// The foal's name input: its field (a UIInput) shows the typed name in Input/Label, which BornInput reads.
 		Resources.Register("prefabs/layers/layerBorn/parts/BornInput", () => {
 			GameObject input = new GameObject("BornInput", typeof(BornInput));
-			new GameObject("Input", typeof(UIInput)).transform.parent = input.transform;
+			Part(input, "Input", typeof(UIInput));
 			return input;
 		});
 		// The draw's and the fusion's layers carry the script that plays them, as their prefabs do.
