@@ -110,6 +110,7 @@ namespace GameServer
 						h["tired"] = Math.Max(0f, float.Parse((string)h["tired"]) - 0.1f).ToString("0.###");
 					}
 				}
+				TutorialPages(form["tutorial"], false);
 				JsonObject data = f.DeepClone().AsObject();
 				data.Remove("items");
 				data.Remove("schedule");
@@ -140,6 +141,7 @@ namespace GameServer
 				f["in_stable_mes_idx"] = "-1";
 				f["breeding_mes_idx"] = "-1";
 				r["data"] = Encrypt(Uri.EscapeDataString(data.ToJsonString(json)));
+				TutorialPages(form["tutorial"], true);
 				break;
 			case "farm/getiteminfo":
 				r["item_info"] = Item(form["item_id"]).DeepClone();
