@@ -1,6 +1,7 @@
 // Stand-in for the game's server: a foal's birth and naming, answered from the device's farm (the broodmare carrying a foal).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.Json.Nodes;
 
 namespace GameServer
@@ -30,18 +31,11 @@ namespace GameServer
 			case "born/ponyinfo":
 				// The due broodmare gives birth: her foal joins the farm as an unnamed farm foal.
 				JsonArray horses = f["horse"].AsArray();
-				JsonObject mother = null;
-				int id = 0;
-				foreach (JsonNode h in horses) {
-					id = Math.Max(id, Int(h["horse_id"]));
-					if (mother == null && h["foal"] != null) {
-						mother = h.AsObject();
-					}
-				}
+				JsonObject mother = horses.First(h => h["foal"] != null).AsObject();
 				JsonObject foal = mother["foal"].AsObject();
 				mother.Remove("foal");
 				foal["name"] = "";
-				foal["horse_id"] = (id + 1).ToString();
+				foal["horse_id"] = NewHorseId();
 				foal["age"] = "0";
 				foal["state"] = "0";
 				foal["mother"] = (string)mother["name"];

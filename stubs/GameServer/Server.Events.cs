@@ -2,22 +2,13 @@
 // online-race opening, web pages and login information), answered from the device's farm.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.Json.Nodes;
 
 namespace GameServer
 {
 	public partial class Server
 	{
-		/// <summary>The farm's horses of one state (0 farm, 1 stable, 2 broodmare).</summary>
-		static int Count(JsonObject f, string state)
-		{
-			int n = 0;
-			foreach (JsonNode h in f["horse"].AsArray()) {
-				n += (string)h["state"] == state ? 1 : 0;
-			}
-			return n;
-		}
-
 		/// <summary>The keys of a farm object as the reply has them, the object removed once it is answered.</summary>
 		static void Send(JsonObject f, string key, Dictionary<string, object> r, bool once)
 		{
@@ -55,10 +46,10 @@ namespace GameServer
 				r["shell"] = (string)e["shell"];
 				r["medal"] = (string)e["medal"];
 				r["year"] = (string)e["year"];
-				r["nowCount"] = Count(f, farm ? "0" : "1").ToString();
+				r["nowCount"] = InState(farm ? "0" : "1").Count().ToString();
 				r["nowMax"] = (string)e["max"];
 				r["cancelMax"] = (string)e["cancel_max"];
-				r["nowCount2"] = Count(f, "2").ToString();
+				r["nowCount2"] = InState("2").Count().ToString();
 				r["nowMax2"] = (string)e["max2"];
 				r["cancelMax2"] = (string)e["cancel_max2"];
 				break;

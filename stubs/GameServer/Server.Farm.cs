@@ -1,6 +1,7 @@
 // Stand-in for the game's server: the farm's requests, answered from the device's farm.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.Json.Nodes;
 
 namespace GameServer
@@ -31,6 +32,18 @@ namespace GameServer
 				}
 			}
 			return null;
+		}
+
+		/// <summary>The farm's horses of one state (0 farm, 1 stable, 2 broodmare, 4 retired).</summary>
+		IEnumerable<JsonObject> InState(string state)
+		{
+			return current.Farm["horse"].AsArray().Select(h => h.AsObject()).Where(h => (string)h["state"] == state);
+		}
+
+		/// <summary>The id a horse new to the farm gets: one past the highest.</summary>
+		string NewHorseId()
+		{
+			return (current.Farm["horse"].AsArray().Max(h => Int(h["horse_id"])) + 1).ToString();
 		}
 
 		JsonObject Item(string id)

@@ -1,6 +1,7 @@
 // Stand-in for the game's server: the hall of fame's request, answered from the farm's retired horses.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.Json.Nodes;
 
 namespace GameServer
@@ -32,12 +33,7 @@ namespace GameServer
 			}
 			// The page's horse id comes as JSON text: quoted when it was a string.
 			string id = form["horse_id"].Trim('"');
-			JsonObject horse = null;
-			foreach (JsonNode h in current.Farm["horse"].AsArray()) {
-				if ((string)h["horse_id"] == id && (string)h["state"] == "4") {
-					horse = h.AsObject();
-				}
-			}
+			JsonObject horse = InState("4").Last(h => (string)h["horse_id"] == id);
 			r["horse_data"] = Escaped(horse, hallOfFameKeys);
 			JsonArray races = new JsonArray();
 			foreach (JsonNode race in horse["race_list"].AsArray()) {

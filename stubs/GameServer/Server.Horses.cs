@@ -15,11 +15,6 @@ namespace GameServer
 		/// <summary>The keys of a race horse's record that start again from 0 when a horse comes into the stable.</summary>
 		static readonly string[] raceRecord = { "reception_money", "all_money", "race_count", "win_count", "g1_win_count", "tired", "race_join_flg", "training_flg", "peak_over_flg", "rest_count" };
 
-		IEnumerable<JsonObject> InState(string state)
-		{
-			return current.Farm["horse"].AsArray().Select(h => h.AsObject()).Where(h => (string)h["state"] == state);
-		}
-
 		/// <summary>The horse takes the state and the keys of that state's first horse in the farm file, keeping its own.</summary>
 		void Become(JsonObject horse, string state)
 		{

@@ -2,6 +2,7 @@
 // answered from the device's farm: its first race horse runs each race, against runners made from it.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.Json.Nodes;
 
 namespace GameServer
@@ -28,12 +29,7 @@ namespace GameServer
 				// A race is the same each time it is asked for (its runners and seed); a race whose result the device sent has
 				// been run, so it goes straight to the race (goto_scene 1), any other to its information page (0).
 				if (race == null) {
-					foreach (JsonNode h in f["horse"].AsArray()) {
-						if ((string)h["state"] == "1") {
-							race = RaceData(f, h.AsObject(), form["open_id"], 1, form["open_id"]);
-							break;
-						}
-					}
+					race = RaceData(f, InState("1").First(), form["open_id"], 1, form["open_id"]);
 					race["race_type"] = "1";
 					race["online_race_type"] = onlineTypes[p[0]];
 					current.OnlineRaces[key] = race;

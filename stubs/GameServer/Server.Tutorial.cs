@@ -1,7 +1,6 @@
 // Stand-in for the game's server: the tutorial's requests (its step saved and reset), answered from the device's farm, and
 // what its pages and its end change in the farm at farm/get.
 using System.Collections.Generic;
-using System.Linq;
 using System.Text.Json.Nodes;
 
 namespace GameServer
@@ -20,7 +19,7 @@ namespace GameServer
 				Horse("1")["race_join_flg"] = "1";
 				break;
 			case "307" when !replied:
-				JsonObject mare = new JsonObject { ["horse_id"] = (current.Farm["horse"].AsArray().Max(h => Int(h["horse_id"])) + 1).ToString() };
+				JsonObject mare = new JsonObject { ["horse_id"] = NewHorseId() };
 				Become(mare, "2");
 				current.Farm["horse"].AsArray().Add(mare);
 				break;
