@@ -153,7 +153,7 @@ namespace GameServer
 				// So are the horses' stable and breeding messages.
 				f["in_stable_mes_idx"] = "-1";
 				f["breeding_mes_idx"] = "-1";
-				r["data"] = Encrypt(Uri.EscapeDataString(data.ToJsonString(json)));
+				r["data"] = Encrypt(data);
 				TutorialPages(form["tutorial"], true);
 				break;
 			case "farm/getiteminfo":

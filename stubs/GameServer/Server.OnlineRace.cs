@@ -34,7 +34,7 @@ namespace GameServer
 					race["online_race_type"] = onlineTypes[p[0]];
 					current.OnlineRaces[key] = race;
 				}
-				r["data"] = Encrypt(Uri.EscapeDataString(race.ToJsonString(json)));
+				r["data"] = Encrypt(race);
 				r["goto_scene"] = current.OnlineResults.ContainsKey(key) ? "1" : "0";
 				break;
 			case "raceresult":

@@ -138,7 +138,7 @@ namespace GameServer
 					current.Race = data;
 					break;
 				}
-				r["data"] = Encrypt(Uri.EscapeDataString(data.ToJsonString(json)));
+				r["data"] = Encrypt(data);
 				break;
 			case "race/raceresult":
 				// The ranking the client worked out: the player's horse's place pays its share of the prize

@@ -244,11 +244,12 @@ namespace GameServer
 			return des;
 		}
 
-		/// <summary>A payload as the client's TripleDes.Decrypt reads it, under the session's hash key.</summary>
-		string Encrypt(string text)
+		/// <summary>A reply's encrypted data as the client reads it: the JSON URL-escaped, then TripleDES under the session's hash
+		/// key (TripleDes.Decrypt, WWW.UnEscapeURL).</summary>
+		string Encrypt(JsonObject data)
 		{
 			using (TripleDES des = Des(hashKey)) {
-				return Convert.ToBase64String(des.EncryptCbc(Encoding.UTF8.GetBytes(text), des.IV));
+				return Convert.ToBase64String(des.EncryptCbc(Encoding.UTF8.GetBytes(Uri.EscapeDataString(data.ToJsonString(json))), des.IV));
 			}
 		}
 
