@@ -34,6 +34,12 @@ namespace GameServer
 			return null;
 		}
 
+		/// <summary>Lowers the horse's tiredness, not below 0.</summary>
+		static void Rest(JsonObject horse, float by)
+		{
+			horse["tired"] = Math.Max(0f, float.Parse((string)horse["tired"]) - by).ToString("0.###");
+		}
+
 		/// <summary>The farm's horses of one state (0 farm, 1 stable, 2 broodmare, 4 retired).</summary>
 		IEnumerable<JsonObject> InState(string state)
 		{
@@ -77,7 +83,7 @@ namespace GameServer
 				horse["weight"] = (Int(horse["weight"]) + value).ToString();
 				break;
 			case "1":
-				horse["tired"] = Math.Max(0f, float.Parse((string)horse["tired"]) - value).ToString("0.###");
+				Rest(horse, value);
 				break;
 			default:
 				if ((string)item["item_id"] == "100010") {
@@ -120,7 +126,7 @@ namespace GameServer
 				foreach (string id in form["stroke"].Split(',', StringSplitOptions.RemoveEmptyEntries)) {
 					JsonObject h = Horse(id);
 					if (h != null && h["tired"] != null) {
-						h["tired"] = Math.Max(0f, float.Parse((string)h["tired"]) - 0.1f).ToString("0.###");
+						Rest(h, 0.1f);
 					}
 				}
 				TutorialPages(form["tutorial"], false);
