@@ -125,7 +125,7 @@ public class Dialog : MonoBehaviour {
 
 	public void pushButtonOK()
 	{
-		if (touchIgnoreTime == 0)//これがないと起動したときに死ぬ
+		if (touchIgnoreTime == 0 && scaleFlag != 2)//これがないと起動したときに死ぬ
 		{
 			SoundManager.playSe(SoundManager.SE.OK, 1.0F);
 			// An empty or null function name closes the dialog without sending any message.
@@ -139,7 +139,7 @@ public class Dialog : MonoBehaviour {
 
 	public void pushButtonNG()
 	{
-		if (touchIgnoreTime == 0)//これがないと起動したときに死ぬ
+		if (touchIgnoreTime == 0 && scaleFlag != 2)//これがないと起動したときに死ぬ
 		{
 			SoundManager.playSe(SoundManager.SE.OK, 1.0F);
 			if ((funcName != null) && (funcName.CompareTo(string.Empty) != 0))

@@ -33,4 +33,20 @@ public class FarmTests
 		Player.Command("tap FarmHorseIcon02/Button");
 		Assert.NotNull(GameObject.Find("FarmStatusStable"));
 	}
+
+	[Fact]
+	public void WeekSkipAnswersATapOnce()
+	{
+		game.Launch("farm-double-tap");
+		GameServer.Device device = game.Server.AddFarm(PluginManager.Instance.getUIID(), "Meadow");
+		Player.Command("send layerTitle pushButtonStart");
+		Player.Command("send layerFarmMenu pushButtonCalendarMonth");
+		// A second tap while the dialog closes is not answered again.
+		Dialog dialog = GameObject.Find("CommonDialog(Clone)").GetComponent<Dialog>();
+		dialog.pushButtonOK();
+		dialog.pushButtonOK();
+		Player.Frames(90);
+		Assert.Equal("9", PreviewLabs.PlayerPrefs.GetString("DATE", ""));
+		Assert.Equal("4", (string)device.Farm["action_point"]);
+	}
 }
