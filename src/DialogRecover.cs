@@ -661,9 +661,9 @@ public class DialogRecover : MonoBehaviour
 	{
 		enableFlag = flag;
 		
-		// Items are only reached after they have loaded. Re-enabling is never pushed to them, only
-		// disabling.
-		if( loadEndFlag && !enableFlag )
+		// Items are only reached after they have loaded. Both disabling and re-enabling are pushed
+		// to them.
+		if( loadEndFlag )
 		{
 			for(int i = 0; i < itemObjList.Count; i++)
 			{
