@@ -110,7 +110,7 @@ public class Fade : MonoBehaviour
 		
 	void OnGUI()
 	{
-		if (CurrentScreenOverlayColor != TargetColor)
+		if (CurrentScreenOverlayColor != TargetColor && Event.current.type == EventType.Repaint)
 		{
 			// When the remaining alpha is within one frame's step, the colour snaps to the target.
 			// This avoids overshooting, and the callback fires once.
