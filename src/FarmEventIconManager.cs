@@ -128,7 +128,7 @@ public class FarmEventIconManager
 	
 						// Rewrites the countdown label every frame; when under one second remains
 						// the icon is flagged and removed on the next update.
-						if (icon.id == ICON_TYPE.EVENT_NOTICE && icon.table["date"] != (object)string.Empty){
+						if (icon.id == ICON_TYPE.EVENT_NOTICE && (string)icon.table["date"] != string.Empty){
 							Transform tran = icon.obj.transform.FindChild("LabelDate");
 							if (tran != null){
 								GameObject obj = tran.gameObject;
