@@ -511,6 +511,8 @@ public class FarmStatusStable : FarmStatusBase {
 		if( preLoadList.Count > 0 ){
 			AssetBundleManager.Instance.preLoad( preLoadList );
 			preLoadFlag = true;
+			preLoadStep = 0;
+			preLoadCancelFlag = false;
 
 			SceneManager.Instance.nowLoadingStart();
 			// プレイロードウインドウを出現
