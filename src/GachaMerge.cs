@@ -160,8 +160,7 @@ public class GachaMerge : LayerBase
 		camPosData["p11x"]				= -5.9f;
 		camPosData["p11y"]				= 0.5f;
 		camPosData["p11z"]				= 8.3f;
-		// This second "p1zoom" replaces the 20 set above with 22; p11 has no zoom of its own.
-		camPosData["p1zoom"]			= 22.0f;
+		camPosData["p11zoom"]			= 22.0f;
 		
 		GameObject mainCamera			= GameObject.Find("Camera(3D)");
 		
