@@ -36,10 +36,10 @@ public class HorseStatus : HorseBase
 			babyFlag = true;
 		}
 		
-		// Indices 6, 4 and 7 point past the four entries added above. nextAnime uses the same
+		// Indices 1, 2 and 3 are the stroke animations added above. nextAnime uses the same
 		// indices.
-		string[] anime = { (string)animeList[0], (string)animeList[6], (string)animeList[4],
-						   (string)animeList[7]
+		string[] anime = { (string)animeList[0], (string)animeList[1], (string)animeList[2],
+						   (string)animeList[3]
 						 };
         Anime.setAnimationEvent( anime, fileName );
 		
@@ -71,13 +71,13 @@ public class HorseStatus : HorseBase
 					switch( UnityEngine.Random.Range( 0, 3 ) )
 					{
 					case 0:
-						nextAnime = 6; // 首伸ばし
+						nextAnime = 1; // 首伸ばし
 						break;
 					case 1:
-						nextAnime = 4; // 首震わせる
+						nextAnime = 2; // 首震わせる
                         break;
                     default:
-                        nextAnime = 7; // 満足げに顔を伸ばす
+                        nextAnime = 3; // 満足げに顔を伸ばす
                         break;
 					}
 					
@@ -93,7 +93,7 @@ public class HorseStatus : HorseBase
 				// Phase 2 holds the reaction until the clip ends, and then returns to 0.
 				animationPhase = 2;
 				
-				if( nextAnime == 4 ) {
+				if( nextAnime == 2 ) {
 					// フラグ立て
 					neighSeTime = 0.5f;
 				}
