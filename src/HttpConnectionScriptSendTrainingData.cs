@@ -154,7 +154,7 @@ public class HttpConnectionScriptSendTrainingData : HttpConnectionScriptBase {
         	this.afterTemperamentPercent = int.Parse( ((JSONObject)reciveData[ "after_temperament_percent" ]).str);
         	this.afterSpiritPercent = int.Parse( ((JSONObject)reciveData[ "after_spirit_percent" ]).str);
         	
-        	this.paraTired = float.Parse( ((JSONObject)reciveData[ "para_tired" ]).str);
+        	this.paraTired = float.Parse( ((JSONObject)reciveData[ "para_tired" ]).str, System.Globalization.CultureInfo.InvariantCulture);
         	this.paraWeight = int.Parse( ((JSONObject)reciveData[ "para_weight" ]).str);
         	this.paraBestWeight = int.Parse( ((JSONObject)reciveData[ "para_best_weight" ]).str);
         	this.paraMentality = int.Parse( ((JSONObject)reciveData[ "para_mentality" ]).str);
