@@ -315,6 +315,9 @@ public class LayerConnection : LayerBase
 			_updateStop = false;
 		}
 		if (local_result.CompareTo ("no_data") == 0) { // ユーザ情報不整合はタイトルに戻る
+			// Keeps only the front request, which Update removes after this callback; the empty queue
+			// then ends the connection.
+			_connectionArray.RemoveRange(1, connectionGetCount() - 1);
 			SceneManager.Instance.popAll ();
 			SceneManager.Instance.push ("SceneTitle");
 		}

@@ -11,15 +11,16 @@ public class ErrorTests
 		this.game = game;
 	}
 
-	/// <summary>Starts the game on a device the server holds a farm for, whose next request is answered with code (none if null).</summary>
-	void StartFarm(string device, string code)
+	/// <summary>Starts the game on a device the server holds a farm for, whose next request is answered with code (none if null); returns the device.</summary>
+	GameServer.Device StartFarm(string device, string code)
 	{
 		game.Launch(device);
-		game.Server.AddFarm(PluginManager.Instance.getUIID(), "farm");
+		GameServer.Device d = game.Server.AddFarm(PluginManager.Instance.getUIID(), "farm");
 		if (code != null) {
 			game.Server.AnswerNext(PluginManager.Instance.getUIID(), code);
 		}
 		Player.Command("send layerTitle pushButtonStart");
+		return d;
 	}
 
 	[Fact]
@@ -43,6 +44,22 @@ public class ErrorTests
 		Assert.Equal(new[] { "farm/get", "session/create", "session/auth", "farm/get" }, game.Server.Received.GetRange(sent, 4));
 		Assert.Equal("9", PreviewLabs.PlayerPrefs.GetString("DATE", ""));
 		Assert.Equal("SceneFarm(Clone)", game.TopScene());
+	}
+
+	[Fact]
+	public void SessionRenewalWithoutAFarmGoesToTheTitle()
+	{
+		GameServer.Device device = StartFarm("session-no-data", null);
+		game.Server.EndSession();
+		// The device's farm is gone from the server, so the renewed session's auth answers no_data.
+		device.Farm = null;
+		int sent = game.Server.Received.Count;
+		Player.Command("send layerFarmMenu pushButtonCalendarMonth");
+		Player.Command("send CommonDialog(Clone) pushButtonOK");
+		Player.Frames(90);
+		// The request that met the ended session is not sent again.
+		Assert.Equal(new[] { "farm/get", "session/create", "session/auth" }, game.Server.Received.GetRange(sent, game.Server.Received.Count - sent));
+		Assert.Equal("SceneTitle(Clone)", game.TopScene());
 	}
 
 	[Fact]
