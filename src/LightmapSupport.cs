@@ -25,7 +25,7 @@ public class LightmapSupport
 	// 差し替え処理.
 	public void setNear(int index, string path)
 	{
-		lightmapData[index].lightmapFar = Resources.Load(path) as Texture2D;
+		lightmapData[index].lightmapNear = Resources.Load(path) as Texture2D;
 	}
 
 	// 差し替え処理.
@@ -43,7 +43,7 @@ public class LightmapSupport
 	//近景を外す処理.
 	public void clearNear(int index, string path)
 	{
-		lightmapData[index].lightmapFar = null;
+		lightmapData[index].lightmapNear = null;
 	}
 
 	//遠景を外す処理.

@@ -4,5 +4,6 @@ namespace UnityEngine
 	public class LightmapData
 	{
 		public Texture2D lightmapFar;
+		public Texture2D lightmapNear;
 	}
 }
