@@ -292,9 +292,9 @@ public class OneRaceHorseData
         // Both keys must be present, or both fixed values fall back to zero; one key alone is
         // ignored, so a value and its ranking are never taken from different sources.
         if (list.ContainsKey("fix_odds") && list.ContainsKey("fix_oddsRanking")) {
-            // float.Parse uses the current culture, so the decimal separator the server sends has
-            // to match it.
-            fix_odds = float.Parse((string)list["fix_odds"]);
+            // float.Parse uses the invariant culture, so the server's dot decimal separator is read
+            // the same on every device.
+            fix_odds = float.Parse((string)list["fix_odds"], System.Globalization.CultureInfo.InvariantCulture);
             fix_oddsRanking = int.Parse((string)list["fix_oddsRanking"]);
         } else {
             fix_odds = 0.0f;
