@@ -240,8 +240,6 @@ public class OneRaceData
 			break;
 		
 		case 1://距離適性いい時
-			// Both 1 and 2 use the same range test: from goodDistance[good_distance] up to that
-			// plus distance * 2.
 			if (RaceUtility.goodDistance[horse.good_distance] <= raceData.distance
 			    && raceData.distance <= RaceUtility.goodDistance[horse.good_distance] + horse.distance * 2)
 			{
@@ -250,8 +248,8 @@ public class OneRaceData
 			break;
 		
 		case 2://距離適性わるい時
-			if (RaceUtility.goodDistance[horse.good_distance] <= raceData.distance
-			    && raceData.distance <= RaceUtility.goodDistance[horse.good_distance] + horse.distance * 2)
+			if (!(RaceUtility.goodDistance[horse.good_distance] <= raceData.distance
+			    && raceData.distance <= RaceUtility.goodDistance[horse.good_distance] + horse.distance * 2))
 			{
 				return 2;
 			}
