@@ -4,6 +4,9 @@ using System;
 public class RC4
 {
 	private static int ord(char ch){
+		if (ch < 256) {
+			return ch;
+		}
 		byte[] bt = Encoding.UTF8.GetBytes(ch + string.Empty);
 		return bt[0];
 	}
@@ -39,7 +42,7 @@ public class RC4
 			}
 		}
 
-		return Encoding.UTF8.GetString (bt);
+		return new string(Array.ConvertAll(bt, b => (char)b));
 	}
 
 	public static string bin2hex(string bindata){
@@ -92,7 +95,7 @@ public class RC4
 			t = box[(box[i] + box[j]) % 256];
 			cipher[a] = (byte)(ord(data[a]) ^ t);
 		}
-		return Encoding.UTF8.GetString(cipher);
+		return new string(Array.ConvertAll(cipher, b => (char)b));
 	}
 
 	public static string Decrypt(string pwd, string data, bool ispwdHex){
