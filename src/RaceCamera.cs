@@ -327,7 +327,7 @@ public class RaceCamera : MonoBehaviour
             }
 
             if (commentaryIndex != TARGET_NONE && commentaryIndex != COMMENTARY_LOSING) {
-                if (commentaryIndex < RaceUtility.HORSE_AMOUNT - 1
+                if (commentaryIndex <= RaceUtility.HORSE_AMOUNT - 1
                     && commentaryIndex >= COMMENTARY_LOSING
                     && superCamera.targetObject != horses[commentaryIndex].modelHorse.transform) {
                     superCamera.targetObject = horses[commentaryIndex].modelHorse.transform;
