@@ -18,6 +18,7 @@ public class RaceCameraAssist : MonoBehaviour {
 	public Transform targetObject;
 	private bool canZoom;
 	private bool tallyDelayTimer;
+	private bool holdingZoomSet;
 
 	// stable variables
 	public Vector3 tripodPosition = Vector3.one;
@@ -28,11 +29,11 @@ public class RaceCameraAssist : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		// Persistent mode takes priority. Stepped zooming only runs while startZoom and endZoom
-		// differ.
+		// Persistent mode takes priority. Stepped zooming runs while startZoom and endZoom
+		// differ or a hold step is pending.
 		if(persistentZoom) {
 		    updatePersistentZoom();
-		} else if(startZoom != endZoom && !persistentZoom) { // dynamic zooming based on size
+		} else if((startZoom != endZoom || holdingZoomSet) && !persistentZoom) { // dynamic zooming based on size
 			updateZoom();
 		}
 		callTimer();
@@ -60,6 +61,8 @@ public class RaceCameraAssist : MonoBehaviour {
 				} else {
 					switchZoomSet();
 				}
+			} else {
+				switchZoomSet();
 			}
 			zoom = zoomValue;
 		}
@@ -143,6 +146,7 @@ public class RaceCameraAssist : MonoBehaviour {
 		zoomValue = 0.0f;
 
 		tallyDelayTimer = false;
+		holdingZoomSet = false;
 		persistentZoom = false;
 
 		zoom = 0.0f;
@@ -178,6 +182,7 @@ public class RaceCameraAssist : MonoBehaviour {
 		// and a nonzero delay blocks zooming until the timer runs out.
 		startZoom = endZoom;
 		endZoom = zoomSets[zoomSetIndex].x;
+		holdingZoomSet = startZoom == endZoom;
 		zoomTime = zoomSets[zoomSetIndex].y;
 		zoomDelay = zoomSets[zoomSetIndex].z;
 		zoomSetIndex += 1;
