@@ -3,6 +3,7 @@ using System;
 using System.Xml;
 using System.Collections;
 using System.Text.RegularExpressions;
+using System.Globalization;
 
 /// <summary>
 /// A trigger area on the track. While the leading horse is within AREA_RADIUS, it feeds the
@@ -144,16 +145,16 @@ public class RaceCameraZoomAssist : MonoBehaviour
                 if (node.Attributes["end"] != null)
                 {
                     // A node with end must also carry time and delay, or reading Value throws.
-                    settings["end"] = float.Parse(node.Attributes["end"].Value);
-                    settings["time"] = float.Parse(node.Attributes["time"].Value);
-                    settings["delay"] = float.Parse(node.Attributes["delay"].Value);
+                    settings["end"] = float.Parse(node.Attributes["end"].Value, CultureInfo.InvariantCulture);
+                    settings["time"] = float.Parse(node.Attributes["time"].Value, CultureInfo.InvariantCulture);
+                    settings["delay"] = float.Parse(node.Attributes["delay"].Value, CultureInfo.InvariantCulture);
                 }
 
                 if (node.Attributes["move"] != null)
                 {
                     string[] coords = node.Attributes["move"].Value.Split(',');
                     // move holds "x,z". The y coordinate is always 0.
-                    settings["position"] = new Vector3(float.Parse(coords[0]), 0.0f, float.Parse(coords[1]));
+                    settings["position"] = new Vector3(float.Parse(coords[0], CultureInfo.InvariantCulture), 0.0f, float.Parse(coords[1], CultureInfo.InvariantCulture));
                 }
 
                 if (node.Attributes["next"] != null)
