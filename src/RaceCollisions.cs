@@ -289,8 +289,7 @@ public class RaceCollisions
         //rule 4
          horsesInRange(hamperingHorse.currentSlot + 1, hamperingHorse);
 
-        // Pushes only into lanes up to 10. horsesInRange has just refilled theCompetition, so
-        // callers iterating that list see it change.
+        // Pushes only into lanes up to 10.
         if (!othersAround() && hamperingHorse.currentSlot + 1 < 11)
         {
             //there is a blank space above
@@ -383,11 +382,12 @@ public class RaceCollisions
                 else if (isBeingHampered(h)) //been hampered but cannot move up for somereason
                 {
 
+                    ArrayList blockers = new ArrayList(theCompetition);
                     if (!attemptMoveUp(h))
                     {
-                        for (int i = 0; i < theCompetition.Count; i++)
+                        for (int i = 0; i < blockers.Count; i++)
                         {
-                            RaceHorse hamperedBy = (RaceHorse)theCompetition[i];
+                            RaceHorse hamperedBy = (RaceHorse)blockers[i];
 
                             if (isInFront(h, hamperedBy) && !isBeingHampered(h))
                             {
@@ -420,6 +420,7 @@ public class RaceCollisions
                 // Leaders ranked 1 to 4 and horses in lane 8 or above refresh their neighbours
                 // here.
                 horsesInRange(h.currentSlot, h);
+                ArrayList blockers = new ArrayList(theCompetition);
 
                 if (isBeingHampered(h))
                 {
@@ -434,9 +435,9 @@ public class RaceCollisions
                         else
                         {
                             //WE HAVE TO SLOW THE HORSE DOWN
-                            for (int i = 0; i < theCompetition.Count; i++)
+                            for (int i = 0; i < blockers.Count; i++)
                             {
-                                RaceHorse hamperedBy = (RaceHorse)theCompetition[i];
+                                RaceHorse hamperedBy = (RaceHorse)blockers[i];
  
                                 if (isInFront(h, hamperedBy) && !isBeingHampered(h))
                                 {
