@@ -1922,7 +1922,7 @@ public class RaceCommentary : MonoBehaviour
 				if( DEBUG_COMMENTARY ) UnityEngine.MonoBehaviour.print( "######＜1人気馬名＞はまだ後方に待機している" );
 				commentReserveList	= getCommentary( COMMENT_BLOCK_SPURT, 6 );
 			}
-			commentReserveList		= getEmptyCommentary( 1 );
+			commentReserveList.Add( string.Empty );
 			comment.phaseLastSpurt	= 200;
 		}else if( comment.phaseLastSpurt == 200 )
 		{
