@@ -52,7 +52,7 @@ public class RaceCommentaryString
                                 randString.Add(blocks[3]);
                                 // Looks at the next row to decide whether the current random block
                                 // continues.
-                                blocks = lines[ln+1].Split(',');
+                                blocks = (ln + 1 < lines.Length) ? lines[ln+1].Split(',') : new string[0];
                                 // A non-empty column 2 starts a new random block, so the text for
                                 // this one ends here.
                                 if( (3 < blocks.Length) && (blocks[2].CompareTo(string.Empty) != 0) ) {
