@@ -161,10 +161,9 @@ public class RaceFinishLineTracker : MonoBehaviour
 		// 当たり判定処理
 		if(hitTestRectangle())
 		{	
-			// Deletes by name, so the first object named "finishLine" found goes, which may be
-			// another horse's marker. Once this horse's own is gone, the hit test stays false and
+			// Deletes this horse's own marker. Once it is gone, the hit test stays false and
 			// the effect is added only once.
-			Destroy (GameObject.Find("finishLine"));
+			Destroy (finishLine);
 			addRankEffect ();
 		}
 
