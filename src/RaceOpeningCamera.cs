@@ -58,18 +58,18 @@ public class RaceOpeningCamera : MonoBehaviour
 
         if (phase == SPEED_CONST)
         {
-            // Handles either ordering of the two limits; crossing either limit begins the
-            // slowdown, so overshoot past the start side is caught as well.
+            // Handles either ordering of the two limits; crossing the limit ahead in the
+            // direction of travel begins the slowdown.
             if (fromRotationY > toRotationY)
             {
-                if (currentRotationY <= toRotationY || currentRotationY >= fromRotationY)
+                if ((!leftToRight && currentRotationY <= toRotationY) || (leftToRight && currentRotationY >= fromRotationY))
                 {
                     phase = SPEED_SLOWER;
                 }
             }
             else
             {
-                if (currentRotationY >= toRotationY || currentRotationY <= fromRotationY)
+                if ((leftToRight && currentRotationY >= toRotationY) || (!leftToRight && currentRotationY <= fromRotationY))
                 {
                     phase = SPEED_SLOWER;
                 }
