@@ -143,6 +143,7 @@ public class RaceRankCaps : MonoBehaviour
         }
         if (playerIcon != null)
         {
+            playerIcon.SetActive(true);
             // The icon sits 5 units left of the player's cap; horseNumber must be a valid index
             // into capsTransform.
             playerIcon.transform.localPosition = new Vector3(capsTransform[horseNumber].localPosition.x - 5f, playerIcon.transform.localPosition.y, playerIcon.transform.localPosition.z);
