@@ -3,6 +3,7 @@ using System.Collections;
 using System.Xml;
 using System.Text.RegularExpressions;
 using System.Text;
+using System.Globalization;
 
 public class RaceSensor : MonoBehaviour {
 
@@ -346,42 +347,42 @@ public class RaceSensor : MonoBehaviour {
 
 			XmlElement cameraSettings = findCameraSettings["camera"]; 
 
-			returnVal["position"]   	= new Vector3( float.Parse( cameraSettings["position"]["x"].InnerText ), float.Parse( cameraSettings["position"]["y"].InnerText ), float.Parse( cameraSettings["position"]["z"].InnerText ) );
-			returnVal["rotation"]  		= new Vector3( float.Parse( cameraSettings["rotation"]["x"].InnerText ), float.Parse( cameraSettings["rotation"]["y"].InnerText ), float.Parse( cameraSettings["rotation"]["z"].InnerText ) );
+			returnVal["position"]   	= new Vector3( float.Parse( cameraSettings["position"]["x"].InnerText, CultureInfo.InvariantCulture ), float.Parse( cameraSettings["position"]["y"].InnerText, CultureInfo.InvariantCulture ), float.Parse( cameraSettings["position"]["z"].InnerText, CultureInfo.InvariantCulture ) );
+			returnVal["rotation"]  		= new Vector3( float.Parse( cameraSettings["rotation"]["x"].InnerText, CultureInfo.InvariantCulture ), float.Parse( cameraSettings["rotation"]["y"].InnerText, CultureInfo.InvariantCulture ), float.Parse( cameraSettings["rotation"]["z"].InnerText, CultureInfo.InvariantCulture ) );
 
 			returnVal["autoZoom"]       = bool.Parse( cameraSettings["zoom"]["auto"].InnerText );
-			returnVal["start"]			= float.Parse( cameraSettings["zoom"]["start"].InnerText );
-			returnVal["end"]    		= float.Parse( cameraSettings["zoom"]["end"].InnerText );
-			returnVal["time"]			= float.Parse( cameraSettings["zoom"]["time"].InnerText );
-			returnVal["delay"]      	= float.Parse( cameraSettings["zoom"]["delay"].InnerText );
+			returnVal["start"]			= float.Parse( cameraSettings["zoom"]["start"].InnerText, CultureInfo.InvariantCulture );
+			returnVal["end"]    		= float.Parse( cameraSettings["zoom"]["end"].InnerText, CultureInfo.InvariantCulture );
+			returnVal["time"]			= float.Parse( cameraSettings["zoom"]["time"].InnerText, CultureInfo.InvariantCulture );
+			returnVal["delay"]      	= float.Parse( cameraSettings["zoom"]["delay"].InnerText, CultureInfo.InvariantCulture );
 			if( (bool) returnVal["autoZoom"] == false ) {
 				// Manual zoom steps are read as set0, set1 and so on until the first missing
 				// index. A gap such as set0 followed by set2 drops set2 and everything after it.
 				for( int i = 0; cameraSettings["zoom"]["set" + i] != null; i++ ) {
 					returnVal["set" + i] = new Hashtable();
-					((Hashtable)returnVal["set" + i])["end"]    = float.Parse( cameraSettings["zoom"]["set" + i].Attributes["end"].Value );
-					((Hashtable)returnVal["set" + i])["time"]   = float.Parse( cameraSettings["zoom"]["set" + i].Attributes["time"].Value );
-					((Hashtable)returnVal["set" + i])["delay"]  = float.Parse( cameraSettings["zoom"]["set" + i].Attributes["delay"].Value );
+					((Hashtable)returnVal["set" + i])["end"]    = float.Parse( cameraSettings["zoom"]["set" + i].Attributes["end"].Value, CultureInfo.InvariantCulture );
+					((Hashtable)returnVal["set" + i])["time"]   = float.Parse( cameraSettings["zoom"]["set" + i].Attributes["time"].Value, CultureInfo.InvariantCulture );
+					((Hashtable)returnVal["set" + i])["delay"]  = float.Parse( cameraSettings["zoom"]["set" + i].Attributes["delay"].Value, CultureInfo.InvariantCulture );
 				}
 			}
 
 			returnVal["move"]           = bool.Parse( cameraSettings["move"]["sticky"].InnerText );
-			returnVal["stickyDistance"] = float.Parse( cameraSettings["move"]["stickyDistance"].InnerText );
-			returnVal["stickyHeight"]   = float.Parse( cameraSettings["move"]["stickyHeight"].InnerText );
-			returnVal["stickyOrbit"]    = float.Parse( cameraSettings["move"]["stickyOrbit"].InnerText );
+			returnVal["stickyDistance"] = float.Parse( cameraSettings["move"]["stickyDistance"].InnerText, CultureInfo.InvariantCulture );
+			returnVal["stickyHeight"]   = float.Parse( cameraSettings["move"]["stickyHeight"].InnerText, CultureInfo.InvariantCulture );
+			returnVal["stickyOrbit"]    = float.Parse( cameraSettings["move"]["stickyOrbit"].InnerText, CultureInfo.InvariantCulture );
 
 			returnVal["look"]        	= bool.Parse( cameraSettings["look"]["auto"].InnerText );
-			returnVal["target"]       	= float.Parse( cameraSettings["look"]["target"].InnerText );
-			returnVal["endY"]       	= float.Parse( cameraSettings["look"]["endY"].InnerText );
-			returnVal["offsetX"]   		= float.Parse( cameraSettings["look"]["offset"]["x"].InnerText );
-			returnVal["offsetY"]    	= float.Parse( cameraSettings["look"]["offset"]["y"].InnerText );
-			returnVal["offsetZ"]   		= float.Parse( cameraSettings["look"]["offset"]["z"].InnerText );
+			returnVal["target"]       	= float.Parse( cameraSettings["look"]["target"].InnerText, CultureInfo.InvariantCulture );
+			returnVal["endY"]       	= float.Parse( cameraSettings["look"]["endY"].InnerText, CultureInfo.InvariantCulture );
+			returnVal["offsetX"]   		= float.Parse( cameraSettings["look"]["offset"]["x"].InnerText, CultureInfo.InvariantCulture );
+			returnVal["offsetY"]    	= float.Parse( cameraSettings["look"]["offset"]["y"].InnerText, CultureInfo.InvariantCulture );
+			returnVal["offsetZ"]   		= float.Parse( cameraSettings["look"]["offset"]["z"].InnerText, CultureInfo.InvariantCulture );
 
 			XmlElement sensorSettings			= findCameraSettings["sensor"];
 			// The sensor jumps to the position stored in this node. The next trigger therefore
 			// happens at the next point of the sequence, not where the sensor was placed in the
 			// scene.
-			this.gameObject.transform.localPosition  = new Vector3( float.Parse( sensorSettings["x"].InnerText ), float.Parse( sensorSettings["y"].InnerText ), float.Parse( sensorSettings["z"].InnerText ) );
+			this.gameObject.transform.localPosition  = new Vector3( float.Parse( sensorSettings["x"].InnerText, CultureInfo.InvariantCulture ), float.Parse( sensorSettings["y"].InnerText, CultureInfo.InvariantCulture ), float.Parse( sensorSettings["z"].InnerText, CultureInfo.InvariantCulture ) );
 			
 			// Once the sequence reaches the configured removeGate index, every later node destroys
 			// the gate again and hides the track mesh. Both calls go through GameObject.Find, so
@@ -430,29 +431,29 @@ public class RaceSensor : MonoBehaviour {
 
 			XmlElement cameraSettings = findCameraSettings["camera"]; 
 			
-			returnVal["position"]   	= new Vector3( float.Parse( cameraSettings["position"]["x"].InnerText ), float.Parse( cameraSettings["position"]["y"].InnerText ), float.Parse( cameraSettings["position"]["z"].InnerText ) );
-			returnVal["rotation"]  		= new Vector3( float.Parse( cameraSettings["rotation"]["x"].InnerText ), float.Parse( cameraSettings["rotation"]["y"].InnerText ), float.Parse( cameraSettings["rotation"]["z"].InnerText ) );
+			returnVal["position"]   	= new Vector3( float.Parse( cameraSettings["position"]["x"].InnerText, CultureInfo.InvariantCulture ), float.Parse( cameraSettings["position"]["y"].InnerText, CultureInfo.InvariantCulture ), float.Parse( cameraSettings["position"]["z"].InnerText, CultureInfo.InvariantCulture ) );
+			returnVal["rotation"]  		= new Vector3( float.Parse( cameraSettings["rotation"]["x"].InnerText, CultureInfo.InvariantCulture ), float.Parse( cameraSettings["rotation"]["y"].InnerText, CultureInfo.InvariantCulture ), float.Parse( cameraSettings["rotation"]["z"].InnerText, CultureInfo.InvariantCulture ) );
 			
 			returnVal["autoZoom"]       = bool.Parse( cameraSettings["zoom"]["auto"].InnerText );
-			returnVal["start"]			= float.Parse( cameraSettings["zoom"]["start"].InnerText );
-			returnVal["end"]    		= float.Parse( cameraSettings["zoom"]["end"].InnerText );
-			returnVal["time"]			= float.Parse( cameraSettings["zoom"]["time"].InnerText );
-			returnVal["delay"]      	= float.Parse( cameraSettings["zoom"]["delay"].InnerText );
+			returnVal["start"]			= float.Parse( cameraSettings["zoom"]["start"].InnerText, CultureInfo.InvariantCulture );
+			returnVal["end"]    		= float.Parse( cameraSettings["zoom"]["end"].InnerText, CultureInfo.InvariantCulture );
+			returnVal["time"]			= float.Parse( cameraSettings["zoom"]["time"].InnerText, CultureInfo.InvariantCulture );
+			returnVal["delay"]      	= float.Parse( cameraSettings["zoom"]["delay"].InnerText, CultureInfo.InvariantCulture );
 			
 			returnVal["move"]       	= bool.Parse( cameraSettings["move"]["sticky"].InnerText );
-			returnVal["stickyDistance"] = float.Parse( cameraSettings["move"]["stickyDistance"].InnerText );
-			returnVal["stickyHeight"]   = float.Parse( cameraSettings["move"]["stickyHeight"].InnerText );
-			returnVal["stickyOrbit"]    = float.Parse( cameraSettings["move"]["stickyOrbit"].InnerText );
+			returnVal["stickyDistance"] = float.Parse( cameraSettings["move"]["stickyDistance"].InnerText, CultureInfo.InvariantCulture );
+			returnVal["stickyHeight"]   = float.Parse( cameraSettings["move"]["stickyHeight"].InnerText, CultureInfo.InvariantCulture );
+			returnVal["stickyOrbit"]    = float.Parse( cameraSettings["move"]["stickyOrbit"].InnerText, CultureInfo.InvariantCulture );
 			
 			returnVal["look"]        	= bool.Parse( cameraSettings["look"]["auto"].InnerText );
-			returnVal["target"]       	= float.Parse( cameraSettings["look"]["target"].InnerText );
-			returnVal["endY"]       	= float.Parse( cameraSettings["look"]["endY"].InnerText );
-			returnVal["offsetX"]   		= float.Parse( cameraSettings["look"]["offset"]["x"].InnerText );
-			returnVal["offsetY"]    	= float.Parse( cameraSettings["look"]["offset"]["y"].InnerText );
-			returnVal["offsetZ"]   		= float.Parse( cameraSettings["look"]["offset"]["z"].InnerText );
+			returnVal["target"]       	= float.Parse( cameraSettings["look"]["target"].InnerText, CultureInfo.InvariantCulture );
+			returnVal["endY"]       	= float.Parse( cameraSettings["look"]["endY"].InnerText, CultureInfo.InvariantCulture );
+			returnVal["offsetX"]   		= float.Parse( cameraSettings["look"]["offset"]["x"].InnerText, CultureInfo.InvariantCulture );
+			returnVal["offsetY"]    	= float.Parse( cameraSettings["look"]["offset"]["y"].InnerText, CultureInfo.InvariantCulture );
+			returnVal["offsetZ"]   		= float.Parse( cameraSettings["look"]["offset"]["z"].InnerText, CultureInfo.InvariantCulture );
 
 			XmlElement sensorSettings	= findCameraSettings["sensor"];
-			returnVal["sensorPosition"]	= new Vector3( float.Parse( sensorSettings["x"].InnerText ), float.Parse( sensorSettings["y"].InnerText ), float.Parse( sensorSettings["z"].InnerText ) );
+			returnVal["sensorPosition"]	= new Vector3( float.Parse( sensorSettings["x"].InnerText, CultureInfo.InvariantCulture ), float.Parse( sensorSettings["y"].InnerText, CultureInfo.InvariantCulture ), float.Parse( sensorSettings["z"].InnerText, CultureInfo.InvariantCulture ) );
 
 		} else {
 			Debug.LogError(  "(Sensor) skip camera settings data was null for " + skipCameraSettingsString );
@@ -470,26 +471,26 @@ public class RaceSensor : MonoBehaviour {
 			
 			XmlElement cameraSettings = findCameraSettings["camera"]; 
 			
-			returnVal["position"]   	= new Vector3( float.Parse( cameraSettings["position"]["x"].InnerText ), float.Parse( cameraSettings["position"]["y"].InnerText ), float.Parse( cameraSettings["position"]["z"].InnerText ) );
-			returnVal["rotation"]  		= new Vector3( float.Parse( cameraSettings["rotation"]["x"].InnerText ), float.Parse( cameraSettings["rotation"]["y"].InnerText ), float.Parse( cameraSettings["rotation"]["z"].InnerText ) );
+			returnVal["position"]   	= new Vector3( float.Parse( cameraSettings["position"]["x"].InnerText, CultureInfo.InvariantCulture ), float.Parse( cameraSettings["position"]["y"].InnerText, CultureInfo.InvariantCulture ), float.Parse( cameraSettings["position"]["z"].InnerText, CultureInfo.InvariantCulture ) );
+			returnVal["rotation"]  		= new Vector3( float.Parse( cameraSettings["rotation"]["x"].InnerText, CultureInfo.InvariantCulture ), float.Parse( cameraSettings["rotation"]["y"].InnerText, CultureInfo.InvariantCulture ), float.Parse( cameraSettings["rotation"]["z"].InnerText, CultureInfo.InvariantCulture ) );
 			
 			returnVal["autoZoom"]       = bool.Parse( cameraSettings["zoom"]["auto"].InnerText );
-			returnVal["start"]			= float.Parse( cameraSettings["zoom"]["start"].InnerText );
-			returnVal["end"]    		= float.Parse( cameraSettings["zoom"]["end"].InnerText );
-			returnVal["time"]			= float.Parse( cameraSettings["zoom"]["time"].InnerText );
-			returnVal["delay"]      	= float.Parse( cameraSettings["zoom"]["delay"].InnerText );
+			returnVal["start"]			= float.Parse( cameraSettings["zoom"]["start"].InnerText, CultureInfo.InvariantCulture );
+			returnVal["end"]    		= float.Parse( cameraSettings["zoom"]["end"].InnerText, CultureInfo.InvariantCulture );
+			returnVal["time"]			= float.Parse( cameraSettings["zoom"]["time"].InnerText, CultureInfo.InvariantCulture );
+			returnVal["delay"]      	= float.Parse( cameraSettings["zoom"]["delay"].InnerText, CultureInfo.InvariantCulture );
 			
 			returnVal["move"]       	= bool.Parse( cameraSettings["move"]["sticky"].InnerText );
-			returnVal["stickyDistance"] = float.Parse( cameraSettings["move"]["stickyDistance"].InnerText );
-			returnVal["stickyHeight"]   = float.Parse( cameraSettings["move"]["stickyHeight"].InnerText );
-			returnVal["stickyOrbit"]    = float.Parse( cameraSettings["move"]["stickyOrbit"].InnerText );
+			returnVal["stickyDistance"] = float.Parse( cameraSettings["move"]["stickyDistance"].InnerText, CultureInfo.InvariantCulture );
+			returnVal["stickyHeight"]   = float.Parse( cameraSettings["move"]["stickyHeight"].InnerText, CultureInfo.InvariantCulture );
+			returnVal["stickyOrbit"]    = float.Parse( cameraSettings["move"]["stickyOrbit"].InnerText, CultureInfo.InvariantCulture );
 			
 			returnVal["look"]        	= bool.Parse( cameraSettings["look"]["auto"].InnerText );
-			returnVal["target"]       	= float.Parse( cameraSettings["look"]["target"].InnerText );
-			returnVal["endY"]       	= float.Parse( cameraSettings["look"]["endY"].InnerText );
-			returnVal["offsetX"]   		= float.Parse( cameraSettings["look"]["offset"]["x"].InnerText );
-			returnVal["offsetY"]    	= float.Parse( cameraSettings["look"]["offset"]["y"].InnerText );
-			returnVal["offsetZ"]   		= float.Parse( cameraSettings["look"]["offset"]["z"].InnerText );
+			returnVal["target"]       	= float.Parse( cameraSettings["look"]["target"].InnerText, CultureInfo.InvariantCulture );
+			returnVal["endY"]       	= float.Parse( cameraSettings["look"]["endY"].InnerText, CultureInfo.InvariantCulture );
+			returnVal["offsetX"]   		= float.Parse( cameraSettings["look"]["offset"]["x"].InnerText, CultureInfo.InvariantCulture );
+			returnVal["offsetY"]    	= float.Parse( cameraSettings["look"]["offset"]["y"].InnerText, CultureInfo.InvariantCulture );
+			returnVal["offsetZ"]   		= float.Parse( cameraSettings["look"]["offset"]["z"].InnerText, CultureInfo.InvariantCulture );
 
 		} else {
 			Debug.LogError(  "(Sensor) replay camera settings data was null for " + replayCameraSettingsString );
@@ -567,7 +568,7 @@ public class RaceSensor : MonoBehaviour {
 						
 
 						XmlNode skipCamJumpSensorSetting = cameraDataXML.nodeFromPath( "/root/cameraSet[@id='" + findCameraSetList[skipInt] + "']/sensor" );
-						raceCamera.skipCamJumpPoint = new Vector3( float.Parse(skipCamJumpSensorSetting["x"].InnerText), float.Parse(skipCamJumpSensorSetting["y"].InnerText), float.Parse(skipCamJumpSensorSetting["z"].InnerText) );
+						raceCamera.skipCamJumpPoint = new Vector3( float.Parse(skipCamJumpSensorSetting["x"].InnerText, CultureInfo.InvariantCulture), float.Parse(skipCamJumpSensorSetting["y"].InnerText, CultureInfo.InvariantCulture), float.Parse(skipCamJumpSensorSetting["z"].InnerText, CultureInfo.InvariantCulture) );
 
 					} else {
 						Debug.LogWarning(  "(Sensor) 'cameraData' file could not be read - CHECK THE FILE NAME, LOCATION AND VADILITY" ); 
