@@ -81,9 +81,12 @@ public class RaceSensorFast : MonoBehaviour
 	}
 	void updateSensorAndCameraPosition()
 	{
+		if (findCameraSetList != null && xmlIndex >= findCameraSetList.Length)
+		{
+			return;
+		}
 		Debug.Log("/root/cameraSet[@id='" + findCameraSetList[xmlIndex] + "']");
-		// Throws if xmlIndex has run past the list, or if course data failed to load and the list
-		// or parser is still null.
+		// Throws if course data failed to load and the list or parser is still null.
 		XmlNode cameraXML = cameraDataXML.nodeFromPath("/root/cameraSet[@id='" + findCameraSetList[xmlIndex] + "']");
 		Debug.Log(cameraXML["sensor"].Name);
 		XmlElement sensor = cameraXML["sensor"];
