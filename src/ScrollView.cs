@@ -120,8 +120,8 @@ public class ScrollView : MonoBehaviour {
                         listItems[i].transform.localPosition = new Vector3(0, -(grid.cellHeight * i), -1);
                     }
                     else if (scrollViewDirection == SCROLLVIEW_DIRECTION_HORIZONTAL) {
-                        // Columns are laid out toward negative x, one cellWidth per item.
-                        listItems[i].transform.localPosition = new Vector3(-(grid.cellWidth * i), 0, -1);
+                        // Columns are laid out toward positive x, one cellWidth per item.
+                        listItems[i].transform.localPosition = new Vector3(grid.cellWidth * i, 0, -1);
                     }
 
                     //親のパネルを指定する
