@@ -452,6 +452,7 @@ public class SoundManager : MonoBehaviour
 					sndMgr.envGameObject[(int)index] = null;
 				}
 				sndMgr.envGameObject[(int)index] = envObj;
+				sndMgr.envFadeOutFlag[(int)index] = false;
 				
 				// With now and max both 0, Update ends the fade-in on the next frame and sets
 				// volume to 1, so the env starts at full volume after one silent frame.
