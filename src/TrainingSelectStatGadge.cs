@@ -122,10 +122,11 @@ public class TrainingSelectStatGadge : MonoBehaviour
 	}
 
 	/// <summary>
-	/// eventID is not reset here, so it keeps its value from earlier tweens.
+	/// eventID is reset here, so laps are counted from the start of this tween.
 	/// </summary>
 	public void beginTween ()
 	{
+		eventID = 0;
 		if (maxOnEnd == true) {
 			max = false;
 		}
