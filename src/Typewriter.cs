@@ -37,6 +37,8 @@ public class Typewriter : MonoBehaviour {
 			fullString = list[0];
 
 			StartCoroutine( "timer" );
+
+			isTyping = true;
 		}
 	}
 
@@ -61,7 +63,6 @@ public class Typewriter : MonoBehaviour {
 		if ( count < fullString.Length + 1 ) {
 			count++;
 		} else {
-			StopCoroutine( "timer" );
 			count = 0;
 			shouldUpdate = true;
 			// Moves to the next line now, wrapping to the first after the last one.
