@@ -412,6 +412,7 @@ public class UIPickerHorizontal : MonoBehaviour {
 			properties["end"] = (currentSlot+1)*segmentWidth-(segmentWidth*value);
 			properties["steps"] = 10;
 			tween(properties);
+			currentSlot = value*-1;
 		}
 	}
 }
