@@ -325,6 +325,12 @@ public class UIPickerVertical : MonoBehaviour {
 						}
 					}
 				}
+				else if(hitObject != null)
+				{
+					UIButtonMessage btnMsg = hitObject.GetComponent<UIButtonMessage>();
+					if(btnMsg != null)
+						btnMsg.enabled = true;
+				}
 			}
 			
 			didMove = false;
