@@ -225,7 +225,13 @@ public class layerSupportWidget : LayerBase
             case WAIT_STEP.END:
                 // Called once; the next state polls for completion rather than assuming it
                 // finished.
-                Caching.CleanCache();
+                if (!Caching.CleanCache())
+                {
+                    Dialog.end(this.gameObject);
+                    SceneManager.Instance.nowLoadingEnd();
+                    SetStateFunction(StateIdle);
+                    break;
+                }
 
                 //処理待ちへ
                 SetStateFunction(StateCacheClear);
