@@ -243,12 +243,12 @@ public class webView : MonoBehaviour
         foreach (string toClient in toClients)
         {
             string[] vs = toClient.Split('=');
-            if (vs[0] != string.Empty)
+            if (vs.Length > 1 && vs[0] != string.Empty)
             {
                 vs[0] = vs[0].Replace(" ", string.Empty);			//「+」対策
                 if (vs[0] != "httponly")
                 {
-                    if (nowCookie.CompareTo(vs[1]) != 0)
+                    if (nowCookie.CompareTo(vs[1]) != 0 || vs[0] == appCode)
                     {
                         cookieObj.AddField(vs[0], vs[1]);
                     }
@@ -888,7 +888,7 @@ public class webView : MonoBehaviour
         {
             //履歴から URLを取得
             int count = getUrlLogCount();
-            if (count < 0)
+            if (urlLog.Count < 2)
             {
                 return;
             }
@@ -908,8 +908,8 @@ public class webView : MonoBehaviour
                 //URL入れ替え
                 url = (string)(urlLog[count + 1]);
                 post = (string)(postLog[count + 1]);
-                urlLog.Remove(url);
-                postLog.Remove(post);
+                urlLog.RemoveAt(count + 1);
+                postLog.RemoveAt(count + 1);
 
                 //LoadURL()がコールされたときに、URLログが自動で入らないように
                 urlBackFlag = true;
