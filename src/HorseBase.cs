@@ -222,8 +222,8 @@ public class HorseBase : MonoBehaviour {
 			status.Mentality = int.Parse (info["mentality"] as string);					//精神状態
 			status.MentalityForce = int.Parse (info["mentality_force"] as string);		//気性得点
 			status.growthPeak = int.Parse (info["growth_peak"] as string);				//成長曲線の頂点
-			status.GrowthGauge = float.Parse (info["growth_gauge"] as string);			//成長ゲージ
-			status.Tired = float.Parse (info["tired"] as string);						//疲労度
+			status.GrowthGauge = float.Parse (info["growth_gauge"] as string, System.Globalization.CultureInfo.InvariantCulture);			//成長ゲージ
+			status.Tired = float.Parse (info["tired"] as string, System.Globalization.CultureInfo.InvariantCulture);						//疲労度
 			status.G1Win = int.Parse (info["g1_win_count"] as string);					//G1馬
 
 			//レースに出走したフラグ

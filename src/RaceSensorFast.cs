@@ -4,6 +4,7 @@ using System.Xml;
 using System.Collections;
 using System.Text;
 using System.Text.RegularExpressions;
+using System.Globalization;
 
 public class RaceSensorFast : MonoBehaviour
 {
@@ -90,23 +91,23 @@ public class RaceSensorFast : MonoBehaviour
 		XmlNode cameraXML = cameraDataXML.nodeFromPath("/root/cameraSet[@id='" + findCameraSetList[xmlIndex] + "']");
 		Debug.Log(cameraXML["sensor"].Name);
 		XmlElement sensor = cameraXML["sensor"];
-			sensorPosition.x = Single.Parse(sensor["x"].InnerText);
-			sensorPosition.y = Single.Parse(sensor["y"].InnerText);
-			sensorPosition.z = Single.Parse(sensor["z"].InnerText);		
+			sensorPosition.x = Single.Parse(sensor["x"].InnerText, CultureInfo.InvariantCulture);
+			sensorPosition.y = Single.Parse(sensor["y"].InnerText, CultureInfo.InvariantCulture);
+			sensorPosition.z = Single.Parse(sensor["z"].InnerText, CultureInfo.InvariantCulture);		
 		
 		cameraXML = cameraDataXML.nodeFromPath("/root/cameraSet[@id='" + findCameraSetList[xmlIndex] + "']");
 		XmlElement camera = cameraXML["camera"];
-			zoom = Single.Parse(camera["zoom"]["start"].InnerText);
-			zoomValue = Single.Parse(camera["zoom"]["start"].InnerText);
-			startZoom = Single.Parse(camera["zoom"]["start"].InnerText);
-			endZoom = Single.Parse(camera["zoom"]["end"].InnerText);
-			zoomTime = Single.Parse(camera["zoom"]["time"].InnerText);			
+			zoom = Single.Parse(camera["zoom"]["start"].InnerText, CultureInfo.InvariantCulture);
+			zoomValue = Single.Parse(camera["zoom"]["start"].InnerText, CultureInfo.InvariantCulture);
+			startZoom = Single.Parse(camera["zoom"]["start"].InnerText, CultureInfo.InvariantCulture);
+			endZoom = Single.Parse(camera["zoom"]["end"].InnerText, CultureInfo.InvariantCulture);
+			zoomTime = Single.Parse(camera["zoom"]["time"].InnerText, CultureInfo.InvariantCulture);			
 			// Assigning through the property also resets the delay timer and canZoom, so each new
 			// camera set restarts its own delay.
-			zoomDelay = Single.Parse(camera["zoom"]["delay"].InnerText);
-			tripodPosition.x = Single.Parse(camera["position"]["x"].InnerText);
-			tripodPosition.y = Single.Parse(camera["position"]["y"].InnerText);
-			tripodPosition.z = Single.Parse(camera["position"]["z"].InnerText);
+			zoomDelay = Single.Parse(camera["zoom"]["delay"].InnerText, CultureInfo.InvariantCulture);
+			tripodPosition.x = Single.Parse(camera["position"]["x"].InnerText, CultureInfo.InvariantCulture);
+			tripodPosition.y = Single.Parse(camera["position"]["y"].InnerText, CultureInfo.InvariantCulture);
+			tripodPosition.z = Single.Parse(camera["position"]["z"].InnerText, CultureInfo.InvariantCulture);
 			
 		// horsePosition is the leader's position from the last update; in Awake it is still its
 		// initial value.

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -32,6 +33,23 @@ public class FarmTests
 		Player.Command("send layerFarmMenu pushButtonBack");
 		Player.Command("tap FarmHorseIcon02/Button");
 		Assert.NotNull(GameObject.Find("FarmStatusStable"));
+	}
+
+	[Fact]
+	public void HorseStatusInACommaDecimalLocale()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try {
+			game.Launch("farm-locale");
+			game.Server.AddFarm(PluginManager.Instance.getUIID(), "Meadow").Farm["horse"][1]["tired"] = "12.5";
+			Player.Command("send layerTitle pushButtonStart");
+			Player.Command("tap FarmHorseIcon02/Button");
+			// The server's decimals are read with a dot whatever the device's locale: 12.5% tired.
+			Assert.Equal("12", GameObject.Find("Label(FatigureCount)").GetComponent<UILabel>().text);
+		} finally {
+			CultureInfo.CurrentCulture = culture;
+		}
 	}
 
 	[Fact]
