@@ -187,7 +187,7 @@ public class UIPickerHorizontal : MonoBehaviour {
 		if(hitObject != null)
 		{
 			// The button is held off while touching so that a drag does not trigger it; it is
-			// re-enabled only on a tap.
+			// re-enabled after a drag, or on a tap of an enabled button.
 			UIButtonMessage btnMsg = hitObject.GetComponent<UIButtonMessage>();
 			if(btnMsg != null)
 				btnMsg.enabled = false;
@@ -325,6 +325,12 @@ public class UIPickerHorizontal : MonoBehaviour {
 							btnMsg.enabled = true;
 						}
 					}
+				}
+				else if(hitObject != null)
+				{
+					UIButtonMessage btnMsg = hitObject.GetComponent<UIButtonMessage>();
+					if(btnMsg != null)
+						btnMsg.enabled = true;
 				}
 			}
 			
