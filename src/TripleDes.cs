@@ -7,7 +7,7 @@ public class TripleDes {
 	
 	public static string Encrypt(string val, string key)
 	{
-		byte[] FixKey = keyLhokaengthComplement(key);
+		byte[] FixKey = keyLengthComplement(key);
 		TripleDESCryptoServiceProvider DES = new TripleDESCryptoServiceProvider();
 		byte[] StrData= Encoding.UTF8.GetBytes(val);
 		MemoryStream Memory = new MemoryStream();
@@ -19,7 +19,7 @@ public class TripleDes {
 	
 	public static string Decrypt(string val, string key)
 	{
-		byte[] FixKey = keyLhokaengthComplement(key);
+		byte[] FixKey = keyLengthComplement(key);
 		TripleDESCryptoServiceProvider DES = new TripleDESCryptoServiceProvider();
 		byte[] StrData = Convert.FromBase64String(val);
 		MemoryStream Memory = new MemoryStream();
@@ -29,7 +29,7 @@ public class TripleDes {
 		return Encoding.UTF8.GetString(Memory.ToArray());
 	}
 	
-	private static byte[] keyLhokaengthComplement(string originalKey)
+	private static byte[] keyLengthComplement(string originalKey)
 	{
 		byte[] keyByte = System.Text.Encoding.UTF8.GetBytes (originalKey);
 		byte[] FixKey = new byte[24];
