@@ -783,8 +783,8 @@ public class TrainingRun : MonoBehaviour {
 	
 	// 課題終了
 	void destroyScene () {
-		LayerTraining traningity = GameObject.Find("layerTraining").GetComponent<LayerTraining>();
-		traningity.destroyTrainingScene();
+		LayerTraining layerTraining = GameObject.Find("layerTraining").GetComponent<LayerTraining>();
+		layerTraining.destroyTrainingScene();
 	}
 	
 	// 馬に設定したスピード値を設定
