@@ -906,8 +906,6 @@ public class webView : MonoBehaviour
                 myWebview.LoadURL(url);
 
                 //URL入れ替え
-                url = (string)(urlLog[count + 1]);
-                post = (string)(postLog[count + 1]);
                 urlLog.RemoveAt(count + 1);
                 postLog.RemoveAt(count + 1);
 
