@@ -106,14 +106,18 @@ public class UtilityFunction
 		}
 	}
 
+	/// <summary>
+	/// Keeps the screen awake (スリープ無効), as the race screens ask when they start; setSleepNever
+	/// gives the system's sleep setting back when they are left.
+	/// </summary>
 	public static void setSleepDefault()
 	{
-		Screen.sleepTimeout = SleepTimeout.SystemSetting;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 	}
 
 	public static void setSleepNever()
 	{
-		Screen.sleepTimeout = SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.SystemSetting;
 	}
 
 	/// <summary>
