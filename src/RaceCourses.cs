@@ -985,7 +985,9 @@ public class RaceCourses : MonoBehaviour
 			}
 		}
 		
-		spreadDistance = 800;
+		// 800 is for a course whose branch sets no spread distance of its own.
+		if (spreadDistance == 0)
+			spreadDistance = 800;
 		getInitialRotation ();
 		
 	}
