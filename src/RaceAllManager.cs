@@ -469,8 +469,8 @@ public class RaceAllManager : MonoBehaviour
 
 			//アンロード
 			AssetBundleManager.Instance.release(asset);
-			AssetBundleManager.Instance.useFlag = false;
 		}
+		AssetBundleManager.Instance.useFlag = false;
 
 		// The loading flags are cleared whether or not the bundle loaded, so the layers never wait
 		// on a failed load.
