@@ -32,6 +32,9 @@ public class RaceTests
 
 		// The title page starts the race; skip runs it to the finish, the finish button goes to the result page.
 		Player.Command("send layerWebView callbackIframe {\"__VALUES__\":{\"phase\":3,\"horse_id\":1002,\"indication\":1}}");
+		// The screen stays awake through the race; Tokyo's turf spreads the field over its last 525 m.
+		Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
+		Assert.Equal(525, GameObject.Find("horses").GetComponent<RaceManager>().spreadDistance);
 		Player.Command("send horses skipButtonTouchHandler");
 		Player.Frames(300);
 		RaceHorse mine = GameObject.Find("horses").GetComponent<RaceManager>().raceHorses.playerRaceHorse;
@@ -40,6 +43,7 @@ public class RaceTests
 		Player.Command("send layerWebView callbackIframe {\"__VALUES__\":{}}");
 
 		Assert.Equal("SceneFarm(Clone)", game.TopScene());
+		Assert.Equal(SleepTimeout.SystemSetting, Screen.sleepTimeout);
 		Assert.True(game.Server.Received.LastIndexOf("farm/get") > game.Server.Received.LastIndexOf("race/raceresult"));
 		List<int> rankings = new List<int>();
 		foreach (KeyValuePair<string, JsonNode> runner in device.RaceResult) {
@@ -54,5 +58,35 @@ public class RaceTests
 		JsonNode racer = device.Farm["horse"][1];
 		Assert.Equal("1", (string)racer["race_count"]);
 		Assert.Equal(10000 + RaceAllManager.getRankingPrizeMoney(1000, finished), int.Parse((string)device.Farm["money"]));
+	}
+
+	[Fact]
+	public void OfflineRaceWhoseTrackFailsToLoad()
+	{
+		game.Launch("race-no-track");
+		GameServer.Device device = game.Server.AddFarm(PluginManager.Instance.getUIID(), "Racing");
+		device.Farm["schedule"] = new JsonObject { ["9"] = new JsonArray(3) };
+		Player.Command("send layerTitle pushButtonStart");
+		Player.Command("send layerFarmMenu pushButtonCalendarMonth");
+		Player.Command("send CommonDialog(Clone) pushButtonOK");
+		Player.Command("tap CommonComment(Clone)");
+
+		// The first race's track is refused; the second race loads its own.
+		string resources = ConnectionData.getInstance().getResourceBaseDomein();
+		System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		probe.Start();
+		ConnectionData.getInstance().setResourceBaseDomein("http://127.0.0.1:" + ((System.Net.IPEndPoint)probe.LocalEndpoint).Port + "/");
+		probe.Stop();
+		Player.Command("send layerWebView callbackIframe {\"__VALUES__\":{\"phase\":3,\"horse_id\":1002,\"indication\":1}}");
+		ConnectionData.getInstance().setResourceBaseDomein(resources);
+		Player.Command("send horses skipButtonTouchHandler");
+		Player.Command("send horses skipButtonTouchHandler");
+		Player.Command("send layerWebView callbackIframe {\"__VALUES__\":{}}");
+		Player.Command("send layerWebView callbackIframe {\"__VALUES__\":{\"phase\":3,\"horse_id\":1003,\"indication\":1}}");
+		Player.Command("send horses skipButtonTouchHandler");
+		Player.Command("send horses skipButtonTouchHandler");
+		Player.Command("send layerWebView callbackIframe {\"__VALUES__\":{}}");
+
+		Assert.Equal("SceneFarm(Clone)", game.TopScene());
 	}
 }
