@@ -71,12 +71,9 @@ public class RaceTests
 		Player.Command("send CommonDialog(Clone) pushButtonOK");
 		Player.Command("tap CommonComment(Clone)");
 
-		// The first race's track is refused; the second race loads its own.
+		// The first race's track is refused (a server on a free port, not started); the second race loads its own.
 		string resources = ConnectionData.getInstance().getResourceBaseDomein();
-		System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-		probe.Start();
-		ConnectionData.getInstance().setResourceBaseDomein("http://127.0.0.1:" + ((System.Net.IPEndPoint)probe.LocalEndpoint).Port + "/");
-		probe.Stop();
+		ConnectionData.getInstance().setResourceBaseDomein(new GameServer.Server(0).Url + "/");
 		Player.Command("send layerWebView callbackIframe {\"__VALUES__\":{\"phase\":3,\"horse_id\":1002,\"indication\":1}}");
 		ConnectionData.getInstance().setResourceBaseDomein(resources);
 		Player.Command("send horses skipButtonTouchHandler");
